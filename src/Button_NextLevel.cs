@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public class Button_NextLevel : MonoBehaviour
+{
+	// Script for next level button in UI
+	void OnClick ()
+	{
+		// Tell EasyTouch that you have pressed a button.
+		EasyTouch_FreeCam.buttonPress = true;
+		// Leaving the level lowers the music to 0.115 volume.
+		GameObject.Find ("mainBackgroundMusic").GetComponent<AudioSource> ().volume = .115f;
+	}
+}

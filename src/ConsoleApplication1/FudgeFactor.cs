@@ -1,0 +1,56 @@
+using System;
+
+namespace ConsoleApplication1
+{
+    public class FudgeFactor
+    {
+        public FudgeFactor()
+        {
+        }
+
+        /// <summary>
+        /// Near zero, where percent error blows up, an absolute tolerance of maxPercentDif/100 is
+        /// used. With the default 1.0 that is 0.01.
+        /// </summary>
+        public static bool IsClose(double expectedValue, double actualValue, double maxPercentDif = 1.0)
+        {
+            double absDif = maxPercentDif / 100.0;
+            if (Math.Abs(expectedValue) < absDif && Math.Abs(expectedValue - actualValue) < absDif)
+            {
+                return true;
+            }
+
+            double percentError = PercentError(expectedValue, actualValue);
+
+            if (percentError <= maxPercentDif)
+            {
+                return true;
+            }
+
+            return false;
+        }
+
+        public static double PercentDiff(double val1, double val2)
+        {
+            double diff = Math.Abs(val1 - val2);
+            // Takes the signed average, so values of opposite sign can give a zero or negative
+            // divisor.
+            double avg = (val1 + val2) / 2.0;
+            double percentDiff = (diff / avg) * 100.0;
+
+            return percentDiff;
+
+        }
+
+        public static double PercentError(double expectedValue, double actualValue)
+        {
+            double absDif = Math.Abs(actualValue - expectedValue);
+            // Divides by the signed expected value, so a negative expected value gives a negative
+            // percent that always passes the check in IsClose.
+            double percentError = (absDif / expectedValue) * 100.0;
+
+
+            return percentError;
+        }
+    }
+}

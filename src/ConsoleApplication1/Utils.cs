@@ -1,0 +1,58 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.IO;
+
+namespace ConsoleApplication1
+{
+    public class Utils
+    {
+        public Utils()
+        {
+
+        }
+
+        /// <summary>
+        /// Reads a six-column CSV of T, V, P, U, H, S after two header lines; any other field count
+        /// throws.
+        /// </summary>
+        public static KnownPoint_JP[] readDataFile(string inputFileName)
+        {
+            List<KnownPoint_JP> theData = new List<KnownPoint_JP>();
+            // The reader is never closed, so the file stays open until finalization.
+            StreamReader theReader = File.OpenText(inputFileName);
+
+            //dispose of the first two lines, which are less important
+            //Assume that the file has the exact format that we are expecting. If not, just crash for now
+            theReader.ReadLine();
+            theReader.ReadLine();
+
+            string theLine;
+            while ((theLine = theReader.ReadLine()) != null)
+            {
+                string[] pieces = theLine.Split(',');
+                if (pieces.Length != 6)
+                {
+                    string msg = string.Format(@"Expected 6 fields in file ""{0}"", but found {1}", inputFileName, pieces.Length);
+                    throw new Exception(msg);
+                }
+
+                // double.Parse uses the current culture, so decimal commas or points depend on the
+                // locale.
+                double t = double.Parse(pieces[0]);
+                double v = double.Parse(pieces[1]);
+                double p = double.Parse(pieces[2]);
+                double u = double.Parse(pieces[3]);
+                double h = double.Parse(pieces[4]);
+                double s = double.Parse(pieces[5]);
+
+                //calling the 7 argument constructor because we don't know the region yet
+                KnownPoint_JP kp = new KnownPoint_JP(t, v, p, u, h, s, REGION.UNKNOWN);
+                theData.Add(kp);
+            }
+
+
+            return theData.ToArray();
+        }
+    }
+}

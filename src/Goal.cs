@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class Goal
+{
+	public Vector2 goalLocation;
+
+	public Goal(Vector2 g)
+	{
+		goalLocation = g;
+	}
+}

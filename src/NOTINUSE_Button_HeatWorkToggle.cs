@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class NOTINUSE_Button_HeatWorkToggle : MonoBehaviour
+{
+	void OnClick ()
+	{
+
+	}
+}

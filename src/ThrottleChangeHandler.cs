@@ -1,0 +1,23 @@
+using UnityEngine;
+
+/// <summary>
+/// Throttle change handler.
+/// </summary>
+public class ThrottleChangeHandler : MonoBehaviour
+{
+	/// <summary>
+	/// NGUI slider callback. Changes are dropped while the throttle is inactive or in capture-only
+	/// mode; otherwise the touch event fires before ThrottleChange.
+	/// </summary>
+	void OnSliderChange()
+	{
+		ThermoUIObjectVisibility throttleVisibility = Singleton<GameStatus>.Instance.GetUIVisibility(ThermoUIObject.throttleControl);
+		if(throttleVisibility == ThermoUIObjectVisibility.visibleWithCaptureNoSelect || throttleVisibility == ThermoUIObjectVisibility.inactive)
+		{
+			return;
+		}
+		if(ThermoEvents.ThermoTouchEvent != null){ThermoEvents.ThermoTouchEvent(ThermoUIObject.throttleControl);}
+
+		if(ThermoEvents.ThrottleChange != null) {ThermoEvents.ThrottleChange();}
+	}
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class UI_NextLevelTrigger : MonoBehaviour
+{
+	void Update ()
+	{
+	}
+}
