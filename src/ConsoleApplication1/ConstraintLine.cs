@@ -786,8 +786,8 @@ namespace ConsoleApplication1
             if ((retPoint = tryIntersect(idx)) == null) return null;
             if (turnIfNeeded(curPoint, retPoint))
                 return findNextPoint(curPoint);
-            // Constant-pressure paths stop once they reach the vapor region.
-            if (this is ConstPressureConstraintLine && retPoint.Region == REGION.VAPOR)
+            // Constant-pressure paths stop once they reach the liquid region.
+            if (this is ConstPressureConstraintLine && retPoint.Region == REGION.LIQUID)
                 return null;
             return retPoint;
         }

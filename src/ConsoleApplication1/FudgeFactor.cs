@@ -45,9 +45,7 @@ namespace ConsoleApplication1
         public static double PercentError(double expectedValue, double actualValue)
         {
             double absDif = Math.Abs(actualValue - expectedValue);
-            // Divides by the signed expected value, so a negative expected value gives a negative
-            // percent that always passes the check in IsClose.
-            double percentError = (absDif / expectedValue) * 100.0;
+            double percentError = (absDif / Math.Abs(expectedValue)) * 100.0;
 
 
             return percentError;

@@ -47,7 +47,7 @@ namespace ConsoleApplication1
                                  1, 1, 1, 1, 1, 1, 1,
                                  1, 1, 1, 1, 1, 1, 1, 1,
                                  2, 2, 2, 2, 2, 2, 2, 2, 2, 2,
-                                 2, 2, 2, 2, 2, 2, 2, 2,
+                                 2, 2, 2, 2, 2, 2, 2, 2, 2, 2,
                                  3, 3, 3, 3,
                                  4,
                                  6, 6, 6, 6 };
@@ -293,7 +293,7 @@ namespace ConsoleApplication1
             // The critical-point flag only fires when T equals Tc and 1/v equals rhoc exactly in
             // floating point, so it is rarely hit.
             if (temp[1])   // if exactly in critical point
-                return 2126.00;    // constant value for the critical point
+                return 2015.73;    // constant value for the critical point
 
             else if (temp[0]) // if in vapordome region
             {
@@ -448,7 +448,7 @@ namespace ConsoleApplication1
 
             bool[] temp = VaporDomeCheck(volume);
             if (temp[1])   // if exactly in critical point
-                return 0.022064;    // constant value for the critical point
+                return 22064.0;    // constant value for the critical point (kPa)
             else if (temp[0]) // if in vapordome region
             {
                 V = volume;

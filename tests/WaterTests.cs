@@ -1,0 +1,175 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using ConsoleApplication1;
+using Xunit;
+using Assert = Xunit.Assert;
+
+public class WaterFixture
+{
+    public readonly Grid Grid = new Grid(null, null, null);
+}
+
+public class WaterTests : IClassFixture<WaterFixture>
+{
+    readonly Grid g;
+    readonly ThermoCalc calc = ThermoCalcFactory.getInstance();
+
+    public WaterTests(WaterFixture f) { g = f.Grid; }
+
+    [Fact]
+    public void PropertiesAndInverseSolves()
+    {
+        Assert.Equal(101.4, calc.POTV(100, calc.VVOT(100)), 1);
+        Assert.Equal(419.1, calc.UOTV(100, calc.VLOT(100)), 1);
+        Assert.Equal(2675.6, calc.HOTV(100, calc.VVOT(100)), 1);
+        Assert.Equal(7.354, calc.SOTV(100, calc.VVOT(100)), 3);
+        Assert.Equal(99.61, calc.TOVP(1.0, 100), 2);
+        Assert.Equal(1.0, calc.VOTU(200, calc.UOTV(200, 1.0)), 3);
+        Assert.ThrowsAny<Exception>(() => calc.VVOT(400));
+    }
+
+    [Fact]
+    public void CriticalPointIsInKilopascalsWithItsOwnEnergy()
+    {
+        KnownPoint_JP c = g.CriticalPoint;
+        Assert.Equal(22064, c.P, 0);
+        Assert.Equal(2015.7, c.U, 1);
+        Assert.Equal(2084.3, c.H, 1);
+    }
+
+    [Fact]
+    public void StatePointsAndRegions()
+    {
+        KnownPoint_JP p = new KnownPoint_JP(100, 1.0);
+        Assert.Equal(REGION.TWO_PHASE, p.Region);
+        Assert.Equal(p.U + p.P * p.V, p.H, 6);
+        Assert.Equal(REGION.LIQUID, new KnownPoint_JP(20, 0.001).Region);
+        Assert.Equal(REGION.SUPERHEATED_VAPOR, new KnownPoint_JP(200, 10).Region);
+        Assert.Equal(REGION.SUPER_CRITICAL, new KnownPoint_JP(500, 0.01).Region);
+        Assert.Throws<ArgumentException>(() => KnownPoint_JP.domainCheck(-5, 1));
+    }
+
+    [Fact]
+    public void GridAndSaturationTable()
+    {
+        Assert.Equal(66, g.T_Vals.Length);
+        Assert.Equal(115, g.V_Vals.Length);
+        Assert.True(g.V_Vals.Zip(g.V_Vals.Skip(1), (a, b) => a < b).All(x => x));
+        Assert.True(g.T_Vals.Zip(g.T_Vals.Skip(1), (a, b) => a < b).All(x => x));
+        int i = g.findClosestIndex(105, g.T_Vals);
+        Assert.Equal(100, g.T_Vals[i]);
+        Assert.Throws<ArgumentException>(() => g.findClosestIndex(5000, g.T_Vals));
+        double h = g.findClosestDataPoint(110, 1.5).H;
+        Assert.InRange(h, Math.Min(g.Data[i, 0].H, 2600), 2800);
+        SaturationData sat = g.SaturationData;
+        Assert.Equal(sat.tVals.Length, sat.pressureSatVaporVals.Length);
+        int k = Array.IndexOf(sat.tVals, 100.0);
+        Assert.Equal(101.4, sat.pressureSatLiquidVals[k], 1);
+        Assert.True(sat.volumeSatVaporVals[k] > sat.volumeSatLiquidVals[k]);
+    }
+
+    [Fact]
+    public void IsobarRunsThroughTheDomeToSaturatedLiquid()
+    {
+        ConstPressureConstraintLine line = new ConstPressureConstraintLine(g, 101.4);
+        Assert.Equal(70, line.Path.Count);
+        Assert.Equal(1000, line.Path[0].T, 3);
+        Assert.Equal(100, line.Path[69].T, 1);
+        Assert.Equal(0.00105, line.Path[69].V, 5);
+        KnownPoint_JP start = new KnownPoint_JP(200, 1.0);
+        KnownPoint_JP end = Last(new ConstPressureConstraintLine(g, start).AddEnergy(start, 100, ENERGY_TYPE.HEAT));
+        Assert.Equal(100, end.Q - start.Q, 1);
+        Assert.True(end.T > 200);
+    }
+
+    [Fact]
+    public void MovesAlongConstraintLines()
+    {
+        KnownPoint_JP start = new KnownPoint_JP(200, 1.0);
+        ConstVolConstraintLine isochore = new ConstVolConstraintLine(g, start);
+        KnownPoint_JP end = Last(isochore.AddEnergy(start, 100, ENERGY_TYPE.HEAT));
+        Assert.Equal(100, end.U - start.U, 0);
+        Assert.Equal(1.0, end.V, 6);
+        Assert.Throws<ArgumentException>(() => isochore.AddEnergy(start, 100, ENERGY_TYPE.WORK));
+        Assert.Equal(0, isochore.getW(start));
+
+        ConstTempConstraintLine isotherm = new ConstTempConstraintLine(g, start);
+        end = Last(isotherm.AddEnergy(start, 100, ENERGY_TYPE.HEAT));
+        Assert.Equal(100.00, end.Q - start.Q, 2);
+        Assert.Equal(200, end.T, 6);
+        Assert.True(isotherm.getQ(end) > isotherm.getQ(start));
+
+        ConstEntropyConstraintLine isentrope = new ConstEntropyConstraintLine(g, start);
+        Assert.Throws<ArgumentException>(() => isentrope.AddEnergy(start, 100, ENERGY_TYPE.HEAT));
+        KnownPoint_JP found = ConstrainedPointFinder.pointGivenEnergyAndConstEntropyLine(isentrope, start.U + 200);
+        Assert.Equal(start.S, found.S, 2);
+
+        MoveCalculator mc = new MoveCalculator(g);
+        Assert.Equal(start.U + 100, mc.ConstantVolumeMove(start, 100).U, 1);
+        Assert.Equal(200, mc.ConstantTemperatureMove(start, 50).T);
+        Assert.Throws<ArgumentException>(() => mc.ConstantPressureMove(start, 1e6));
+    }
+
+    [Fact]
+    public void NegativeValuesAreNotCloseToPositiveOnes()
+    {
+        Assert.False(FudgeFactor.IsClose(-100, 50));
+        Assert.True(FudgeFactor.IsClose(-100, -100.5));
+    }
+
+    [Fact]
+    public void CsvExportAndImport()
+    {
+        string dir = Directory.CreateTempSubdirectory().FullName;
+        new CSV_Writer("grid.csv", dir).writeToCSVFile(g);
+        string[] rows = File.ReadAllLines(Path.Combine(dir, "grid.csv"));
+        Assert.Equal("t_index,v_index,T,V,P,U,H,S,W,Q,Region", rows[0]);
+        Assert.Equal(1 + 66 * 115, rows.Count(r => r.Length > 0));
+
+        string data = Path.Combine(dir, "points.csv");
+        File.WriteAllLines(data, new[] { "header", "units", "100,1,101.4,2000,2100,5.5" });
+        KnownPoint_JP[] read = Utils.readDataFile(data);
+        Assert.Equal(2000, read[0].U);
+        File.AppendAllLines(data, new[] { "1,2,3" });
+        Assert.ThrowsAny<Exception>(() => Utils.readDataFile(data));
+    }
+
+    [Fact]
+    public void OctaveTextExport()
+    {
+        StringWriter w = new StringWriter();
+        g.SendToMatlab(w);
+        new KnownPoint_JP(100, 1.0).SendToMatlab("foo", w);
+        new ConstVolConstraintLine(g, 1.0).SendToMatlab(w, "line");
+        string text = w.ToString();
+        Assert.Contains("# name: Grid", text);
+        Assert.Contains("# name: foo", text);
+        Assert.Contains("# name: line", text);
+        Assert.Contains("# length: 6", text);
+    }
+
+    [Fact]
+    public void ConsoleProgramWritesGridData()
+    {
+        string dir = Directory.CreateTempSubdirectory().FullName;
+        string outDir = Path.Combine(dir, @"C:\Downloads\CoolIt_Thermo\Matlab_Stuff");
+        Directory.CreateDirectory(outDir);
+        string dll = typeof(Grid).Assembly.Location;
+        ProcessStartInfo psi = new ProcessStartInfo("dotnet", "\"" + dll + "\"")
+        {
+            WorkingDirectory = dir, RedirectStandardOutput = true, RedirectStandardInput = true
+        };
+        Process p = Process.Start(psi);
+        p.StandardInput.Close();
+        string output = p.StandardOutput.ReadToEnd();
+        p.WaitForExit();
+        Assert.Contains("Done!", output);
+        string text = File.ReadAllText(Path.Combine(outDir, "gridData.txt"));
+        foreach (string name in new[] { "Grid", "P1", "P2", "Saturation_Data", "CriticalPoint" })
+            Assert.Contains("# name: " + name + "\n", text.Replace("\r", ""));
+    }
+
+    static KnownPoint_JP Last(KnownPointPath path) { return path[path.Count - 1]; }
+}
