@@ -9,11 +9,11 @@ public class ConstraintClickHandler : MonoBehaviour {
     {
         // Any constraint not listed (including unknown) is reported as the slingshot control for
         // touch sounds.
-        thisUIObject = (thisButtonConstraint == Constraint.temperature) ? ThermoUIObject.isoThermButton
-                        : (thisButtonConstraint == Constraint.volume) ? ThermoUIObject.isoVolumeButton
-                        : (thisButtonConstraint == Constraint.pressure) ? ThermoUIObject.isoPressureButton
-                        : (thisButtonConstraint == Constraint.internalEnergy) ? ThermoUIObject.isoInternalButton
-                        : (thisButtonConstraint == Constraint.internalEntropy) ? ThermoUIObject.isoEntropyButton
+        thisUIObject = (thisButtonConstraint == Constraint.temperature) ? ThermoUIObject.temperatureButton
+                        : (thisButtonConstraint == Constraint.volume) ? ThermoUIObject.volumeButton
+                        : (thisButtonConstraint == Constraint.pressure) ? ThermoUIObject.pressureButton
+                        : (thisButtonConstraint == Constraint.internalEnergy) ? ThermoUIObject.internalEnergyButton
+                        : (thisButtonConstraint == Constraint.internalEntropy) ? ThermoUIObject.internalEntropyButton
                         : ThermoUIObject.slingShotControl;
 	}
     private void OnClick()

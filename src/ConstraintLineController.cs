@@ -96,7 +96,7 @@ public class ConstraintLineController : MonoBehaviour {
                 // paths (constraint 3) always use work; every other constraint follows the
                 // player's current energy choice. Slot 7, for example, is constraint 3 with a
                 // -10000 span and work.
-                Vector3[] points = ThermoMath.GetConstraintPath((Constraint)(i/2), (i%2==0?10000:-10000), (i/2==3?ENERGY_TYPE.ENERGY_WORK:(i/2==1?ENERGY_TYPE.ENERGY_TEMPERATURE:(ENERGY_TYPE)Singleton<GameStatus>.Instance.CurrentEnergy)), playerBall.transform.position, surfaceOrigin);
+                Vector3[] points = ThermoMath.GetConstraintPath((Constraint)(i/2), (i%2==0?10000:-10000), (i/2==3?ENERGY_TYPE.WORK:(i/2==1?ENERGY_TYPE.HEAT:(ENERGY_TYPE)Singleton<GameStatus>.Instance.CurrentEnergy)), playerBall.transform.position, surfaceOrigin);
 
                 // The vertex count is set first so each index written below is within the line's
                 // range.
@@ -166,7 +166,7 @@ public class ConstraintLineController : MonoBehaviour {
 		i++;
         constraintLineht.TryGetValue(i, out selectedLineRem);
         
-        bool isVisible = visibility != ThermoUIObjectVisibility.hidden && visibility != ThermoUIObjectVisibility.inactive;
+        bool isVisible = visibility != ThermoUIObjectVisibility.invisible && visibility != ThermoUIObjectVisibility.inactive;
 
         if(selectedLineAdd != null)
         {
@@ -184,11 +184,11 @@ public class ConstraintLineController : MonoBehaviour {
         {
             if(selectedLineAdd != null)
             {
-                selectedLineAdd.renderer.material = (Singleton<GameStatus>.Instance.CurrentEnergy == GameStatus.EnergyType.Heat)?addHeatMaterial:addWorkMaterial;
+                selectedLineAdd.renderer.material = (Singleton<GameStatus>.Instance.CurrentEnergy == EnergySelection.heat)?addHeatMaterial:addWorkMaterial;
             }
             if(selectedLineRem != null)
             {
-                selectedLineRem.renderer.material = (Singleton<GameStatus>.Instance.CurrentEnergy == GameStatus.EnergyType.Heat)?remHeatMaterial:remWorkMaterial;
+                selectedLineRem.renderer.material = (Singleton<GameStatus>.Instance.CurrentEnergy == EnergySelection.heat)?remHeatMaterial:remWorkMaterial;
             }
         }
         else

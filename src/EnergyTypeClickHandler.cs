@@ -92,7 +92,7 @@ public class EnergyTypeClickHandler : MonoBehaviour
 
 		ThermoUIObjectVisibility colliderStatus = GameStatus.Instance.GetUIVisibility(ThermoUIObject.energyTypeButton);
 		
-		if (colliderStatus == ThermoUIObjectVisibility.hidden || 
+		if (colliderStatus == ThermoUIObjectVisibility.invisible || 
 		    colliderStatus == ThermoUIObjectVisibility.inactive)
 		{
 			return;

@@ -650,7 +650,7 @@ public class GameStatus : Singleton<GameStatus> {
 				if( !throttleIsActive && !slingShotIsActive){
 					//there are no active controls, so inform the observer there is no overlay
 					if(ThermoEvents.UITypeChange!= null){
-						ThermoEvents.UITypeChange(EnergyControllerType.none);	
+						ThermoEvents.UITypeChange((int)EnergyControllerType.none);	
 					}
 					//no point in doing more stuff if neither is active, so filter them off here
 					return;
@@ -660,14 +660,14 @@ public class GameStatus : Singleton<GameStatus> {
 				if(throttleIsActive){
 					//the throttle UI has been made active, so inform the observer
 					if(ThermoEvents.UITypeChange!= null){
-						ThermoEvents.UITypeChange(EnergyControllerType.throttle);	
+						ThermoEvents.UITypeChange((int)EnergyControllerType.throttle);	
 					}
 				}
 			} else if( objectAllowanceToSet == ThermoUIObject.slingShotControl){
 				if(slingShotIsActive){
 					//the sling shot ui has been made active, so inform the observer
 					if(ThermoEvents.UITypeChange!= null){
-						ThermoEvents.UITypeChange(EnergyControllerType.slingshot);
+						ThermoEvents.UITypeChange((int)EnergyControllerType.slingshot);
 					}
 				}
 			}

@@ -104,7 +104,7 @@ public class InfoNodeScript : MonoBehaviour
 			newSize = largerPromptHalfSize;
 		
 		}
-		if(node.arrowOrientation == ArrowOrientation.invisible)
+		if(node.arrowOrientation == ArrowOrientation.none)
 		{
 			arrow.SetActive(false);
 		}

@@ -46,7 +46,7 @@ public class Node{
 		dismissObject = aDismissObject;
 	}
 
-	public void SetNodeOptions(string[] aOptions)
+	public void SetNodeOptions(params string[] aOptions)
 	{
 		options = aOptions;
 		// Giving options makes any selection button the dismiss trigger, replacing any earlier

@@ -12,7 +12,7 @@ public class ThrottleChangeHandler : MonoBehaviour
 	void OnSliderChange()
 	{
 		ThermoUIObjectVisibility throttleVisibility = Singleton<GameStatus>.Instance.GetUIVisibility(ThermoUIObject.throttleControl);
-		if(throttleVisibility == ThermoUIObjectVisibility.visibleWithCaptureNoSelect || throttleVisibility == ThermoUIObjectVisibility.inactive)
+		if(throttleVisibility == ThermoUIObjectVisibility.unselected || throttleVisibility == ThermoUIObjectVisibility.inactive)
 		{
 			return;
 		}

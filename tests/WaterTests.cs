@@ -156,7 +156,9 @@ public class WaterTests : IClassFixture<WaterFixture>
         string dir = Directory.CreateTempSubdirectory().FullName;
         string outDir = Path.Combine(dir, @"C:\Downloads\CoolIt_Thermo\Matlab_Stuff");
         Directory.CreateDirectory(outDir);
-        string dll = typeof(Grid).Assembly.Location;
+        string bin = Path.GetDirectoryName(typeof(WaterTests).Assembly.Location);
+        string config = new DirectoryInfo(bin).Parent.Name;
+        string dll = Path.Combine(bin, "..", "..", "..", "..", "src", "ConsoleApplication1", "bin", config, "net10.0", "ConsoleApplication1.dll");
         ProcessStartInfo psi = new ProcessStartInfo("dotnet", "\"" + dll + "\"")
         {
             WorkingDirectory = dir, RedirectStandardOutput = true, RedirectStandardInput = true

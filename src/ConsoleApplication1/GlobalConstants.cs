@@ -69,6 +69,17 @@ public enum EnergySelection
 	count = 2
 }
 
+/// <summary>
+/// Sent as an int through ThermoEvents.UITypeChange; ThrottleContoller.ChangeThrottleType reads 1 as
+/// the throttle, 3 as no energy control and any other value as the slingshot.
+/// </summary>
+public enum EnergyControllerType
+{
+	none = 3,
+	throttle = 1,
+	slingshot = 2
+}
+
 public enum GameType
 {
 	Golfing = 0,
