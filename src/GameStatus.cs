@@ -793,19 +793,20 @@ public class GameStatus : Singleton<GameStatus> {
 			return;
 		}
 		
-		// Volume forces heat and internalEntropy forces work, so the energy type is switched
-		// before the constraint changes.
+		//first set the visibility of the former only if it is legitimate to do so
+		if (CurrentConstraint != Constraint.unknown) {
+			Singleton<GameStatus>.Instance.SetConstraintVisibility(CurrentConstraint, (Singleton<LevelManager>.Instance).CheckMove(CurrentConstraint) ? ThermoUIObjectVisibility.unselected : ThermoUIObjectVisibility.inactive);
+		}
+		//then change the state
+		currentConstraint = newConstraint;	
+		// Volume forces heat and internalEntropy forces work, so the energy type is switched once
+		// the constraint has changed, and listeners to the energy change see the new constraint.
 		if (newConstraint == Constraint.volume && currentEnergy == EnergySelection.work) {
 			//change energy type to heat
 			EnergyTypeChange(EnergySelection.heat);
 		} else if (newConstraint == Constraint.internalEntropy && currentEnergy == EnergySelection.heat) {
 			EnergyTypeChange(EnergySelection.work);
 		}
-		
-		//first set the visibility of the former only if it is legitimate to do so
-		Singleton<GameStatus>.Instance.SetConstraintVisibility(CurrentConstraint, (Singleton<LevelManager>.Instance).CheckMove(CurrentConstraint) ? ThermoUIObjectVisibility.unselected : ThermoUIObjectVisibility.inactive);
-		//then change the state
-		currentConstraint = newConstraint;	
 		// Unknown is stored as the current constraint but no button is highlighted for it.
 		if (newConstraint != Constraint.unknown) {
 			Singleton<GameStatus>.Instance.SetConstraintVisibility(newConstraint, ThermoUIObjectVisibility.selected);

@@ -52,6 +52,7 @@ public class LevelManager : Singleton<LevelManager>
 	int distanceFromGoalWhileShowing = 5;
 	
 	Queue<Node> nodeQueue = new Queue<Node>();
+	Node shownNode;
 	
 	GameObject thermoSurface;
 	
@@ -77,16 +78,22 @@ public class LevelManager : Singleton<LevelManager>
 		LoadLevel();
 	}
 	
+	void OnDestroy(){
+		ThermoEvents.GoalWasAchieved -= GoalReached;
+		ThermoEvents.SlingShotMoveFinished -= SlingShotMoveComplete;
+		ThermoEvents.RunningHeatChange -= UpdateEnergyStats;
+		ThermoEvents.RunningWorkChange -= UpdateEnergyStats;
+	}
+	
 	public void LoadLevel(){
 		levelState = LevelState.NotStarted;
 		
-		// Running heat and work are zeroed before the level's limits are read, so energy labels
-		// never show totals left over from the previous level.
-		ThermoEvents.GameStatusRunningHeatChange(0);
-		ThermoEvents.GameStatusRunningWorkChange(0);
-		
 		currentLevel = levelsList.level(currentLevelNumber);
 		currentLevel.restriction.reset();
+		// Running heat and work are zeroed once the level's limits are read, so energy labels
+		// never show totals or limits left over from the previous level.
+		ThermoEvents.GameStatusRunningHeatChange(0);
+		ThermoEvents.GameStatusRunningWorkChange(0);
 		Singleton<GameStatus>.Instance.SetLevelHeaderText("Level " + (currentLevelNumber+1));
 		// Throws when the level offers no usable constraint, stopping the load before any goal or
 		// camera setup.
@@ -184,7 +191,7 @@ public class LevelManager : Singleton<LevelManager>
 		{
 			Singleton<GameStatus>.Instance.SetConstraintVisibility((Constraint)i,
 					CheckMove((Constraint)i) ? (i == (int)(Singleton<GameStatus>.Instance.CurrentConstraint) ? 
-						ThermoUIObjectVisibility.selected : ThermoUIObjectVisibility.inactive) : ThermoUIObjectVisibility.invisible);
+						ThermoUIObjectVisibility.selected : ThermoUIObjectVisibility.unselected) : ThermoUIObjectVisibility.invisible);
 		}
 	}
 	
@@ -307,9 +314,10 @@ public class LevelManager : Singleton<LevelManager>
 		case LevelState.ShowingEndNodes:
 			if(!(cameraMoving || showingNode))
 			{
-				// All end prompts dismissed, so the same level number is reloaded.
+				// All end prompts dismissed, so the next level is loaded, the first after the last.
 				if(currentNode == null)
 				{
+					currentLevelNumber = (currentLevelNumber + 1) % levelsList.levelCount();
 					LoadLevel();
 				}
 				else if(currentNode.cameraUsed)
@@ -623,7 +631,7 @@ public class LevelManager : Singleton<LevelManager>
 			Singleton<GameStatus>.Instance.SetConstraintVisibility((Constraint)i,
 				available?(i==(int)(Singleton<GameStatus>.Instance.CurrentConstraint)?
 				ThermoUIObjectVisibility.selected:
-				ThermoUIObjectVisibility.inactive)
+				ThermoUIObjectVisibility.unselected)
 				: ThermoUIObjectVisibility.invisible);
 			noMoreMoves = noMoreMoves || available;
 			// Unusable constraints also get their move counts set to zero, so they stay
@@ -644,7 +652,7 @@ public class LevelManager : Singleton<LevelManager>
 			"You cannot do work on a system with constant volume."));
 		else
 			ShowNode(new Node("Invalid Energy Type",
-			"You cannot change heat on a system with constant internal energy."));
+			"You cannot change heat on a system with constant entropy."));
 		
 	}
 	
@@ -654,6 +662,7 @@ public class LevelManager : Singleton<LevelManager>
 			{nodeQueue.Enqueue(node);}
 		else {
 			showingNode = true;
+			shownNode = node;
 			nodePrefabScript.SetUpWithNodeAndDisplay(node);
 		}
 	}
@@ -664,9 +673,9 @@ public class LevelManager : Singleton<LevelManager>
 		
 		nodePrefabScript.gameObject.SetActive(showingNode);
 		
-		// Scripted level prompts move along their chain first; queued messages are shown only when
-		// no level prompt is running.
-		if (currentNode != null)
+		// Scripted level prompts move along their chain when the dismissed prompt is theirs; queued
+		// messages are shown only when no level prompt is running.
+		if (currentNode != null && shownNode == currentNode)
 			currentNode = currentNode.nextNode;
 		else if(nodeQueue.Count>0)
 			ShowNode(nodeQueue.Dequeue());

@@ -18,6 +18,10 @@ public class LevelsList {
 		return levels [levelNumber];
 	}
 	
+	public int levelCount() {
+		return levels.Count;
+	}
+	
 	// Here we will do all of the level instantiation. Add as many levels as you like
 	// in the order that you would like them to show up.
 	private void InstantiateLevels() {
@@ -62,6 +66,7 @@ public class LevelsList {
 			"Now find the goal that is at the highest temperature.");
 		
 		// link nodes
+		tempLevel.initialNode = introNode;
 		ConnectNodesLinearly(new Node[] {introNode, movesNode, yesNoNode});
 		// Answer "No" returns to movesNode, so the tutorial repeats until the player answers
 		// "Yes".

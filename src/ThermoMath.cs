@@ -157,6 +157,17 @@ public class ThermoMath : MonoBehaviour {
     /// </summary>
     public static Vector3[] GetGridLines(Constraint pathType, double constantValue, Vector3 graphOrigin)
     {
+        // Grid lines are background only: the lines a move follows stay as they were.
+        GenericConstraintLine v = currentConstV, t = currentConstT, p = currentConstP;
+        Vector3[] line = GridLine(pathType, constantValue, graphOrigin);
+        currentConstV = v;
+        currentConstT = t;
+        currentConstP = p;
+        return line;
+    }
+
+    private static Vector3[] GridLine(Constraint pathType, double constantValue, Vector3 graphOrigin)
+    {
         if (pathType == Constraint.volume)
         {
             return GetConstraintPath(pathType, -1.0,

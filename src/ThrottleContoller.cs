@@ -318,6 +318,10 @@ public class ThrottleContoller: MonoBehaviour
 		if(throttleSlider.sliderValue <= 0.015)
 			return;
 		
+		//start from the level's totals, which a level load clears
+		runningHeat = Singleton<GameStatus>.Instance.TotalHeat;
+		runningWork = Singleton<GameStatus>.Instance.TotalWork;
+		
 		//flag - 1 with += if remove, to align with axis pointing out for math help
 		int vectorDirection = (throttleRemoveSlider.sliderValue > throttleAddSlider.sliderValue) ? -1 : 1;		
 		
@@ -339,6 +343,9 @@ public class ThrottleContoller: MonoBehaviour
 			previousEnergy = Singleton<GameStatus>.Instance.TotalHeat;
 		else
 			previousEnergy = Singleton<GameStatus>.Instance.TotalWork;
+		//start from the level's totals, which a level load clears
+		runningHeat = Singleton<GameStatus>.Instance.TotalHeat;
+		runningWork = Singleton<GameStatus>.Instance.TotalWork;
 		
 		//+/- - depends on the images used so switched to an int for local use
 		direction = (int)Mathf.Sign(addEnergy);

@@ -155,10 +155,10 @@ namespace UnityEngine
 		/// fresh start in the same process. Registries stay.</summary>
 		public static void Reset()
 		{
-			foreach (GameObject go in objects.ToArray())
-				if (go.transform.parent == null)
-					DestroyNow(go);
-			objects.Clear();
+			while (objects.Count > 0)
+				foreach (GameObject go in objects.ToArray())
+					if (go.transform.parent == null)
+						DestroyNow(go);
 			behaviours.Clear();
 			waitingAwake.Clear();
 			coroutines.Clear();
@@ -402,6 +402,7 @@ namespace UnityEngine
 			{
 				Errors.Add(e.InnerException);
 				Console.WriteLine("Error: " + e.InnerException.GetType().Name + " in " + mb.GetType().Name + "." + name + ": " + e.InnerException.Message);
+				Console.Error.WriteLine(e.InnerException);
 			}
 		}
 
@@ -439,6 +440,7 @@ namespace UnityEngine
 				{
 					Errors.Add(e);
 					Console.WriteLine("Error: " + e.GetType().Name + " in coroutine of " + co.host.GetType().Name + ": " + e.Message);
+					Console.Error.WriteLine(e);
 					more = false;
 					co.stack.Clear();
 					break;
@@ -454,12 +456,12 @@ namespace UnityEngine
 					co.stack.Push((IEnumerator)y);
 					continue;
 				}
-				co.resumeAt = (float)Time.now;
+				co.resumeAt = Time.now;
 				co.yieldFrame = FrameCount;
 				if (y is Coroutine)
 					co.waitingOn = y;
 				else if (y is WaitForSeconds)
-					co.resumeAt = (float)(Time.now + ((WaitForSeconds)y).seconds);
+					co.resumeAt = Time.now + ((WaitForSeconds)y).seconds;
 				return;
 			}
 			co.done = true;

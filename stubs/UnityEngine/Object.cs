@@ -37,7 +37,7 @@ namespace UnityEngine
 		public static void Destroy(Object obj, float t)
 		{
 			if (obj != null)
-				EngineHost.ScheduleDestroy(obj, Time.time + t);
+				EngineHost.ScheduleDestroy(obj, Time.now + t);
 		}
 
 		public static void DestroyImmediate(Object obj)
@@ -171,7 +171,7 @@ namespace UnityEngine
 		internal Stack<IEnumerator> stack = new Stack<IEnumerator>();
 		internal MonoBehaviour host;
 		internal object waitingOn;
-		internal float resumeAt;
+		internal double resumeAt;
 		internal int yieldFrame;
 		internal bool done;
 		internal string methodName;
@@ -273,8 +273,29 @@ namespace UnityEngine
 				return c;
 			MonoBehaviour mb = c as MonoBehaviour;
 			if (mb != null)
+			{
+				SerializedDefaults(mb);
 				EngineHost.Added(mb);
+			}
 			return c;
+		}
+
+		/// <summary>As the engine's serializer does, a script's serialized strings, arrays and
+		/// lists start empty, never null.</summary>
+		static void SerializedDefaults(MonoBehaviour mb)
+		{
+			for (Type t = mb.GetType(); t != typeof(MonoBehaviour); t = t.BaseType)
+				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				{
+					if ((!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) || f.GetValue(mb) != null)
+						continue;
+					if (f.FieldType == typeof(string))
+						f.SetValue(mb, string.Empty);
+					else if (f.FieldType.IsArray)
+						f.SetValue(mb, Array.CreateInstance(f.FieldType.GetElementType(), 0));
+					else if (f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>))
+						f.SetValue(mb, Activator.CreateInstance(f.FieldType));
+				}
 		}
 
 		public T GetComponent<T>() where T : Component { return (T)GetComponent(typeof(T)); }

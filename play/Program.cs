@@ -1,0 +1,184 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Text;
+using UnityEngine;
+
+namespace Play
+{
+	/// <summary>
+	/// The start: does the engine host's part. It loads the scene named on the command line and
+	/// reads commands, one a line, from standard input until their end or until the game quits.
+	/// </summary>
+	public static class Program
+	{
+		public static int Main(string[] args)
+		{
+			Scenes.Register();
+			EngineHost.LoadLevel(args.Length > 0 ? args[0] : "GameScreen");
+			string line;
+			while (!EngineHost.QuitRequested && (line = Console.In.ReadLine()) != null)
+			{
+				string output = Player.Run(line);
+				if (output.Length > 0)
+					Console.Write(output);
+			}
+			return 0;
+		}
+	}
+
+	/// <summary>
+	/// The commands. Each input is delivered as the engine's input modules deliver it and is
+	/// followed by one frame.
+	/// </summary>
+	public static class Player
+	{
+		public static string Run(string line)
+		{
+			string[] words = line.Trim().Split(new[] { ' ' }, 2, StringSplitOptions.RemoveEmptyEntries);
+			if (words.Length == 0 || words[0].StartsWith("#"))
+				return string.Empty;
+			string rest = words.Length > 1 ? words[1].Trim() : string.Empty;
+			switch (words[0])
+			{
+				case "frames": Frames(int.Parse(rest)); return string.Empty;
+				case "click": return Click(rest);
+				case "press": return Press(rest, true);
+				case "release": return Press(rest, false);
+				case "mouse":
+					string[] xy = rest.Split(' ');
+					Mouse(Number(xy[0]), Number(xy[1]));
+					return string.Empty;
+				case "slide":
+					int s = rest.LastIndexOf(' ');
+					return Slide(rest.Substring(0, s), Number(rest.Substring(s + 1)));
+				case "check":
+					int c = rest.LastIndexOf(' ');
+					return Check(rest.Substring(0, c), rest.Substring(c + 1) == "on");
+				case "show": return Show();
+				default: return "unknown command: " + words[0] + "\n";
+			}
+		}
+
+		static float Number(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
+
+		public static void Frames(int n)
+		{
+			for (int i = 0; i < n && !EngineHost.QuitRequested; i++)
+				EngineHost.Frame();
+		}
+
+		/// <summary>The active object of that name whose UI takes input, or why not.</summary>
+		static GameObject Target(string name, out string refusal)
+		{
+			refusal = null;
+			GameObject go = GameObject.Find(name);
+			if (go == null)
+			{
+				refusal = "no active object named " + name + "\n";
+				return null;
+			}
+			UICamera ui = UiCameraOf(go);
+			if (ui != null && (!ui.enabled || (ui.camera != null && !ui.camera.enabled)))
+				refusal = name + " takes no input: its UI camera is off\n";
+			return go;
+		}
+
+		/// <summary>The UICamera of the nearest enclosing object that holds one.</summary>
+		static UICamera UiCameraOf(GameObject go)
+		{
+			for (Transform t = go.transform; t != null; t = t.parent)
+			{
+				UICamera[] found = t.gameObject.GetComponentsInChildren<UICamera>(true);
+				if (found.Length > 0)
+					return found[0];
+			}
+			return null;
+		}
+
+		static string ButtonRefusal(GameObject go)
+		{
+			UIButton button = go.GetComponent<UIButton>();
+			if (button != null && (!button.isEnabled || !button.enabled))
+				return go.name + " is disabled\n";
+			return null;
+		}
+
+		public static string Click(string name)
+		{
+			string refusal;
+			GameObject go = Target(name, out refusal);
+			refusal = refusal ?? (go == null ? null : ButtonRefusal(go));
+			if (refusal != null)
+				return refusal;
+			go.SendMessage("OnClick");
+			EngineHost.Frame();
+			return string.Empty;
+		}
+
+		public static string Press(string name, bool down)
+		{
+			string refusal;
+			GameObject go = Target(name, out refusal);
+			refusal = refusal ?? (go == null ? null : ButtonRefusal(go));
+			EngineHost.MouseButton(down);
+			if (refusal == null)
+				go.SendMessage("OnPress", down);
+			EngineHost.Frame();
+			return refusal ?? string.Empty;
+		}
+
+		public static void Mouse(float x, float y)
+		{
+			EngineHost.SetMousePosition(x, y);
+			EngineHost.Frame();
+		}
+
+		public static string Slide(string name, float value)
+		{
+			string refusal;
+			GameObject go = Target(name, out refusal);
+			if (refusal != null)
+				return refusal;
+			go.GetComponent<UISlider>().sliderValue = value;
+			EngineHost.Frame();
+			return string.Empty;
+		}
+
+		public static string Check(string name, bool on)
+		{
+			string refusal;
+			GameObject go = Target(name, out refusal);
+			if (refusal != null)
+				return refusal;
+			go.GetComponent<UICheckbox>().isChecked = on;
+			EngineHost.Frame();
+			return string.Empty;
+		}
+
+		/// <summary>What the screen shows: the active labels by object name, the HUD texts and
+		/// the OnGUI controls.</summary>
+		public static string Show()
+		{
+			StringBuilder sb = new StringBuilder();
+			foreach (GameObject go in EngineHost.SceneObjects())
+			{
+				if (!go.activeInHierarchy)
+					continue;
+				string name = go.name == "Label" && go.transform.parent != null ? go.transform.parent.gameObject.name + "/Label" : go.name;
+				UILabel label = go.GetComponent<UILabel>();
+				if (label != null && label.enabled && label.text.Length > 0)
+					sb.Append(name).Append(": ").Append(OneLine(label.text)).Append('\n');
+				HUDText hud = go.GetComponent<HUDText>();
+				if (hud != null)
+					foreach (KeyValuePair<string, float> e in hud.entries)
+						sb.Append("hud ").Append(name).Append(": ").Append(OneLine(e.Key)).Append('\n');
+			}
+			if (EngineHost.GuiControls.Count > 0)
+				sb.Append("gui: ").Append(string.Join(" ", EngineHost.GuiControls)).Append('\n');
+			return sb.ToString();
+		}
+
+		static string OneLine(string text) { return text.Replace("\n", " | "); }
+	}
+}
