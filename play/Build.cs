@@ -75,12 +75,48 @@ namespace Play
 
 		/// <summary>A UI root in pixels: a child camera (orthographic, one world unit per half
 		/// screen height) and a UICamera, at the root's scale of one unit a pixel.</summary>
-		public static GameObject UiRoot(string name, string cameraName)
+		public static GameObject UiRoot(string path, string cameraName, bool takesInput = true)
 		{
-			GameObject root = O(name).Scale(2f / EngineHost.ScreenHeight, 2f / EngineHost.ScreenHeight, 2f / EngineHost.ScreenHeight);
-			O(name + "/" + cameraName, typeof(Camera), typeof(UICamera)).At(0f, 0f, -500f)
+			GameObject root = O(path).Scale(2f / EngineHost.ScreenHeight, 2f / EngineHost.ScreenHeight, 2f / EngineHost.ScreenHeight);
+			GameObject camera = O(root.name + "/" + cameraName, typeof(Camera)).At(0f, 0f, -500f)
 				.Set<Camera>(c => c.orthographic = true);
+			if (takesInput)
+				camera.AddComponent<UICamera>();
 			return root;
+		}
+
+		/// <summary>A button: collider, UIButton and the scripts given, with a child Label.</summary>
+		public static GameObject Button(string path, string label, params Type[] scripts)
+		{
+			GameObject go = O(path, typeof(Collider), typeof(UIButton));
+			foreach (Type t in scripts)
+				go.AddComponent(t);
+			O(go.name + "/Label", typeof(UILabel)).Label(label);
+			return go;
+		}
+
+		/// <summary>Named clips of the given lengths on the object's Animation.</summary>
+		public static GameObject Clips(this GameObject go, params string[] names)
+		{
+			Animation animation = go.GetComponent<Animation>() ?? go.AddComponent<Animation>();
+			foreach (string name in names)
+				animation.AddClip(new AnimationClip { length = 1f }, name);
+			return go;
+		}
+
+		/// <summary>Turns off the T on the object named, and hands back go.</summary>
+		/// <summary>A clip that slides the object from one local position to another.</summary>
+		public static GameObject Slide(this GameObject go, string name, float length, Vector3 from, Vector3 to)
+		{
+			Animation animation = go.GetComponent<Animation>() ?? go.AddComponent<Animation>();
+			animation.AddClip(new AnimationClip { length = length, localPositions = new[] { from, to } }, name);
+			return go;
+		}
+
+		public static GameObject Disable<T>(this GameObject go, string name) where T : Behaviour
+		{
+			made[name].GetComponent<T>().enabled = false;
+			return go;
 		}
 	}
 }

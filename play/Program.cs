@@ -15,7 +15,7 @@ namespace Play
 		public static int Main(string[] args)
 		{
 			Scenes.Register();
-			EngineHost.LoadLevel(args.Length > 0 ? args[0] : "GameScreen");
+			EngineHost.LoadLevel(args.Length > 0 ? args[0] : "MainMenu");
 			string line;
 			while (!EngineHost.QuitRequested && (line = Console.In.ReadLine()) != null)
 			{
@@ -56,6 +56,21 @@ namespace Play
 					int c = rest.LastIndexOf(' ');
 					return Check(rest.Substring(0, c), rest.Substring(c + 1) == "on");
 				case "show": return Show();
+				case "type":
+					EngineHost.TypeGuiText(rest);
+					EngineHost.Frame();
+					return string.Empty;
+				case "gui": return EngineHost.PressGuiButton(rest) ? string.Empty : "no OnGUI button " + rest + "\n";
+				case "touch": Touch(); return string.Empty;
+				case "swipe":
+					string[] d = rest.Split(' ');
+					Swipe(Number(d[0]), Number(d[1]));
+					return string.Empty;
+				case "pinch": Pinch(Number(rest)); return string.Empty;
+				case "wheel":
+					EngineHost.SetAxis("Mouse ScrollWheel", Number(rest));
+					EngineHost.Frame();
+					return string.Empty;
 				default: return "unknown command: " + words[0] + "\n";
 			}
 		}
@@ -81,6 +96,8 @@ namespace Play
 			UICamera ui = UiCameraOf(go);
 			if (ui != null && (!ui.enabled || (ui.camera != null && !ui.camera.enabled)))
 				refusal = name + " takes no input: its UI camera is off\n";
+			else if (!Seen(go))
+				refusal = name + " is not on the screen\n";
 			return go;
 		}
 
@@ -156,6 +173,40 @@ namespace Play
 			return string.Empty;
 		}
 
+		/// <summary>A finger lifted from the screen.</summary>
+		public static void Touch()
+		{
+			EasyTouch.SetTouchCount(0);
+			EasyTouch.RaiseTouchUp(new Gesture());
+			EngineHost.Frame();
+		}
+
+		/// <summary>A drag across the screen by (dx, dy), the mouse axes for its frame, ending
+		/// with the finger lifted.</summary>
+		public static void Swipe(float dx, float dy)
+		{
+			EasyTouch.SetTouchCount(1);
+			EngineHost.SetAxis("Mouse X", dx);
+			EngineHost.SetAxis("Mouse Y", dy);
+			EasyTouch.RaiseSwipe(new Gesture { deltaPosition = new Vector2(dx, dy) });
+			EngineHost.Frame();
+			Touch();
+		}
+
+		/// <summary>Two fingers moving apart by d (zoom in) or together by -d (zoom out), then
+		/// lifted.</summary>
+		public static void Pinch(float d)
+		{
+			EasyTouch.SetTouchCount(2);
+			Gesture g = new Gesture { deltaPinch = System.Math.Abs(d) };
+			if (d > 0)
+				EasyTouch.RaisePinchOut(g);
+			else
+				EasyTouch.RaisePinchIn(g);
+			EngineHost.Frame();
+			Touch();
+		}
+
 		/// <summary>What the screen shows: the active labels by object name, the HUD texts and
 		/// the OnGUI controls.</summary>
 		public static string Show()
@@ -163,7 +214,7 @@ namespace Play
 			StringBuilder sb = new StringBuilder();
 			foreach (GameObject go in EngineHost.SceneObjects())
 			{
-				if (!go.activeInHierarchy)
+				if (!go.activeInHierarchy || !Seen(go))
 					continue;
 				string name = go.name == "Label" && go.transform.parent != null ? go.transform.parent.gameObject.name + "/Label" : go.name;
 				UILabel label = go.GetComponent<UILabel>();
@@ -177,6 +228,22 @@ namespace Play
 			if (EngineHost.GuiControls.Count > 0)
 				sb.Append("gui: ").Append(string.Join(" ", EngineHost.GuiControls)).Append('\n');
 			return sb.ToString();
+		}
+
+		/// <summary>Whether the object shows: the camera of its UI (the nearest one in its
+		/// hierarchy), if it has one, is on and has the object in view.</summary>
+		static bool Seen(GameObject go)
+		{
+			for (Transform t = go.transform; t != null; t = t.parent)
+			{
+				Camera[] found = t.gameObject.GetComponentsInChildren<Camera>(true);
+				if (found.Length > 0)
+				{
+					Vector3 v = found[0].WorldToViewportPoint(go.transform.position);
+					return found[0].enabled && found[0].gameObject.activeInHierarchy && v.x >= 0f && v.x <= 1f && v.y >= 0f && v.y <= 1f;
+				}
+			}
+			return true;
 		}
 
 		static string OneLine(string text) { return text.Replace("\n", " | "); }

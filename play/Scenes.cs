@@ -6,11 +6,13 @@ namespace Play
 	/// <summary>
 	/// The scenes of the build, in build order, and the resources behind Resources.Load.
 	/// </summary>
-	public static class Scenes
+	public static partial class Scenes
 	{
 		public static void Register()
 		{
+			EngineHost.RegisterScene("MainMenu", MainMenu);
 			EngineHost.RegisterScene("GameScreen", GameScreen);
+			EngineHost.RegisterScene("ThermoWorld", ThermoWorld);
 			EngineHost.RegisterResource("Prefabs/EndPoint", EndPointPrefab);
 		}
 
@@ -36,7 +38,7 @@ namespace Play
 			O("SceneController", typeof(SceneController));
 			O("GameStatus", typeof(GameStatus));
 			O("Main Camera", typeof(Camera), typeof(AudioSource)).Tag("MainCamera").At(-25f, 3f, -15f);
-			O("mainBackgroundMusic", typeof(AudioSource));
+			InGameMenu(false);
 			O("ThermoSurface", typeof(MeshFilter), typeof(MeshRenderer), typeof(MeshCollider), typeof(ThermoSurface))
 				.At(-30f, 0f, -5f).GetComponent<ThermoSurface>().BuildSurface();
 			O("PlayerBall", typeof(MeshRenderer), typeof(SphereCollider)).Scale(0.1f, 0.1f, 0.1f);

@@ -28,8 +28,8 @@ public class Button_LevelSelect : MonoBehaviour {
 				Camera.main.GetComponent<AudioSource>().volume = 0;
 				// Cleared first so later frames do not request the load again.
 				startWasClicked = false;
-				// Always 0, whichever button was clicked.
-				Singleton<LevelManager>.Instance.currentLevelNumber = 0;
+				// Button i of the level select is level i+1.
+				LevelSelectionManager.levelToLoad = (Tutorial_Manager.TUTORIAL_STATE)(System.Array.IndexOf(GameObject.Find("ADA").GetComponent<LevelSelectionManager>().allLevelButons, this) + 1);
 				Application.LoadLevel("ThermoWorld");
 			}
 		}

@@ -50,7 +50,7 @@ public class Button_Login : MonoBehaviour {
 		
 		// Restore menu input only when no other UI camera has it, for example after the login
 		// overlay closes.
-		if (mainUICamera.enabled == false && loadLevelUICamera.enabled == false)
+		if (mainUICamera.enabled == false && loadLevelUICamera.enabled == false && !showLogin)
 		{
 			mainUICamera.enabled = true;
 		}

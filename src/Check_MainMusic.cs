@@ -8,8 +8,9 @@ public class Check_MainMusic : MonoBehaviour {
 	}
 	
 	void OnActivate() {
-		// Checked unmutes the menu music. Both assignments take the same value.
-		MenuSettings.playMusic = Camera.main.GetComponent<AudioSource>().mute = !GetComponent<UICheckbox>().isChecked;
+		// Checked unmutes the menu music, and playMusic keeps the choice for the game scenes.
+		Camera.main.GetComponent<AudioSource>().mute = !GetComponent<UICheckbox>().isChecked;
+		MenuSettings.playMusic = GetComponent<UICheckbox>().isChecked;
 	}
 	
 	void Update () {

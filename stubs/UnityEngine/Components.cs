@@ -169,6 +169,13 @@ namespace UnityEngine
 		public float radius = 0.5f;
 	}
 
+	/// <summary>An upright capsule (along the object's y axis), as the goals' light columns use.</summary>
+	public class CapsuleCollider : Collider
+	{
+		public float radius = 0.5f;
+		public float height = 2f;
+	}
+
 	public class MeshCollider : Collider
 	{
 		public Mesh sharedMesh;
@@ -180,9 +187,12 @@ namespace UnityEngine
 		public bool mute;
 	}
 
+	/// <summary>A clip's length, and, for a clip that slides its object, the local position at
+	/// its start and at its end.</summary>
 	public class AnimationClip : Object
 	{
 		public float length = 1f;
+		public Vector3[] localPositions;
 	}
 
 	public class AnimationState
@@ -192,6 +202,7 @@ namespace UnityEngine
 		public float length;
 		public string name;
 		internal bool playing;
+		internal Vector3[] localPositions;
 	}
 
 	/// <summary>Named clips that run in game time from their time, forwards or backwards by
@@ -212,7 +223,7 @@ namespace UnityEngine
 
 		public void AddClip(AnimationClip clip, string newName)
 		{
-			states[newName] = new AnimationState { name = newName, length = clip.length };
+			states[newName] = new AnimationState { name = newName, length = clip.length, localPositions = clip.localPositions };
 		}
 
 		public bool isPlaying
@@ -287,6 +298,8 @@ namespace UnityEngine
 					s.time = 0f;
 					s.playing = false;
 				}
+				if (s.localPositions != null)
+					transform.localPosition = Vector3.Lerp(s.localPositions[0], s.localPositions[1], s.length > 0f ? s.time / s.length : 1f);
 			}
 			if (!isPlaying && queued.Count > 0)
 				Play(queued.Dequeue());
@@ -297,7 +310,7 @@ namespace UnityEngine
 			Animation a = (Animation)copy;
 			a.enabled = enabled;
 			foreach (KeyValuePair<string, AnimationState> p in states)
-				a.states[p.Key] = new AnimationState { name = p.Key, length = p.Value.length, speed = p.Value.speed, time = p.Value.time };
+				a.states[p.Key] = new AnimationState { name = p.Key, length = p.Value.length, speed = p.Value.speed, time = p.Value.time, localPositions = p.Value.localPositions };
 		}
 	}
 }

@@ -135,12 +135,7 @@ namespace UnityEngine
 			foreach (MonoBehaviour mb in behaviours.ToArray())
 				if (Runs(mb))
 					Call(mb, "OnGUI");
-			foreach (KeyValuePair<Object, double> d in toDestroy.ToArray())
-				if (d.Value <= Time.now + 1e-6)
-				{
-					toDestroy.Remove(d);
-					DestroyNow(d.Key);
-				}
+			DestroyDue();
 			Input.buttonDownThisFrame = Input.buttonUpThisFrame = false;
 			Input.axes.Clear();
 			if (requestedLevel != null)
@@ -202,9 +197,10 @@ namespace UnityEngine
 			try { build(); }
 			finally { Deferring--; }
 			foreach (MonoBehaviour mb in waitingAwake.ToArray())
-				if (mb.gameObject.activeInHierarchy)
+				if (mb.gameObject.activeInHierarchy && !mb.gameObject.isAsset)
 					Awake(mb);
 			Loading = false;
+			DestroyDue();
 			foreach (MonoBehaviour mb in behaviours.ToArray())
 				if (Runs(mb))
 					Call(mb, "OnLevelWasLoaded", LoadedLevel);
@@ -302,6 +298,16 @@ namespace UnityEngine
 				{
 					mb.started = true;
 					Call(mb, "Start");
+				}
+		}
+
+		static void DestroyDue()
+		{
+			foreach (KeyValuePair<Object, double> d in toDestroy.ToArray())
+				if (d.Value <= Time.now + 1e-6)
+				{
+					toDestroy.Remove(d);
+					DestroyNow(d.Key);
 				}
 		}
 
@@ -490,23 +496,22 @@ namespace UnityEngine
 
 		// ---- triggers ----
 
-		/// <summary>Sphere colliders that overlap, one of them a trigger, get OnTriggerEnter
-		/// when they start to and OnTriggerExit when they stop.</summary>
+		/// <summary>Sphere and capsule colliders that overlap, one of them a trigger, get
+		/// OnTriggerEnter when they start to and OnTriggerExit when they stop.</summary>
 		static void Physics()
 		{
-			List<SphereCollider> live = new List<SphereCollider>();
+			List<Collider> live = new List<Collider>();
 			foreach (GameObject go in objects)
 				if (!go.destroyed && go.activeInHierarchy)
 					foreach (Component c in go.components)
-						if (c is SphereCollider && !c.destroyed && ((SphereCollider)c).enabled)
-							live.Add((SphereCollider)c);
+						if ((c is SphereCollider || c is CapsuleCollider) && !c.destroyed && ((Collider)c).enabled)
+							live.Add((Collider)c);
 			HashSet<KeyValuePair<Collider, Collider>> now = new HashSet<KeyValuePair<Collider, Collider>>();
 			for (int i = 0; i < live.Count; i++)
 				for (int j = i + 1; j < live.Count; j++)
 				{
-					SphereCollider a = live[i], b = live[j];
-					if ((a.isTrigger || b.isTrigger) && a.gameObject != b.gameObject
-						&& Vector3.Distance(a.transform.position, b.transform.position) < Radius(a) + Radius(b))
+					Collider a = live[i], b = live[j];
+					if ((a.isTrigger || b.isTrigger) && a.gameObject != b.gameObject && Overlap(a, b))
 						now.Add(new KeyValuePair<Collider, Collider>(a, b));
 				}
 			foreach (KeyValuePair<Collider, Collider> p in now)
@@ -519,7 +524,7 @@ namespace UnityEngine
 				if (!now.Contains(p))
 				{
 					touching.Remove(p);
-					if (live.Contains((SphereCollider)p.Key) && live.Contains((SphereCollider)p.Value))
+					if (live.Contains(p.Key) && live.Contains(p.Value))
 					{
 						p.Key.gameObject.SendMessage("OnTriggerExit", p.Value);
 						p.Value.gameObject.SendMessage("OnTriggerExit", p.Key);
@@ -527,10 +532,35 @@ namespace UnityEngine
 				}
 		}
 
-		static float Radius(SphereCollider c)
+		/// <summary>Each collider as a segment (a point for a sphere) and a radius, in world space.</summary>
+		static float Shape(Collider c, out Vector3 from, out Vector3 to)
 		{
 			Vector3 s = c.transform.lossyScale;
-			return c.radius * Math.Max(Math.Abs(s.x), Math.Max(Math.Abs(s.y), Math.Abs(s.z)));
+			from = to = c.transform.position;
+			CapsuleCollider capsule = c as CapsuleCollider;
+			if (capsule == null)
+				return ((SphereCollider)c).radius * Math.Max(Math.Abs(s.x), Math.Max(Math.Abs(s.y), Math.Abs(s.z)));
+			float radius = capsule.radius * Math.Max(Math.Abs(s.x), Math.Abs(s.z));
+			float half = Math.Max(0f, capsule.height * Math.Abs(s.y) / 2f - radius);
+			from -= c.transform.up * half;
+			to += c.transform.up * half;
+			return radius;
+		}
+
+		static bool Overlap(Collider a, Collider b)
+		{
+			Vector3 a0, a1, b0, b1;
+			float reach = Shape(a, out a0, out a1) + Shape(b, out b0, out b1);
+			if (a0 == a1)
+				return Vector3.Distance(a0, Closest(b0, b1, a0)) < reach;
+			return Vector3.Distance(b0, Closest(a0, a1, b0)) < reach && Vector3.Distance(b1, Closest(a0, a1, b1)) < reach;
+		}
+
+		static Vector3 Closest(Vector3 from, Vector3 to, Vector3 p)
+		{
+			Vector3 d = to - from;
+			float t = d.sqrMagnitude == 0f ? 0f : Mathf.Clamp01(Vector3.Dot(p - from, d) / d.sqrMagnitude);
+			return from + d * t;
 		}
 	}
 }

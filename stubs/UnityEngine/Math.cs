@@ -249,6 +249,7 @@ namespace UnityEngine
 		public const float Deg2Rad = PI / 180f;
 
 		public static float Abs(float f) { return Math.Abs(f); }
+		public static int Abs(int value) { return Math.Abs(value); }
 		public static float Atan2(float y, float x) { return (float)Math.Atan2(y, x); }
 		public static float Clamp(float value, float min, float max) { return value < min ? min : value > max ? max : value; }
 		public static float Clamp01(float value) { return Clamp(value, 0f, 1f); }
