@@ -83,22 +83,34 @@ namespace Play
 				EngineHost.Frame();
 		}
 
-		/// <summary>The active object of that name whose UI takes input, or why not.</summary>
+		/// <summary>The active object of that name whose UI takes input (the first of them), or
+		/// why there is none.</summary>
 		static GameObject Target(string name, out string refusal)
 		{
-			refusal = null;
-			GameObject go = GameObject.Find(name);
-			if (go == null)
+			refusal = "no active object named " + name + "\n";
+			GameObject first = null;
+			foreach (GameObject go in EngineHost.SceneObjects())
 			{
-				refusal = "no active object named " + name + "\n";
-				return null;
+				if (go.name != name || !go.activeInHierarchy)
+					continue;
+				UICamera ui = UiCameraOf(go);
+				string why = null;
+				if (ui != null && (!ui.enabled || (ui.camera != null && !ui.camera.enabled)))
+					why = name + " takes no input: its UI camera is off\n";
+				else if (!Seen(go))
+					why = name + " is not on the screen\n";
+				if (why == null)
+				{
+					refusal = null;
+					return go;
+				}
+				if (first == null)
+				{
+					first = go;
+					refusal = why;
+				}
 			}
-			UICamera ui = UiCameraOf(go);
-			if (ui != null && (!ui.enabled || (ui.camera != null && !ui.camera.enabled)))
-				refusal = name + " takes no input: its UI camera is off\n";
-			else if (!Seen(go))
-				refusal = name + " is not on the screen\n";
-			return go;
+			return first;
 		}
 
 		/// <summary>The UICamera of the nearest enclosing object that holds one.</summary>

@@ -30,6 +30,8 @@ public class Button_PlayGame : MonoBehaviour {
 			{
 				//once everything is done... cut music and load
 				Camera.main.GetComponent<AudioSource>().volume = 0;
+				// Cleared first so later frames do not request the load again.
+				startWasClicked = false;
 				Application.LoadLevel("GameScreen");
 			}
 		}

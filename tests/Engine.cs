@@ -28,6 +28,28 @@ public abstract class SceneTest : IDisposable
         EngineHost.Reset();
         EngineHost.PlayerPrefsFile = prefsFile;
         DataCollection.LogFile = adaLog;
+        FreshStatics();
+    }
+
+    /// <summary>The scripts' static state as a new run of the program has it.</summary>
+    protected static void FreshStatics()
+    {
+        Button_Login.isLoggedIn = Button_Login.showLogin = false;
+        GameInfo.PLAYERNAME = string.Empty;
+        MenuSettings.playMusic = MenuSettings.playSfx = true;
+        LevelSelectionManager.levelToLoad = Tutorial_Manager.TUTORIAL_STATE.NOT_IN_TUTORIAL;
+        EasyTouch_FreeCam.inMenu = EasyTouch_FreeCam.firstRun = true;
+        EasyTouch_FreeCam.inTutorialMode = EasyTouch_FreeCam.inTutorialMenu = EasyTouch_FreeCam.buttonPress = false;
+        EasyTouch_FreeCam.distance = 1f;
+        EasyTouch_FreeCam.x = EasyTouch_FreeCam.y = 0f;
+        Button_ConstraintClick.initialConstraintSelected = false;
+        Button_WorkClubSelect.isDisabled = Button_HeatClubSelect.isDisabled = false;
+    }
+
+    /// <summary>Logs in from the main menu as play/ would.</summary>
+    protected static void LogIn(string name)
+    {
+        Run("click LoginButton", "type " + name, "gui Log in", "frames 2");
     }
 
     public void Dispose()
