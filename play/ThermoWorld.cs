@@ -18,7 +18,8 @@ namespace Play
 				.At(-11.5f, 0f, -16f).GetComponent<ThermoSurface>().BuildSurface();
 			G("Main Camera").transform.LookAt(G("GraphBaseOne").transform);
 			O("PlayerBall", typeof(MeshRenderer), typeof(SphereCollider), typeof(TrailRenderer), typeof(BallBehaviour))
-				.Scale(0.1f, 0.1f, 0.1f).Set<SphereCollider>(c => c.isTrigger = true);
+				.Scale(0.1f, 0.1f, 0.1f).Set<SphereCollider>(c => c.isTrigger = true)
+				.transform.position = ThermoMath.ThermoPointToRealPoint(new Vector2(1f, 0.02f), G("GraphBaseOne").transform.position);
 			O("EndPoint", typeof(CapsuleCollider), typeof(EndPointRegionModifier)).Off()
 				.Set<CapsuleCollider>(c => { c.isTrigger = true; c.radius = 0.5f; c.height = 100f; });
 			O("EndPoint/LightCylinder", typeof(MeshRenderer));

@@ -2467,7 +2467,7 @@ public class Tutorial_Manager : MonoBehaviour {
 					FreePlayTutorial();
 					ballStartPosition = gameBall.transform.position;
 					
-					if(currentState == TUTORIAL_STATE.ALLCONSTRAINT) {
+					if(currentState == TUTORIAL_STATE.WORK_INTRO) {
 						yield break;
 					}
 					
@@ -2614,9 +2614,9 @@ public class Tutorial_Manager : MonoBehaviour {
 					StartCoroutine(SuperHeatedTutorialCoroutine());
 					ballStartPosition = gameBall.transform.position;
 					
-					// Compares against NOT_IN_TUTORIAL, which level 6 never sets, so this exit
-					// never happens here.
-					if(currentState == TUTORIAL_STATE.NOT_IN_TUTORIAL) {
+					// The third goal has already moved the state to level 7. Stop here so the ball
+					// reset below does not run.
+					if(currentState == TUTORIAL_STATE.SUPER_CRITICAL) {
 						yield break;
 					}
 					

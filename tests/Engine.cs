@@ -46,6 +46,13 @@ public abstract class SceneTest : IDisposable
         Button_WorkClubSelect.isDisabled = Button_HeatClubSelect.isDisabled = false;
     }
 
+    /// <summary>A fresh start within a test, as a new run of the program.</summary>
+    protected static void Restart()
+    {
+        EngineHost.Reset();
+        FreshStatics();
+    }
+
     /// <summary>Logs in from the main menu as play/ would.</summary>
     protected static void LogIn(string name)
     {

@@ -170,6 +170,7 @@ namespace UnityEngine
 			Input.buttonHeld = Input.buttonDownThisFrame = Input.buttonUpThisFrame = false;
 			GUI.drawn.Clear();
 			GUI.pendingButton = GUI.pendingText = null;
+			PlayerPrefs.Reload();
 		}
 
 		internal static void RequestLoad(string name)

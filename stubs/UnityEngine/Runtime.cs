@@ -79,6 +79,9 @@ namespace UnityEngine
 			}
 		}
 
+		/// <summary>Reads the file again on the next use, as a new run of the program would.</summary>
+		internal static void Reload() { values = null; }
+
 		public static bool HasKey(string key) { return Values.ContainsKey(key); }
 
 		public static int GetInt(string key) { return GetInt(key, 0); }
