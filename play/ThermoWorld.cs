@@ -21,7 +21,7 @@ namespace Play
 				.Scale(0.1f, 0.1f, 0.1f).Set<SphereCollider>(c => c.isTrigger = true)
 				.transform.position = ThermoMath.ThermoPointToRealPoint(new Vector2(1f, 0.02f), G("GraphBaseOne").transform.position);
 			O("EndPoint", typeof(CapsuleCollider), typeof(EndPointRegionModifier)).Off()
-				.Set<CapsuleCollider>(c => { c.isTrigger = true; c.radius = 0.5f; c.height = 100f; });
+				.Set<CapsuleCollider>(c => { c.isTrigger = true; c.radius = 0.6f; c.height = 100f; });
 			O("EndPoint/LightCylinder", typeof(MeshRenderer));
 			G("EndPoint").Set<EndPointRegionModifier>(e =>
 			{
@@ -86,11 +86,12 @@ namespace Play
 			foreach (string b in buttons)
 				G(b).Set<Button_ConstraintClick>(c => c.buttonLabels = positionLabels);
 
-			UiRoot("MoveCounterUI", "MoveCounterCamera", false);
+			// The stats beside the position: moves left for the goal, score and level
 			foreach (string label in new[] { "BonusStaticLabel", "BonusLabel", "ScoreLabel", "CurrentLevelLabel" })
-				O("MoveCounterUI/" + label, typeof(UILabel));
-			O("MoveCounterUI/ScoreBacking", typeof(UISlicedSprite));
-			O("MoveCounterUI/ScoreBackground", typeof(UISlicedSprite));
+				O("StatsUI/" + label, typeof(UILabel)).At(300f, 300f, 0f);
+			O("StatsUI/ScoreBacking", typeof(UISlicedSprite));
+			O("StatsUI/ScoreBackground", typeof(UISlicedSprite));
+			UiRoot("MoveCounterUI", "MoveCounterCamera", false);
 
 			UiRoot("FeedbackUI", "FeedbackCamera");
 			O("FeedbackUI/FeedBackPanel", typeof(Collider), typeof(Button_TutorialPanelClick))

@@ -10,5 +10,7 @@ public class Button_RedoLevel : MonoBehaviour
 	{
 		// Tell EasyTouch that you have pressed a button.
 		EasyTouch_FreeCam.buttonPress = true;
+		// The Button_BeginLevel beside this one redoes the level.
+		GetComponent<Button_BeginLevel>().beginState = 1;
 	}
 }

@@ -171,6 +171,8 @@ namespace UnityEngine
 			GUI.drawn.Clear();
 			GUI.pendingButton = GUI.pendingText = null;
 			PlayerPrefs.Reload();
+			Time.now = 0;
+			FrameCount = 0;
 		}
 
 		internal static void RequestLoad(string name)
