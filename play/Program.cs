@@ -67,6 +67,9 @@ namespace Play
 					Swipe(Number(d[0]), Number(d[1]));
 					return string.Empty;
 				case "pinch": Pinch(Number(rest)); return string.Empty;
+				case "track":
+					int t = rest.LastIndexOf(' ');
+					return Track(rest.Substring(0, t), rest.Substring(t + 1) == "found");
 				case "wheel":
 					EngineHost.SetAxis("Mouse ScrollWheel", Number(rest));
 					EngineHost.Frame();
@@ -217,6 +220,18 @@ namespace Play
 				EasyTouch.RaisePinchIn(g);
 			EngineHost.Frame();
 			Touch();
+		}
+
+		/// <summary>The AR device sees the target, or loses it.</summary>
+		public static string Track(string name, bool found)
+		{
+			GameObject go = GameObject.Find(name);
+			TrackableBehaviour target = go == null ? null : go.GetComponent<TrackableBehaviour>();
+			if (target == null)
+				return "no tracked target named " + name + "\n";
+			target.SetStatus(found ? TrackableBehaviour.Status.TRACKED : TrackableBehaviour.Status.NOT_FOUND);
+			EngineHost.Frame();
+			return string.Empty;
 		}
 
 		/// <summary>What the screen shows: the active labels by object name, the HUD texts and

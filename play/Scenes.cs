@@ -39,6 +39,12 @@ namespace Play
 			O("GameStatus", typeof(GameStatus));
 			O("Main Camera", typeof(Camera), typeof(AudioSource)).Tag("MainCamera").At(-25f, 3f, -15f);
 			InGameMenu(false);
+			// The AR camera and its image target, whose board shows while the target is tracked
+			O("ARCamera", typeof(QCARBehaviour), typeof(ComponentFactoryStarterBehaviour), typeof(DataSetLoadBehaviour), typeof(WebCamBehaviour));
+			O("ImageTarget", typeof(MeshFilter), typeof(MeshRenderer), typeof(ImageTargetBehaviour), typeof(TurnOffBehaviour), typeof(DefaultTrackableEventHandler));
+			O("ImageTarget/Board", typeof(MeshRenderer), typeof(MeshCollider));
+			O("ImageTarget/BoardMask", typeof(MeshRenderer), typeof(MaskOutBehaviour))
+				.Set<MaskOutBehaviour>(m => m.maskMaterial = M("DepthMask"));
 			O("ThermoSurface", typeof(MeshFilter), typeof(MeshRenderer), typeof(MeshCollider), typeof(ThermoSurface))
 				.At(-30f, 0f, -5f).GetComponent<ThermoSurface>().BuildSurface();
 			O("PlayerBall", typeof(MeshRenderer), typeof(SphereCollider)).Scale(0.1f, 0.1f, 0.1f);

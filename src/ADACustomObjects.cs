@@ -11,6 +11,7 @@ public class ADACustomObjects : MonoBehaviour {
 		// Subscribe this object to each data emission event.
 		Button_ConstraintClick.constraintClickEvent += new Button_ConstraintClick.ConstraintDataLoggerEvent(logConstraintChange);
 		Button_HeatClubSelect.buttonClick += new Button_HeatClubSelect.EnergyRangeButtonClick(logHeatWorkChange);
+		Button_WorkClubSelect.buttonClick += new Button_WorkClubSelect.EnergyRangeButtonClick(logHeatWorkChange);
 		Button_EnergyHit.buttonClickWithAmount += new Button_EnergyHit.EnergySelectionButtonClickWithAmount(logEnergyChange);
 	}
 
@@ -19,6 +20,7 @@ public class ADACustomObjects : MonoBehaviour {
 		// Unsubscribe this object from each emission event
 		Button_ConstraintClick.constraintClickEvent -= new Button_ConstraintClick.ConstraintDataLoggerEvent(logConstraintChange);
 		Button_HeatClubSelect.buttonClick -= new Button_HeatClubSelect.EnergyRangeButtonClick(logHeatWorkChange);
+		Button_WorkClubSelect.buttonClick -= new Button_WorkClubSelect.EnergyRangeButtonClick(logHeatWorkChange);
 		Button_EnergyHit.buttonClickWithAmount -= new Button_EnergyHit.EnergySelectionButtonClickWithAmount(logEnergyChange);
 	}
 

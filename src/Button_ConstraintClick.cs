@@ -114,6 +114,8 @@ public class Button_ConstraintClick : MonoBehaviour {
 				
 				globalVals.selectedConstraint = cl;
 				cl.Glow();
+				if (constraintClickEvent != null)
+					constraintClickEvent(cl.constraint_name);
 			}
 		}
 

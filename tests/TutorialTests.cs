@@ -180,6 +180,7 @@ public class TutorialTests : SceneTest
         Assert.Contains("CompletedLevels\t2", saved);
         Assert.Contains("Level1Thermos\t3", saved);
         Run("touch", "frames 60");
+        Assert.Contains(File.ReadAllLines(adaLog), l => l.Contains("\"name\":\"Level 1 End\""));
         Assert.Null(GameObject.Find("LevelCompletePanel"));
         Assert.Equal(Tutorial_Manager.TUTORIAL_STATE.CONSTRAINT, Tutorial.currentState);
         Run("frames 60");

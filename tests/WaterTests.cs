@@ -134,6 +134,7 @@ public class WaterTests : IClassFixture<WaterFixture>
         Assert.Equal(2000, read[0].U);
         File.AppendAllLines(data, new[] { "1,2,3" });
         Assert.ThrowsAny<Exception>(() => Utils.readDataFile(data));
+        Directory.Delete(dir, true);
     }
 
     [Fact]
@@ -171,6 +172,7 @@ public class WaterTests : IClassFixture<WaterFixture>
         string text = File.ReadAllText(Path.Combine(outDir, "gridData.txt"));
         foreach (string name in new[] { "Grid", "P1", "P2", "Saturation_Data", "CriticalPoint" })
             Assert.Contains("# name: " + name + "\n", text.Replace("\r", ""));
+        Directory.Delete(dir, true);
     }
 
     static KnownPoint_JP Last(KnownPointPath path) { return path[path.Count - 1]; }

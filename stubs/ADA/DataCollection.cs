@@ -1,5 +1,5 @@
 // Stand-in for the ADA analytics kit: record base types, and DataCollection, which writes each
-// record as one JSON line (LitJson) to a log file.
+// record as one JSON line (LitJson) to a log file, with the game's identifiers from GameInfo.
 using System;
 using System.IO;
 using LitJson;
@@ -7,6 +7,9 @@ using LitJson;
 public class ADAData
 {
 	public string key;
+	public string game;
+	public string schema;
+	public string player;
 }
 
 public class ADAPlayerAction : ADAData { }
@@ -35,6 +38,9 @@ public static class DataCollection
 	static void Write(ADAData record)
 	{
 		record.key = record.GetType().Name;
+		record.game = GameInfo.GAME_NAME;
+		record.schema = GameInfo.SCHEMA;
+		record.player = GameInfo.PLAYERNAME;
 		File.AppendAllText(LogFile, JsonMapper.ToJson(record) + Environment.NewLine);
 	}
 }

@@ -42,6 +42,7 @@ public static class QCARRuntimeUtilities
 public class QCARAbstractBehaviour : MonoBehaviour
 {
 	protected IAndroidUnityPlayer mAndroidUnityPlayer;
+	bool tracking;
 
 	void Start()
 	{
@@ -49,10 +50,20 @@ public class QCARAbstractBehaviour : MonoBehaviour
 			mAndroidUnityPlayer.Start();
 	}
 
+	/// <summary>On its first frame the camera's tracker reports every target it does not see.</summary>
 	void Update()
 	{
 		if (mAndroidUnityPlayer != null)
 			mAndroidUnityPlayer.Update();
+		if (tracking)
+			return;
+		tracking = true;
+		foreach (GameObject go in EngineHost.SceneObjects())
+		{
+			TrackableBehaviour target = go.GetComponent<TrackableBehaviour>();
+			if (target != null && go.activeInHierarchy && target.CurrentStatus == TrackableBehaviour.Status.UNKNOWN)
+				target.SetStatus(TrackableBehaviour.Status.NOT_FOUND);
+		}
 	}
 
 	void OnDestroy()
