@@ -136,28 +136,31 @@ namespace Play
 			return null;
 		}
 
-		public static string Click(string name)
+		/// <summary>Hands the input to the object of that name that takes it and runs a frame, or
+		/// says why no object took it.</summary>
+		static string Deliver(string name, bool throughButton, Action<GameObject> input)
 		{
 			string refusal;
 			GameObject go = Target(name, out refusal);
-			refusal = refusal ?? (go == null ? null : ButtonRefusal(go));
+			if (refusal == null && throughButton)
+				refusal = ButtonRefusal(go);
 			if (refusal != null)
 				return refusal;
-			go.SendMessage("OnClick");
+			input(go);
 			EngineHost.Frame();
 			return string.Empty;
 		}
 
+		public static string Click(string name) { return Deliver(name, true, go => go.SendMessage("OnClick")); }
+
+		/// <summary>The mouse button goes down or up whether or not NAME takes the press.</summary>
 		public static string Press(string name, bool down)
 		{
-			string refusal;
-			GameObject go = Target(name, out refusal);
-			refusal = refusal ?? (go == null ? null : ButtonRefusal(go));
 			EngineHost.MouseButton(down);
-			if (refusal == null)
-				go.SendMessage("OnPress", down);
-			EngineHost.Frame();
-			return refusal ?? string.Empty;
+			string refusal = Deliver(name, true, go => go.SendMessage("OnPress", down));
+			if (refusal.Length > 0)
+				EngineHost.Frame();
+			return refusal;
 		}
 
 		public static void Mouse(float x, float y)
@@ -166,27 +169,9 @@ namespace Play
 			EngineHost.Frame();
 		}
 
-		public static string Slide(string name, float value)
-		{
-			string refusal;
-			GameObject go = Target(name, out refusal);
-			if (refusal != null)
-				return refusal;
-			go.GetComponent<UISlider>().sliderValue = value;
-			EngineHost.Frame();
-			return string.Empty;
-		}
+		public static string Slide(string name, float value) { return Deliver(name, false, go => go.GetComponent<UISlider>().sliderValue = value); }
 
-		public static string Check(string name, bool on)
-		{
-			string refusal;
-			GameObject go = Target(name, out refusal);
-			if (refusal != null)
-				return refusal;
-			go.GetComponent<UICheckbox>().isChecked = on;
-			EngineHost.Frame();
-			return string.Empty;
-		}
+		public static string Check(string name, bool on) { return Deliver(name, false, go => go.GetComponent<UICheckbox>().isChecked = on); }
 
 		/// <summary>A finger lifted from the screen.</summary>
 		public static void Touch()

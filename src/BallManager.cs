@@ -55,11 +55,13 @@ public class BallManager : MonoBehaviour {
 		// The trail is cleared with a negative time; it draws again from here
 		if (ballTrail.time < 0f)
 			ballTrail.time = trailTime;
+		float[] lengths = segments.ConvertAll<float>(PathLength).ToArray();
 		float length = 0f;
-		foreach (Vector3[] segment in segments)
-			length += PathLength(segment);
-		foreach (Vector3[] segment in segments) {
-			float time = length > 0f ? moveTime * PathLength(segment) / length : 0f;
+		foreach (float l in lengths)
+			length += l;
+		for (int i = 0; i < segments.Count; i++) {
+			Vector3[] segment = segments[i];
+			float time = length > 0f ? moveTime * lengths[i] / length : 0f;
 			if (time > 0f) {
 				iTween.MoveTo(ball, iTween.Hash("path", segment, "time", time, "easetype", iTween.EaseType.linear));
 				yield return new WaitForSeconds(time);

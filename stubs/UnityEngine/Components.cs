@@ -8,7 +8,6 @@ namespace UnityEngine
 {
 	public class Material : Object
 	{
-		public Color color = Color.white;
 
 		public Material(string name) { this.name = name; }
 	}
@@ -18,7 +17,6 @@ namespace UnityEngine
 		public float fieldOfView = 60f;
 		public bool orthographic;
 		public float orthographicSize = 1f;
-		public float depth;
 
 		/// <summary>The first enabled camera tagged MainCamera on an active object.</summary>
 		public static Camera main
@@ -236,8 +234,6 @@ namespace UnityEngine
 				return false;
 			}
 		}
-
-		public bool IsPlaying(string name) { AnimationState s = this[name]; return s != null && s.playing; }
 
 		public bool Play(string name)
 		{

@@ -34,7 +34,7 @@ namespace UnityEngine
 		static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
 		static readonly List<MonoBehaviour> waitingAwake = new List<MonoBehaviour>();
 		static readonly List<Coroutine> coroutines = new List<Coroutine>();
-		static readonly List<KeyValuePair<Object, double>> toDestroy = new List<KeyValuePair<Object, double>>();
+		static readonly List<Object> toDestroy = new List<Object>();
 		static readonly List<Animation> animations = new List<Animation>();
 		static readonly HashSet<KeyValuePair<Collider, Collider>> touching = new HashSet<KeyValuePair<Collider, Collider>>();
 		static readonly List<string> sceneNames = new List<string>();
@@ -66,8 +66,6 @@ namespace UnityEngine
 			finally { CreatingAsset = was; }
 		}
 
-		public static string SceneName(int index) { return sceneNames[index]; }
-
 		public static IEnumerable<GameObject> SceneObjects()
 		{
 			foreach (GameObject go in objects.ToArray())
@@ -81,8 +79,6 @@ namespace UnityEngine
 
 		public static void MouseButton(bool down)
 		{
-			if (down && !Input.buttonHeld)
-				Input.buttonDownThisFrame = true;
 			if (!down && Input.buttonHeld)
 				Input.buttonUpThisFrame = true;
 			Input.buttonHeld = down;
@@ -136,7 +132,7 @@ namespace UnityEngine
 				if (Runs(mb))
 					Call(mb, "OnGUI");
 			DestroyDue();
-			Input.buttonDownThisFrame = Input.buttonUpThisFrame = false;
+			Input.buttonUpThisFrame = false;
 			Input.axes.Clear();
 			if (requestedLevel != null)
 			{
@@ -167,7 +163,7 @@ namespace UnityEngine
 			LoadedLevel = -1;
 			LoadedLevelName = string.Empty;
 			Input.axes.Clear();
-			Input.buttonHeld = Input.buttonDownThisFrame = Input.buttonUpThisFrame = false;
+			Input.buttonHeld = Input.buttonUpThisFrame = false;
 			GUI.drawn.Clear();
 			GUI.pendingButton = GUI.pendingText = null;
 			PlayerPrefs.Reload();
@@ -281,7 +277,7 @@ namespace UnityEngine
 				{
 					Call(mb, nowActive ? "OnEnable" : "OnDisable");
 					if (!nowActive)
-						StopCoroutines(mb, null);
+						StopCoroutines(mb);
 				}
 			}
 			foreach (Transform child in go.transform)
@@ -306,15 +302,13 @@ namespace UnityEngine
 
 		static void DestroyDue()
 		{
-			foreach (KeyValuePair<Object, double> d in toDestroy.ToArray())
-				if (d.Value <= Time.now + 1e-6)
-				{
-					toDestroy.Remove(d);
-					DestroyNow(d.Key);
-				}
+			Object[] due = toDestroy.ToArray();
+			toDestroy.Clear();
+			foreach (Object obj in due)
+				DestroyNow(obj);
 		}
 
-		internal static void ScheduleDestroy(Object obj, double at) { toDestroy.Add(new KeyValuePair<Object, double>(obj, at)); }
+		internal static void ScheduleDestroy(Object obj) { toDestroy.Add(obj); }
 
 		internal static void DestroyNow(Object obj)
 		{
@@ -346,7 +340,7 @@ namespace UnityEngine
 					Call(mb, "OnDisable");
 				if (mb.awoken)
 					Call(mb, "OnDestroy");
-				StopCoroutines(mb, null);
+				StopCoroutines(mb);
 				behaviours.Remove(mb);
 				waitingAwake.Remove(mb);
 			}
@@ -405,7 +399,7 @@ namespace UnityEngine
 				object result = m.Invoke(mb, args);
 				IEnumerator routine = result as IEnumerator;
 				if (routine != null)
-					StartCoroutine(mb, routine, name);
+					StartCoroutine(mb, routine);
 			}
 			catch (TargetInvocationException e)
 			{
@@ -417,9 +411,9 @@ namespace UnityEngine
 
 		// ---- coroutines ----
 
-		internal static Coroutine StartCoroutine(MonoBehaviour mb, IEnumerator routine, string methodName)
+		internal static Coroutine StartCoroutine(MonoBehaviour mb, IEnumerator routine)
 		{
-			Coroutine co = new Coroutine { host = mb, methodName = methodName };
+			Coroutine co = new Coroutine { host = mb };
 			co.stack.Push(routine);
 			Advance(co);
 			if (!co.done)
@@ -427,10 +421,10 @@ namespace UnityEngine
 			return co;
 		}
 
-		internal static void StopCoroutines(MonoBehaviour mb, string methodName)
+		internal static void StopCoroutines(MonoBehaviour mb)
 		{
 			foreach (Coroutine co in coroutines.ToArray())
-				if (co.host == mb && (methodName == null || co.methodName == methodName))
+				if (co.host == mb)
 				{
 					co.done = true;
 					coroutines.Remove(co);

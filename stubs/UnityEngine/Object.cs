@@ -31,13 +31,11 @@ namespace UnityEngine
 
 		public virtual string name { get { return objectName; } set { objectName = value; } }
 
-		public static void Destroy(Object obj) { Destroy(obj, 0f); }
-
-		/// <summary>Takes effect at the end of the frame (or after t seconds), as in the engine.</summary>
-		public static void Destroy(Object obj, float t)
+		/// <summary>Takes effect at the end of the frame, as in the engine.</summary>
+		public static void Destroy(Object obj)
 		{
 			if (obj != null)
-				EngineHost.ScheduleDestroy(obj, Time.now + t);
+				EngineHost.ScheduleDestroy(obj);
 		}
 
 		public static void DestroyImmediate(Object obj)
@@ -46,21 +44,11 @@ namespace UnityEngine
 				EngineHost.DestroyNow(obj);
 		}
 
-		public static Object Instantiate(Object original)
-		{
-			GameObject go = original as GameObject;
-			if (go != null)
-				return go.Clone(null);
-			Component c = original as Component;
-			GameObject copy = c.gameObject.Clone(null);
-			return copy.GetComponent(c.GetType());
-		}
+		public static Object Instantiate(Object original) { return ((GameObject)original).Clone(null); }
 
 		public static void DontDestroyOnLoad(Object target)
 		{
 			GameObject go = target as GameObject;
-			if (go == null && target is Component)
-				go = ((Component)target).gameObject;
 			if (go != null)
 				go.keptOnLoad = true;
 		}
@@ -96,11 +84,9 @@ namespace UnityEngine
 		public Collider collider { get { return owner.collider; } }
 
 		public T GetComponent<T>() where T : Component { return owner.GetComponent<T>(); }
-		public Component GetComponent(Type type) { return owner.GetComponent(type); }
 		public Component GetComponent(string type) { return owner.GetComponent(type); }
 		public T GetComponentInChildren<T>() where T : Component { return owner.GetComponentInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive) where T : Component { return owner.GetComponentsInChildren<T>(includeInactive); }
-		public void SendMessage(string methodName) { owner.SendMessage(methodName); }
 		public void SendMessage(string methodName, object value) { owner.SendMessage(methodName, value); }
 
 		/// <summary>Copies this component's serialized state onto a clone; references inside the
@@ -174,7 +160,6 @@ namespace UnityEngine
 		internal double resumeAt;
 		internal int yieldFrame;
 		internal bool done;
-		internal string methodName;
 	}
 
 	public class YieldInstruction { }
@@ -193,19 +178,7 @@ namespace UnityEngine
 		[NonSerialized] internal bool awoken;
 		[NonSerialized] internal bool started;
 
-		public Coroutine StartCoroutine(IEnumerator routine) { return EngineHost.StartCoroutine(this, routine, null); }
-
-		public Coroutine StartCoroutine(string methodName)
-		{
-			MethodInfo m = EngineHost.FindMessage(GetType(), methodName);
-			return EngineHost.StartCoroutine(this, (IEnumerator)m.Invoke(this, null), methodName);
-		}
-
-		public void StopAllCoroutines() { EngineHost.StopCoroutines(this, null); }
-
-		public void StopCoroutine(string methodName) { EngineHost.StopCoroutines(this, methodName); }
-
-		public static void print(object message) { Debug.Log(message); }
+		public Coroutine StartCoroutine(IEnumerator routine) { return EngineHost.StartCoroutine(this, routine); }
 	}
 
 	public sealed class GameObject : Object

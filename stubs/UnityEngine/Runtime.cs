@@ -14,18 +14,15 @@ namespace UnityEngine
 
 		public static float time { get { return (float)now; } }
 		public static float deltaTime { get { return EngineHost.DeltaTime; } }
-		public static int frameCount { get { return EngineHost.FrameCount; } }
 	}
 
 	public static class Input
 	{
 		internal static Vector3 mouse;
-		internal static bool buttonHeld, buttonDownThisFrame, buttonUpThisFrame;
+		internal static bool buttonHeld, buttonUpThisFrame;
 		internal static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
 
 		public static Vector3 mousePosition { get { return mouse; } }
-		public static bool GetMouseButton(int button) { return button == 0 && buttonHeld; }
-		public static bool GetMouseButtonDown(int button) { return button == 0 && buttonDownThisFrame; }
 		public static bool GetMouseButtonUp(int button) { return button == 0 && buttonUpThisFrame; }
 
 		public static float GetAxis(string axisName)
@@ -42,7 +39,6 @@ namespace UnityEngine
 		public static string loadedLevelName { get { return EngineHost.LoadedLevelName; } }
 
 		public static void LoadLevel(string name) { EngineHost.RequestLoad(name); }
-		public static void LoadLevel(int index) { EngineHost.RequestLoad(EngineHost.SceneName(index)); }
 		public static void Quit() { EngineHost.Quit(); }
 		public static void OpenURL(string url) { Console.WriteLine("[open URL] " + url); }
 
@@ -118,8 +114,6 @@ namespace UnityEngine
 
 	public static class Resources
 	{
-		public static Object Load(string path) { return EngineHost.LoadResource(path); }
-
 		public static Object Load(string path, Type systemTypeInstance)
 		{
 			Object o = EngineHost.LoadResource(path);

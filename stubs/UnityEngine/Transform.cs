@@ -39,10 +39,6 @@ namespace UnityEngine
 				value.children.Add(this);
 		}
 
-		public Transform root { get { return parentTransform == null ? this : parentTransform.root; } }
-		public int childCount { get { return children.Count; } }
-		public Transform GetChild(int index) { return children[index]; }
-
 		public Vector3 position
 		{
 			get { return parentTransform == null ? localPosition : parentTransform.TransformPoint(localPosition); }
