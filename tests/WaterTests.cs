@@ -61,8 +61,8 @@ public class WaterTests : IClassFixture<WaterFixture>
         int i = g.findClosestIndex(105, g.T_Vals);
         Assert.Equal(100, g.T_Vals[i]);
         Assert.Throws<ArgumentException>(() => g.findClosestIndex(5000, g.T_Vals));
-        double h = g.findClosestDataPoint(110, 1.5).H;
-        Assert.InRange(h, Math.Min(g.Data[i, 0].H, 2600), 2800);
+        // Between the grid's points around it, two of them in the dome
+        Assert.Equal(2572.7, g.findClosestDataPoint(110, 1.5).H, 1);
         SaturationData sat = g.SaturationData;
         Assert.Equal(sat.tVals.Length, sat.pressureSatVaporVals.Length);
         int k = Array.IndexOf(sat.tVals, 100.0);
@@ -71,17 +71,16 @@ public class WaterTests : IClassFixture<WaterFixture>
     }
 
     [Fact]
-    public void IsobarRunsThroughTheDomeToSaturatedLiquid()
+    public void HeatAtConstantPressureRaisesHByTheHeatWhereverTheBallIs()
     {
-        ConstPressureConstraintLine line = new ConstPressureConstraintLine(g, 101.4);
-        Assert.Equal(70, line.Path.Count);
-        Assert.Equal(1000, line.Path[0].T, 3);
-        Assert.Equal(100, line.Path[69].T, 1);
-        Assert.Equal(0.00105, line.Path[69].V, 5);
-        KnownPoint_JP start = new KnownPoint_JP(200, 1.0);
-        KnownPoint_JP end = Last(new ConstPressureConstraintLine(g, start).AddEnergy(start, 100, ENERGY_TYPE.HEAT));
-        Assert.Equal(100, end.Q - start.Q, 1);
-        Assert.True(end.T > 200);
+        // Liquid, and at the lowest temperature in the dome (where S- work stops) and in vapour
+        foreach (double[] tv in new[] { new[] { 25, 0.001003 }, new[] { 80, 0.00102 }, new[] { 300, 0.0013 }, new[] { 0.01, 0.3646 }, new[] { 0.01, 1000 } })
+        {
+            KnownPoint_JP start = new KnownPoint_JP(tv[0], tv[1]);
+            KnownPoint_JP end = Last(new ConstPressureConstraintLine(g, start.P).AddEnergy(new KnownPoint_JP(tv[0], tv[1]), 20, ENERGY_TYPE.HEAT));
+            Assert.Equal(20, end.H - start.H, 0.1);
+            Assert.Equal(start.P, end.P, start.P / 1000);
+        }
     }
 
     [Fact]
@@ -89,9 +88,14 @@ public class WaterTests : IClassFixture<WaterFixture>
     {
         KnownPoint_JP start = new KnownPoint_JP(200, 1.0);
         ConstVolConstraintLine isochore = new ConstVolConstraintLine(g, start);
-        KnownPoint_JP end = Last(isochore.AddEnergy(start, 100, ENERGY_TYPE.HEAT));
-        Assert.Equal(100, end.U - start.U, 0);
+        // Across the saturation line, in one step and in a slingshot shot's 40 per-frame steps
+        KnownPoint_JP end = Last(isochore.AddEnergy(start, -140, ENERGY_TYPE.HEAT));
+        Assert.Equal(-140, end.U - start.U, 0.01);
         Assert.Equal(1.0, end.V, 6);
+        KnownPoint_JP step = start;
+        for (int i = 0; i < 40; i++)
+            step = Last(isochore.AddEnergy(new KnownPoint_JP(step.T, step.V), -3.5, ENERGY_TYPE.HEAT));
+        Assert.Equal(end.U, step.U, 0.5);
         Assert.Throws<ArgumentException>(() => isochore.AddEnergy(start, 100, ENERGY_TYPE.WORK));
         Assert.Equal(0, isochore.getW(start));
 
@@ -108,7 +112,7 @@ public class WaterTests : IClassFixture<WaterFixture>
 
         MoveCalculator mc = new MoveCalculator(g);
         Assert.Equal(start.U + 100, mc.ConstantVolumeMove(start, 100).U, 1);
-        Assert.Equal(200, mc.ConstantTemperatureMove(start, 50).T);
+        Assert.Equal(start.U - 50, mc.ConstantTemperatureMove(start, -50).U, 1);
         Assert.Throws<ArgumentException>(() => mc.ConstantPressureMove(start, 1e6));
     }
 
@@ -142,13 +146,14 @@ public class WaterTests : IClassFixture<WaterFixture>
     {
         StringWriter w = new StringWriter();
         g.SendToMatlab(w);
-        new KnownPoint_JP(100, 1.0).SendToMatlab("foo", w);
+        new KnownPoint_JP(200, 1.0).SendToMatlab("foo", w);
         new ConstVolConstraintLine(g, 1.0).SendToMatlab(w, "line");
         string text = w.ToString();
         Assert.Contains("# name: Grid", text);
-        Assert.Contains("# name: foo", text);
         Assert.Contains("# name: line", text);
         Assert.Contains("# length: 6", text);
+        string[] lines = text.Replace("\r", "").Split('\n');
+        Assert.Equal(215.9, double.Parse(lines[Array.IndexOf(lines, "# name: foo") + 6]), 1); // P after the header, T and V
     }
 
     [Fact]

@@ -334,8 +334,8 @@ namespace ConsoleApplication1
                                                 double targetE, ENERGY_TYPE eType)
         {
             KnownPoint_JP last_point = null; // Get rid of warning.
-            // At most ten halvings; if none comes within 0.001 the last guess is returned as is.
-            const int SEARCH_DEPTH = 10; // how deep to search for an intersection.
+            // Enough steps to converge across a saturation kink, where one end stays fixed.
+            const int SEARCH_DEPTH = 100; // how deep to search for an intersection.
             for (int i = 0; i < SEARCH_DEPTH; i++)
             {
                 // Stops early once the search is within .001
@@ -547,13 +547,11 @@ namespace ConsoleApplication1
             // Not found between any two points, so use whichever end of the path is closer.
             if (eType == ENERGY_TYPE.HEAT)
             {
-                // Falls back to the end with the smaller signed TdS or PdV, not the smaller
-                // absolute value.
-                if (TdS(path[0], point) < TdS(path[path.Count - 1], point))
+                if (Math.Abs(TdS(path[0], point)) < Math.Abs(TdS(path[path.Count - 1], point)))
                     return path[0].Q;
                 return path[path.Count - 1].Q;
             }
-            if (PdV(path[0], point) < PdV(path[path.Count - 1], point))
+            if (Math.Abs(PdV(path[0], point)) < Math.Abs(PdV(path[path.Count - 1], point)))
                 return path[0].W;
             return path[path.Count - 1].W;
         }
@@ -786,9 +784,6 @@ namespace ConsoleApplication1
             if ((retPoint = tryIntersect(idx)) == null) return null;
             if (turnIfNeeded(curPoint, retPoint))
                 return findNextPoint(curPoint);
-            // Constant-pressure paths stop once they reach the liquid region.
-            if (this is ConstPressureConstraintLine && retPoint.Region == REGION.LIQUID)
-                return null;
             return retPoint;
         }
 

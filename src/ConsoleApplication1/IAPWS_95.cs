@@ -242,7 +242,7 @@ namespace ConsoleApplication1
         private double VOTX_recursive(double t, double x, double minVol, double maxVol, Constraint path) {
             double testValue = (minVol + maxVol) / 2;
             double p = -1;
-            if (maxVol - minVol < testValue / 100000.0)
+            if (maxVol - minVol < testValue / 1000000000.0)
                 return testValue;
 
             switch (path) {
@@ -266,7 +266,9 @@ namespace ConsoleApplication1
             if (p == -1) {
                 throw new System.ArgumentException("Invalid \'path\' parameter.");
             } else if (path == Constraint.pressure) {
-                if (x > p) {
+                // A tie (in the dome, where P is the same at every volume) takes the liquid side,
+                // so an isobar at the grid's lowest temperature turns into the dome.
+                if (x >= p) {
                     return VOTX_recursive(t, x, minVol, testValue, path);
                 } else {
                     return VOTX_recursive(t, x, testValue, maxVol, path);
