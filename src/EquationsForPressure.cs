@@ -190,7 +190,7 @@ public class EquationsForPressure {
 	public void SaturatedLiquid () {
 		double Tr = T/Tc;
 		double tau = 1-Tr;
-		double[] ni = new double[6] {1.99274064, 1.02265342, -0.510839303, -1.75493479, -45.5170352, -674694.45};
+		double[] ni = new double[6] {1.99274064, 1.09965342, -0.510839303, -1.75493479, -45.5170352, -674694.45};
 		// The liquid curve is a power series in tau times rhoc, unlike the vapour curve, which is
 		// an exponential of one. Both meet at rhoc when tau = 0.
 		rho = (1 + ni[0]*Math.Pow((float)tau,1/3f) + ni[1]*Math.Pow((float)tau,2/3f) + ni[2]*Math.Pow((float)tau,5/3f) + ni[3]*Math.Pow((float)tau,16/3f) + ni[4]*Math.Pow((float)tau,43/3f) + ni[5]*Math.Pow((float)tau,110/3f)) * rhoc;

@@ -54,8 +54,8 @@ public class Timer
 	// Reset the timer without changing the running status.
 	public void Clear()
 	{
-		stopTime = DateTime.Now;
 		startTime = DateTime.Now;
+		stopTime = startTime;
 	}
 	
 	public bool GetIsRunning()
