@@ -140,6 +140,8 @@ namespace Play
 		/// says why no object took it.</summary>
 		static string Deliver(string name, bool throughButton, Action<GameObject> input)
 		{
+			// As in the engine, the scripts of a newly loaded scene have started before input reaches them.
+			EngineHost.RunStarts();
 			string refusal;
 			GameObject go = Target(name, out refusal);
 			if (refusal == null && throughButton)
@@ -219,8 +221,8 @@ namespace Play
 			return string.Empty;
 		}
 
-		/// <summary>What the screen shows: the active labels by object name, the HUD texts and
-		/// the OnGUI controls.</summary>
+		/// <summary>What the screen shows: the active labels not faded out by object name, their
+		/// buttons' active sprites, the HUD texts and the OnGUI controls.</summary>
 		public static string Show()
 		{
 			StringBuilder sb = new StringBuilder();
@@ -230,8 +232,12 @@ namespace Play
 					continue;
 				string name = go.name == "Label" && go.transform.parent != null ? go.transform.parent.gameObject.name + "/Label" : go.name;
 				UILabel label = go.GetComponent<UILabel>();
-				if (label != null && label.enabled && label.text.Length > 0)
+				if (label != null && label.enabled && label.color.a > 0f && label.text.Length > 0)
+				{
 					sb.Append(name).Append(": ").Append(OneLine(label.text)).Append('\n');
+					if (name.EndsWith("/Label") && go.transform.parent.GetComponent<UIButton>() != null)
+						Sprites(sb, go.transform.parent.gameObject);
+				}
 				HUDText hud = go.GetComponent<HUDText>();
 				if (hud != null)
 					foreach (KeyValuePair<string, float> e in hud.entries)
@@ -240,6 +246,17 @@ namespace Play
 			if (EngineHost.GuiControls.Count > 0)
 				sb.Append("gui: ").Append(string.Join(" ", EngineHost.GuiControls)).Append('\n');
 			return sb.ToString();
+		}
+
+		/// <summary>A button's active sprites by name, such as a level's lock and badges.</summary>
+		static void Sprites(StringBuilder sb, GameObject button)
+		{
+			List<string> names = new List<string>();
+			foreach (Transform child in button.transform)
+				if (child.gameObject.activeSelf && child.GetComponent<UISprite>() != null)
+					names.Add(child.gameObject.name);
+			if (names.Count > 0)
+				sb.Append("sprites ").Append(button.name).Append(": ").Append(string.Join(" ", names)).Append('\n');
 		}
 
 		/// <summary>Whether the object shows: the camera of its UI (the nearest one in its

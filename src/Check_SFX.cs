@@ -12,6 +12,10 @@ public class Check_SFX : MonoBehaviour {
 		MenuSettings.playSfx = GetComponent<UICheckbox>().isChecked;
 	}
 	
+	void OnLevelWasLoaded(int level) {
+		GetComponent<UICheckbox>().isChecked = MenuSettings.playSfx;
+	}
+	
 	void Update () {
 	
 	}

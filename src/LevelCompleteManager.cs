@@ -246,8 +246,9 @@ public class LevelCompleteManager : MonoBehaviour {
 		
 		// Score accumulates across levels. A missing key reads as 0.
 		PlayerPrefs.SetInt("Score", PlayerPrefs.GetInt("Score") + finalScore);
-		PlayerPrefs.SetInt("CompletedLevels", levelsComplete);
-		PlayerPrefs.SetInt("Level" + (levelsComplete - 1) + "Thermos", thermosGained);
+		// A replay keeps the levels unlocked and the badges earned before.
+		PlayerPrefs.SetInt("CompletedLevels", Mathf.Max(levelsComplete, PlayerPrefs.GetInt("CompletedLevels")));
+		PlayerPrefs.SetInt("Level" + (levelsComplete - 1) + "Thermos", Mathf.Max(thermosGained, PlayerPrefs.GetInt("Level" + (levelsComplete - 1) + "Thermos")));
 		PlayerPrefs.Save();
 		
 		thermosGained							= -1;

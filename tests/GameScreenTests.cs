@@ -107,6 +107,7 @@ public class GameScreenTests : SceneTest
         Load("GameScreen");
         LoadSecondLevel();
         Assert.Contains("HeaderLabel: In Order!", Run("show"));
+        Assert.DoesNotContain("HeatWorkToggleButtonLabel", Show());
         Run("click ScreenCollider", "frames 3", "click TemperatureConstraintButton");
         Run("press ThrottleAddRemoveThumb", "release ThrottleAddRemoveThumb");
         Assert.Equal(EnergySelection.work, Singleton<GameStatus>.Instance.CurrentEnergy);

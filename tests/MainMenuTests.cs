@@ -6,15 +6,11 @@ using Assert = Xunit.Assert;
 
 public class MainMenuTests : SceneTest
 {
-    static bool Locked(int level) { return GameObject.Find("ADA").GetComponent<LevelSelectionManager>().allLevelButons[level - 1].levelLock.activeSelf; }
-
-    static bool Badge(int level, int badge) { return GameObject.Find("Level" + level + "Button").transform.Find("Thermo" + badge).gameObject.activeSelf; }
-
     [Fact]
     public void LogInNeedsAName()
     {
         Load("MainMenu");
-        Run("frames 1");
+        Run("type Ghost");
         Assert.Contains("LoginButton/Label: Log In", Show());
         Run("click LoginButton", "frames 2");
         Assert.Contains("gui: Player name: [text: ] [Log in]", Show());
@@ -37,13 +33,10 @@ public class MainMenuTests : SceneTest
         Load("MainMenu");
         LogIn("Ada");
         Run("click LoginButton");
-        Assert.Contains("Level9Button/Label: 9", Show());
-        Assert.False(Locked(1));
-        Assert.False(Locked(2));
-        Assert.True(Locked(3));
-        Assert.True(Badge(1, 3));
-        Assert.True(Badge(2, 1));
-        Assert.False(Badge(2, 2));
+        string screen = Show();
+        Assert.Contains("Level1Button/Label: 1\nsprites Level1Button: Thermo1 Thermo2 Thermo3\n", screen);
+        Assert.Contains("sprites Level2Button: Thermo1\n", screen);
+        Assert.Contains("Level9Button/Label: 9\nsprites Level9Button: Lock\n", screen);
         Assert.Equal(5000, PlayerPrefs.GetInt("Score"));
     }
 
@@ -54,9 +47,7 @@ public class MainMenuTests : SceneTest
         Load("MainMenu");
         LogIn("Ada");
         Run("click LoginButton");
-        Assert.False(Locked(1));
-        Assert.True(Locked(2));
-        Assert.False(Badge(1, 1));
+        Assert.Contains("Level1Button/Label: 1\nLevel2Button/Label: 2\nsprites Level2Button: Lock\n", Show());
         string[] saved = File.ReadAllLines(prefsFile);
         Assert.Contains("DataOwner\tAda", saved);
         Assert.Contains("Score\t0", saved);
@@ -89,9 +80,11 @@ public class MainMenuTests : SceneTest
         Run("click Level2Button", "frames 25");
         Assert.Equal("MainMenu", Application.loadedLevelName);
         Assert.Contains("LoadingLabel: Loading...", Show());
-        Run("frames 10");
+        Run("frames 4");
         Assert.Equal("ThermoWorld", Application.loadedLevelName);
         Assert.Equal(Tutorial_Manager.TUTORIAL_STATE.CONSTRAINT, LevelSelectionManager.levelToLoad);
+        Run("click BeginButton", "frames 30");
+        Assert.Contains("FeedBackHeader: Level 2: Constraints", Show());
     }
 
     [Fact]
@@ -124,6 +117,9 @@ public class MainMenuTests : SceneTest
         Assert.False(GameObject.Find("mainBackgroundMusic").GetComponent<AudioSource>().mute);
         Assert.True(MenuSettings.playMusic);
         Assert.False(Camera.main.GetComponent<AudioSource>().mute);
+        Run("check MusicCheckbox off", "click QuitButton", "frames 2");
+        Assert.True(Camera.main.GetComponent<AudioSource>().mute);
+        Assert.True(Find<UICheckbox>("SoundCheckbox").isChecked);
     }
 
     [Fact]
@@ -145,7 +141,6 @@ public class MainMenuTests : SceneTest
         Assert.Single(EngineHost.SceneObjects().Where(g => g.name == "MenuSettings"));
         Assert.Contains("LoginButton/Label: Level | Select", Show());
         Run("click LoginButton");
-        Assert.Contains("Level1Button/Label: 1", Show());
-        Assert.False(Locked(1));
+        Assert.Contains("Level1Button/Label: 1\nLevel2Button/Label: 2\n", Show());
     }
 }

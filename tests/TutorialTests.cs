@@ -7,9 +7,9 @@ using Assert = Xunit.Assert;
 /// <summary>The tutorial levels of the tutorial world, played from level select.</summary>
 public class TutorialTests : SceneTest
 {
-    void Enter(int level, int score = 0)
+    void Enter(int level, int score = 0, int completed = 0, int badges = 0)
     {
-        File.WriteAllLines(prefsFile, new[] { "DataOwner\tAda", "Score\t" + score, "CompletedLevels\t" + level });
+        File.WriteAllLines(prefsFile, new[] { "DataOwner\tAda", "Score\t" + score, "CompletedLevels\t" + System.Math.Max(level, completed), "Level" + level + "Thermos\t" + badges });
         Load("MainMenu");
         LogIn("Ada");
         Run("click LoginButton", "click Level" + level + "Button", "frames 35");
@@ -27,9 +27,9 @@ public class TutorialTests : SceneTest
         Run("click MediumHeatButton", "click EnergySelectionButton", "frames " + frames, "click EnergySelectionButton", "frames " + after);
     }
 
-    void LevelOneToScoredMoves()
+    void LevelOneToScoredMoves(int completed = 0, int badges = 0)
     {
-        Enter(1);
+        Enter(1, 0, completed, badges);
         Run("click BeginButton", "frames 80", "touch", "touch", "touch", "frames 70", "touch", "frames 50", "touch", "frames 70", "touch", "touch", "touch", "frames 40");
         HeatMove(7, 50);
         Run("touch", "touch", "frames 40");
@@ -186,6 +186,21 @@ public class TutorialTests : SceneTest
         Run("frames 60");
         Assert.Contains("FeedBackHeader: Level 2: Constraints", Show());
         Assert.Equal("Score:\n9000", Find<UILabel>("ScoreLabel").text);
+    }
+
+    [Fact]
+    public void AReplayKeepsTheLevelsAndBadgesEarnedBefore()
+    {
+        LevelOneToScoredMoves(4, 3);
+        HeatMove(1);
+        HeatMove(5);
+        HeatMove(7);
+        HeatMove(2, 45);
+        Run("frames 190", "touch", "frames 120");
+        Assert.Contains("CongratsLabel: EXCELLENT!", Show());
+        string[] saved = File.ReadAllLines(prefsFile);
+        Assert.Contains("CompletedLevels\t4", saved);
+        Assert.Contains("Level1Thermos\t3", saved);
     }
 
     [Fact]

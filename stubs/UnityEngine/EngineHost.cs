@@ -98,6 +98,7 @@ namespace UnityEngine
 			return GUI.buttonTaken;
 		}
 
+		/// <summary>Text for the OnGUI text field drawn in the next frame; if none is drawn, it is lost.</summary>
 		public static void TypeGuiText(string text) { GUI.pendingText = text; }
 
 		public static IList<string> GuiControls { get { return GUI.drawn.AsReadOnly(); } }
@@ -131,6 +132,7 @@ namespace UnityEngine
 			foreach (MonoBehaviour mb in behaviours.ToArray())
 				if (Runs(mb))
 					Call(mb, "OnGUI");
+			GUI.pendingText = null;
 			DestroyDue();
 			Input.buttonUpThisFrame = false;
 			Input.axes.Clear();
@@ -290,7 +292,7 @@ namespace UnityEngine
 			return !mb.destroyed && mb.awoken && mb.enabled && !mb.gameObject.isAsset && mb.gameObject.activeInHierarchy;
 		}
 
-		static void RunStarts()
+		internal static void RunStarts()
 		{
 			foreach (MonoBehaviour mb in behaviours.ToArray())
 				if (!mb.started && Runs(mb))

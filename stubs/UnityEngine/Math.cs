@@ -253,6 +253,7 @@ namespace UnityEngine
 		public static float Lerp(float from, float to, float t) { return from + (to - from) * Clamp01(t); }
 		public static float Log(float f) { return (float)Math.Log(f); }
 		public static float Log10(float f) { return (float)Math.Log10(f); }
+		public static int Max(int a, int b) { return a > b ? a : b; }
 		public static float Min(float a, float b) { return a < b ? a : b; }
 		public static int Min(int a, int b) { return a < b ? a : b; }
 		public static float Pow(float f, float p) { return (float)Math.Pow(f, p); }

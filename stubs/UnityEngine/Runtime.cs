@@ -49,7 +49,7 @@ namespace UnityEngine
 	}
 
 	/// <summary>Preferences held in memory and written to EngineHost.PlayerPrefsFile, one
-	/// "key TAB kind TAB value" line each, on Save and on quit.</summary>
+	/// "key TAB value" line each, on Save and on quit.</summary>
 	public static class PlayerPrefs
 	{
 		static Dictionary<string, string> values;
