@@ -20,8 +20,10 @@ namespace Play
 			O("PlayerBall", typeof(MeshRenderer), typeof(SphereCollider), typeof(TrailRenderer), typeof(BallBehaviour))
 				.Scale(0.1f, 0.1f, 0.1f).Set<SphereCollider>(c => c.isTrigger = true)
 				.transform.position = ThermoMath.ThermoPointToRealPoint(new Vector2(1f, 0.02f), G("GraphBaseOne").transform.position);
+			// The goal stands on the surface where the scripts first place it, at 20 C and 0.02 m3/kg
 			O("EndPoint", typeof(CapsuleCollider), typeof(EndPointRegionModifier)).Off()
-				.Set<CapsuleCollider>(c => { c.isTrigger = true; c.radius = 0.6f; c.height = 100f; });
+				.Set<CapsuleCollider>(c => { c.isTrigger = true; c.radius = 0.6f; c.height = 100f; })
+				.transform.position = ThermoMath.ThermoPointToRealPoint(new Vector2(20f, 0.02f), G("GraphBaseOne").transform.position);
 			O("EndPoint/LightCylinder", typeof(MeshRenderer));
 			G("EndPoint").Set<EndPointRegionModifier>(e =>
 			{
@@ -125,6 +127,7 @@ namespace Play
 			GameObject surfaceLabel = Prefab(() => O("SurfaceHudText", typeof(HUDText)));
 			GameObject marker = Prefab(() => O("DistanceMarkerHudText", typeof(HUDText)));
 			GameObject endMarker = Prefab(() => O("EndDistanceMarkerHudText", typeof(HUDText)));
+			globals.Set<GlobalValues>(g => g.previousGameEndPoint = G("EndPoint").transform.position);
 			globals.Set<GUIManager>(g =>
 			{
 				g.cam1 = C<Camera>("Main Camera");

@@ -49,7 +49,10 @@ public class BallManager : MonoBehaviour {
 		if (globalVals.isWork && (letter == "T" || letter == "P" || letter == "U"))
 			sign = -sign;
 		ThermoPoint start = ThermoMath.RealPointToThermoPoint(ball.transform.position, origin);
-		ThermoMath.GetConstraintPath(line.pathType, sign * amount, energy, ball.transform.position, origin);
+		// ThermoMath takes a strength of exactly -1 for "the whole line, no move": a 1 kJ/kg move
+		// the other way goes a billionth of a kJ/kg short of it
+		double strength = sign * amount == -1f ? -0.999999999 : sign * amount;
+		ThermoMath.GetConstraintPath(line.pathType, strength, energy, ball.transform.position, origin);
 		List<Vector3[]> segments = ThermoMath.pathForItweenAnimation;
 
 		// The trail is cleared with a negative time; it draws again from here

@@ -60,8 +60,10 @@ public class Button_HeatClubSelect : MonoBehaviour
 				GetComponent<UIButton>().enabled = true;
 				activeBack.GetComponent<UISlicedSprite>().color = Color.white;
 				inactiveBack.GetComponent<UISlicedSprite>().color = Color.white;
-				if (isActive)
+				if (isActive) {
 					globalVals.selectedClub = name;
+					globalVals.isWork = false;
+				}
 			}
 
 			previousDisable = isDisabled;
@@ -72,7 +74,6 @@ public class Button_HeatClubSelect : MonoBehaviour
 	{
 		if (isDisabled) return;
 
-		// selectedClub below takes this name whether the click turned the button on or off.
 		isActive = !isActive;
 
 		if (isActive) {
@@ -89,8 +90,8 @@ public class Button_HeatClubSelect : MonoBehaviour
 		// Tell EasyTouch that you have pressed a button.
 		EasyTouch_FreeCam.buttonPress = true;
 
-		// Update selected club
-		globalVals.selectedClub = name;
+		// Update selected club; a club switched off leaves none selected
+		globalVals.selectedClub = isActive ? name : string.Empty;
 
 
 		Button_HeatClubSelect heatButton;

@@ -18,9 +18,17 @@ public class ConstraintManager : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Adds the two lines of one constraint: "V", "T", "P", "S" or "U".
+	/// Draws the two lines of one constraint: "V", "T", "P", "S" or "U". Its old lines go, and the
+	/// new "+" line is put at index 0, its "-" line at index 1.
 	/// </summary>
 	public void DrawSingleConstraint(string letter) {
+		for (int i = constraints.Count - 1; i >= 0; i--) {
+			Constraint_Line old = constraints[i] as Constraint_Line;
+			if (old.constraint_name.StartsWith(letter)) {
+				Destroy(old.gameObject);
+				constraints.RemoveAt(i);
+			}
+		}
 		Constraint pathType = letter == "V" ? Constraint.volume
 						: letter == "T" ? Constraint.temperature
 						: letter == "P" ? Constraint.pressure
@@ -28,8 +36,8 @@ public class ConstraintManager : MonoBehaviour {
 						: Constraint.internalEnergy;
 		// Entropy lines take no heat, so they are walked by work
 		ENERGY_TYPE energy = (pathType == Constraint.internalEntropy) ? ENERGY_TYPE.WORK : ENERGY_TYPE.HEAT;
-		AddLine(letter + "+", pathType, ThermoMath.GetConstraintPath(pathType, 10000, energy, current_ball.transform.position, graphManager.tpvOrigin.transform.position));
-		AddLine(letter + "-", pathType, ThermoMath.GetConstraintPath(pathType, -10000, energy, current_ball.transform.position, graphManager.tpvOrigin.transform.position));
+		AddLine(letter + "+", 0, pathType, ThermoMath.GetConstraintPath(pathType, 10000, energy, current_ball.transform.position, graphManager.tpvOrigin.transform.position));
+		AddLine(letter + "-", 1, pathType, ThermoMath.GetConstraintPath(pathType, -10000, energy, current_ball.transform.position, graphManager.tpvOrigin.transform.position));
 	}
 
 	public void DrawConstraints() {
@@ -59,7 +67,7 @@ public class ConstraintManager : MonoBehaviour {
 		}
 	}
 
-	private void AddLine(string name, Constraint pathType, Vector3[] points) {
+	private void AddLine(string name, int index, Constraint pathType, Vector3[] points) {
 		GameObject lineObject = new GameObject("Constraint " + name);
 		LineRenderer lineRenderer = lineObject.AddComponent<LineRenderer>();
 		lineRenderer.SetWidth(0.1f, 0.1f);
@@ -74,6 +82,6 @@ public class ConstraintManager : MonoBehaviour {
 		line.pathType = pathType;
 		line.normalMaterial = lineMaterial;
 		line.glowMaterial = glowMaterial;
-		constraints.Add(line);
+		constraints.Insert(index, line);
 	}
 }

@@ -9,9 +9,14 @@ public class GameMetaManager : MonoBehaviour {
 	// Set by the Begin button
 	public bool beginLevel = false;
 	private Tutorial_Manager tutorial;
+	// Whether Begin has started a level in this load of the world
+	private bool levelRunning = false;
 
 	void Start () {
 		tutorial = GetComponent<Tutorial_Manager>();
+		// Each entry to the world starts with the input flags as the first one has them
+		EasyTouch_FreeCam.inMenu = true;
+		EasyTouch_FreeCam.inTutorialMode = EasyTouch_FreeCam.inTutorialMenu = false;
 		GetComponent<GraphManager>().GenerateGraphs();
 		GetComponent<NeonLineRendering>().DrawNeonLines();
 	}
@@ -19,12 +24,18 @@ public class GameMetaManager : MonoBehaviour {
 	void Update () {
 		if (beginLevel) {
 			beginLevel = false;
+			if (levelRunning)
+				return;
+			levelRunning = true;
 			EasyTouch_FreeCam.inTutorialMode = true;
 			tutorial.StartCoroutine(tutorial.BeginTutorialFromCoroutine());
 		}
 	}
 
 	public void StartNewLevel(leveltype type) {
+		// The level being played, once one runs; before that, the one chosen
+		if (tutorial.currentState != Tutorial_Manager.TUTORIAL_STATE.NOT_IN_TUTORIAL)
+			LevelSelectionManager.levelToLoad = tutorial.currentState;
 		if (type == leveltype.newLevel)
 			LevelSelectionManager.levelToLoad++;
 		Application.LoadLevel("ThermoWorld");

@@ -419,7 +419,7 @@ public class Tutorial_Manager : MonoBehaviour {
 		ClearButtons();
 		ClearCameras();
 		
-		// Tells BallManager that tutorial rules apply. AllRegionsTutorialCoroutine sets it back to
+		// Tells BallManager that tutorial rules apply. LevelNinePlay sets it back to
 		// 0 when the tutorial ends.
 		GameObject.Find("Globals").GetComponent<BallManager>().inTutorial = 1;
 		
@@ -454,6 +454,11 @@ public class Tutorial_Manager : MonoBehaviour {
             break;
         case TUTORIAL_STATE.ALL_REGIONS:
             AllRegionsTutorial();
+            break;
+        // Level 9, unlocked by level 8: the play that level 8's end leaves
+        case TUTORIAL_STATE.ALL_REGIONS + 1:
+            currentState = TUTORIAL_STATE.NOT_IN_TUTORIAL;
+            LevelNinePlay();
             break;
 		}
 		
@@ -548,12 +553,6 @@ public class Tutorial_Manager : MonoBehaviour {
 			numberLevels = 8;
 			minimumNumberMoves = 3;
 			totalNumberMoves = -1;
-			// The start point is read from the ball's position before step 0 moves it, so the log
-			// records where the ball was when the level began.
-			DataCollection.StartUnit(new ADALevelStart("Level 1 Start", ThermoMath.RealPointToThermoPoint(constraintManager.current_ball.transform.position, 
-				graphManager.tpvOrigin.transform.position), 
-				ThermoMath.RealPointToThermoPoint(endPoint.transform.position, 
-				graphManager.tpvOrigin.transform.position)));
 		}
         #endregion
 		
@@ -659,6 +658,10 @@ public class Tutorial_Manager : MonoBehaviour {
 			// at previousGameEndPoint, not at endPoint.
 			globalVals.previousGameEndPoint = endPoint.transform.position = ThermoMath.ThermoPointToRealPoint(new Vector2(20f, 0.02f),
 				graphManager.tpvOrigin.transform.position);
+			DataCollection.StartUnit(new ADALevelStart("Level 1 Start", ThermoMath.RealPointToThermoPoint(constraintManager.current_ball.transform.position, 
+				graphManager.tpvOrigin.transform.position), 
+				ThermoMath.RealPointToThermoPoint(endPoint.transform.position, 
+				graphManager.tpvOrigin.transform.position)));
 			yield return new WaitForSeconds(1.5f);
 			AnimateFeedbackBox(1);
 			allowTouch = true;
@@ -864,10 +867,6 @@ public class Tutorial_Manager : MonoBehaviour {
 			totalNumberMoves = 0;
             numberGoals = 6;
 			minimumNumberMoves = 12;
-			DataCollection.StartUnit(new ADALevelStart("Level 2 Start", ThermoMath.RealPointToThermoPoint(constraintManager.current_ball.transform.position, 
-				graphManager.tpvOrigin.transform.position), 
-				ThermoMath.RealPointToThermoPoint(endPoint.transform.position, 
-				graphManager.tpvOrigin.transform.position)));
         }
         #endregion
         
@@ -879,6 +878,10 @@ public class Tutorial_Manager : MonoBehaviour {
             globalVals.previousGameEndPoint = endPoint.transform.position = 
                 ThermoMath.ThermoPointToRealPoint(new Vector2(15f, 0.5f), 
 				graphManager.tpvOrigin.transform.position);
+            DataCollection.StartUnit(new ADALevelStart("Level 2 Start", ThermoMath.RealPointToThermoPoint(constraintManager.current_ball.transform.position, 
+				graphManager.tpvOrigin.transform.position), 
+				ThermoMath.RealPointToThermoPoint(endPoint.transform.position, 
+				graphManager.tpvOrigin.transform.position)));
             axisCam.enabled = true;
             feedBackHeader.text = "Level 2: Constraints";
 			AnimateFeedbackBox(1);
@@ -950,7 +953,7 @@ public class Tutorial_Manager : MonoBehaviour {
 			constraintManager.DrawSingleConstraint("P");
 			constraintManager.DrawSingleConstraint("T");
 			constraintManager.DrawSingleConstraint("V");
-			// Index 0 is whichever line was drawn first, here P.
+			// Index 0 is the "+" line of the letter drawn last, here V.
 			globalVals.selectedConstraint = constraintManager.constraints[0] as Constraint_Line;
 			globalVals.selectedConstraint.Glow();
 			GameObject.Find("Globals").GetComponent<NeonLineRendering>().DisappearMarkerLines();
@@ -1137,10 +1140,6 @@ public class Tutorial_Manager : MonoBehaviour {
 			totalNumberMoves = 0;
 			minimumNumberMoves = 9;
             numberGoals = 3;
-			DataCollection.StartUnit(new ADALevelStart("Level 3 Start", ThermoMath.RealPointToThermoPoint(constraintManager.current_ball.transform.position, 
-				graphManager.tpvOrigin.transform.position), 
-				ThermoMath.RealPointToThermoPoint(endPoint.transform.position, 
-				graphManager.tpvOrigin.transform.position)));
 		}
         #endregion
 		
@@ -1150,6 +1149,10 @@ public class Tutorial_Manager : MonoBehaviour {
 				graphManager.tpvOrigin.transform.position);
             globalVals.previousGameEndPoint = endPoint.transform.position = ThermoMath.ThermoPointToRealPoint(new Vector2(300f, 0.0031f), 
 				graphManager.tpvOrigin.transform.position);
+            DataCollection.StartUnit(new ADALevelStart("Level 3 Start", ThermoMath.RealPointToThermoPoint(constraintManager.current_ball.transform.position, 
+				graphManager.tpvOrigin.transform.position), 
+				ThermoMath.RealPointToThermoPoint(endPoint.transform.position, 
+				graphManager.tpvOrigin.transform.position)));
 			EasyTouch_FreeCam.inTutorialMenu = true;
 			AnimateFeedbackBox(1);
             axisCam.enabled = true;
@@ -1311,10 +1314,6 @@ public class Tutorial_Manager : MonoBehaviour {
 			numberGoals = 3;
 			totalNumberMoves = 0;
 			minimumNumberMoves = 9;
-			DataCollection.StartUnit(new ADALevelStart("Level 4 Start", ThermoMath.RealPointToThermoPoint(constraintManager.current_ball.transform.position, 
-				graphManager.tpvOrigin.transform.position), 
-				ThermoMath.RealPointToThermoPoint(endPoint.transform.position, 
-				graphManager.tpvOrigin.transform.position)));
 		}		
 		#endregion
         
@@ -1325,6 +1324,10 @@ public class Tutorial_Manager : MonoBehaviour {
             globalVals.previousGameEndPoint = endPoint.transform.position = 
                 ThermoMath.ThermoPointToRealPoint(new Vector2(50f, 10f), 
 				graphManager.tpvOrigin.transform.position);
+            DataCollection.StartUnit(new ADALevelStart("Level 4 Start", ThermoMath.RealPointToThermoPoint(constraintManager.current_ball.transform.position, 
+				graphManager.tpvOrigin.transform.position), 
+				ThermoMath.RealPointToThermoPoint(endPoint.transform.position, 
+				graphManager.tpvOrigin.transform.position)));
             axisCam.enabled = true;
 			feedBackHeader.text = "Level 4: Using Work";
 			AnimateFeedbackBox(1);
@@ -1481,10 +1484,6 @@ public class Tutorial_Manager : MonoBehaviour {
 			numberGoals = 3;
 			totalNumberMoves = 0;
 			minimumNumberMoves = 6;
-			DataCollection.StartUnit(new ADALevelStart("Level 5 Start", ThermoMath.RealPointToThermoPoint(constraintManager.current_ball.transform.position, 
-				graphManager.tpvOrigin.transform.position), 
-				ThermoMath.RealPointToThermoPoint(endPoint.transform.position, 
-				graphManager.tpvOrigin.transform.position)));
 		}
         #endregion
 			
@@ -1494,6 +1493,10 @@ public class Tutorial_Manager : MonoBehaviour {
 				graphManager.tpvOrigin.transform.position);
             globalVals.previousGameEndPoint = endPoint.transform.position = ThermoMath.ThermoPointToRealPoint(new Vector2(300f, 0.0031f), 
 				graphManager.tpvOrigin.transform.position);
+            DataCollection.StartUnit(new ADALevelStart("Level 5 Start", ThermoMath.RealPointToThermoPoint(constraintManager.current_ball.transform.position, 
+				graphManager.tpvOrigin.transform.position), 
+				ThermoMath.RealPointToThermoPoint(endPoint.transform.position, 
+				graphManager.tpvOrigin.transform.position)));
 			EasyTouch_FreeCam.inTutorialMenu = true;
             axisCam.enabled = true;
 			feedBackHeader.text = "Level 5: New Constraints";
@@ -1693,10 +1696,6 @@ public class Tutorial_Manager : MonoBehaviour {
             numberGoals = 3;
 			totalNumberMoves = 0;
 			minimumNumberMoves = 9;
-			DataCollection.StartUnit(new ADALevelStart("Level 6 Start", ThermoMath.RealPointToThermoPoint(constraintManager.current_ball.transform.position, 
-				graphManager.tpvOrigin.transform.position), 
-				ThermoMath.RealPointToThermoPoint(endPoint.transform.position, 
-				graphManager.tpvOrigin.transform.position)));
         }
         #endregion
         
@@ -1706,6 +1705,10 @@ public class Tutorial_Manager : MonoBehaviour {
 				graphManager.tpvOrigin.transform.position);
             globalVals.previousGameEndPoint = endPoint.transform.position = ThermoMath.ThermoPointToRealPoint(new Vector2(1000f, 1f), 
 				graphManager.tpvOrigin.transform.position);
+            DataCollection.StartUnit(new ADALevelStart("Level 6 Start", ThermoMath.RealPointToThermoPoint(constraintManager.current_ball.transform.position, 
+				graphManager.tpvOrigin.transform.position), 
+				ThermoMath.RealPointToThermoPoint(endPoint.transform.position, 
+				graphManager.tpvOrigin.transform.position)));
 			AnimateFeedbackBox(1);
 			feedBackLabel.text = superHeatedVaporTutorialText[textCount];
 			EasyTouch_FreeCam.inTutorialMenu = true;
@@ -1884,10 +1887,6 @@ public class Tutorial_Manager : MonoBehaviour {
             numberGoals = 3;
 			totalNumberMoves = 0;
 			minimumNumberMoves = 9;
-            DataCollection.StartUnit(new ADALevelStart("Level 7 Start", ThermoMath.RealPointToThermoPoint(constraintManager.current_ball.transform.position, 
-				graphManager.tpvOrigin.transform.position), 
-				ThermoMath.RealPointToThermoPoint(endPoint.transform.position, 
-				graphManager.tpvOrigin.transform.position)));
         }
         #endregion
         
@@ -1897,6 +1896,10 @@ public class Tutorial_Manager : MonoBehaviour {
 				graphManager.tpvOrigin.transform.position);
             globalVals.previousGameEndPoint = endPoint.transform.position = ThermoMath.ThermoPointToRealPoint(new Vector2(374f, 0.003f), 
 				graphManager.tpvOrigin.transform.position);
+            DataCollection.StartUnit(new ADALevelStart("Level 7 Start", ThermoMath.RealPointToThermoPoint(constraintManager.current_ball.transform.position, 
+				graphManager.tpvOrigin.transform.position), 
+				ThermoMath.RealPointToThermoPoint(endPoint.transform.position, 
+				graphManager.tpvOrigin.transform.position)));
 			AnimateFeedbackBox(1);
 			feedBackLabel.text = superCriticalTutorialText[textCount];
 			EasyTouch_FreeCam.inTutorialMenu = true;
@@ -2069,10 +2072,6 @@ public class Tutorial_Manager : MonoBehaviour {
             numberGoals = 8;
 			totalNumberMoves = 0;
 			minimumNumberMoves = 80;
-			DataCollection.StartUnit(new ADALevelStart("Level 8 Start", ThermoMath.RealPointToThermoPoint(constraintManager.current_ball.transform.position, 
-				graphManager.tpvOrigin.transform.position), 
-				ThermoMath.RealPointToThermoPoint(endPoint.transform.position, 
-				graphManager.tpvOrigin.transform.position)));
         }
         #endregion
         
@@ -2082,6 +2081,10 @@ public class Tutorial_Manager : MonoBehaviour {
 				graphManager.tpvOrigin.transform.position);
             globalVals.previousGameEndPoint = endPoint.transform.position = ThermoMath.ThermoPointToRealPoint(new Vector2(0.02f, 0.001f), 
 				graphManager.tpvOrigin.transform.position);
+            DataCollection.StartUnit(new ADALevelStart("Level 8 Start", ThermoMath.RealPointToThermoPoint(constraintManager.current_ball.transform.position, 
+				graphManager.tpvOrigin.transform.position), 
+				ThermoMath.RealPointToThermoPoint(endPoint.transform.position, 
+				graphManager.tpvOrigin.transform.position)));
 			AnimateFeedbackBox(1);
 			feedBackLabel.text = allRegionsTutorialText[textCount];
 			EasyTouch_FreeCam.inTutorialMenu = true;
@@ -2257,40 +2260,53 @@ public class Tutorial_Manager : MonoBehaviour {
 		if(subState == 7) {
 			subState = -1;
 			textCount = 0;
-			ballManager.inTutorial = 0;
-			EasyTouch_FreeCam.inTutorialMenu = EasyTouch_FreeCam.inMenu = false;
-			distanceMarkerCam.enabled = true;
-			surfaceMarkerCam.enabled = true;
-			statsHudCam.enabled = true;
-			statsHudCamUI.enabled = true;
-			workclubCam.enabled = true;
-			heatclubCam.enabled = true;
-			workclubCamUI.enabled = true;
-			heatclubCamUI.enabled = true;
-			hitCam.enabled = true;
-			hitCamUI.enabled = true;
-			axisCam.enabled = true;
-			markersCam.enabled = true;
-			moveCounterCam.enabled = true;
-			EnergySelectionButton.SetActive(true);
-			smallHeatButton.SetActive(true);
-			mediumHeatButton.SetActive(true);
-			largeHeatButton.SetActive(true);
-			smallWorkButton.SetActive(true);
-			mediumWorkButton.SetActive(true);
-			largeWorkButton.SetActive(true);
-			TemperatureButton.SetActive(true);
-			PressureButton.SetActive(true);
-			VolumeButton.SetActive(true);
-			EntropyButton.SetActive(true);
-			InternalEnergyButton.SetActive(true);
 			DataCollection.EndUnit(new ADALevelEnd("Level 8 End", ThermoMath.RealPointToThermoPoint(constraintManager.current_ball.transform.position, 
 				graphManager.tpvOrigin.transform.position), 
 				ThermoMath.RealPointToThermoPoint(endPoint.transform.position, 
 				graphManager.tpvOrigin.transform.position), true));
-			globalVals.GetComponent<GameMetaManager>().FinishedTutorial();
+			LevelNinePlay();
 		}
     }
+	
+	/// <summary>
+	/// Level 9: play with every camera and button on and the tutorial's rules off. Level 8's end
+	/// and level select's ninth button both start it here.
+	/// </summary>
+	private void LevelNinePlay() {
+		ballManager.inTutorial = 0;
+		// The lines through the ball, one selected, as a level starts with them
+		constraintManager.ClearConstraints();
+		constraintManager.DrawConstraints();
+		globalVals.selectedConstraint = constraintManager.constraints[0] as Constraint_Line;
+		globalVals.selectedConstraint.Glow();
+		EasyTouch_FreeCam.inTutorialMenu = EasyTouch_FreeCam.inMenu = false;
+		distanceMarkerCam.enabled = true;
+		surfaceMarkerCam.enabled = true;
+		statsHudCam.enabled = true;
+		statsHudCamUI.enabled = true;
+		workclubCam.enabled = true;
+		heatclubCam.enabled = true;
+		workclubCamUI.enabled = true;
+		heatclubCamUI.enabled = true;
+		hitCam.enabled = true;
+		hitCamUI.enabled = true;
+		axisCam.enabled = true;
+		markersCam.enabled = true;
+		moveCounterCam.enabled = true;
+		EnergySelectionButton.SetActive(true);
+		smallHeatButton.SetActive(true);
+		mediumHeatButton.SetActive(true);
+		largeHeatButton.SetActive(true);
+		smallWorkButton.SetActive(true);
+		mediumWorkButton.SetActive(true);
+		largeWorkButton.SetActive(true);
+		TemperatureButton.SetActive(true);
+		PressureButton.SetActive(true);
+		VolumeButton.SetActive(true);
+		EntropyButton.SetActive(true);
+		InternalEnergyButton.SetActive(true);
+		globalVals.GetComponent<GameMetaManager>().FinishedTutorial();
+	}
 	#endregion
 	
 	#region Level Update Event Handlers

@@ -40,7 +40,9 @@ public class ThermoWorldTests : SceneTest
 
     static GlobalValues Globals { get { return GameObject.Find("Globals").GetComponent<GlobalValues>(); } }
 
-    static ThermoPoint Ball { get { return ThermoMath.RealPointToThermoPoint(GameObject.Find("PlayerBall").transform.position, GameObject.Find("GraphBaseOne").transform.position); } }
+    static ThermoPoint Point(Vector3 at) { return ThermoMath.RealPointToThermoPoint(at, GameObject.Find("GraphBaseOne").transform.position); }
+
+    static ThermoPoint Ball { get { return Point(GameObject.Find("PlayerBall").transform.position); } }
 
     static string Glowing()
     {
@@ -52,8 +54,14 @@ public class ThermoWorldTests : SceneTest
     public void ClubsTakeTurnsAndGreyOutWhereTheirEnergyCannotGo()
     {
         LevelFiveToPlay();
+        Run("click MediumHeatButton", "click MediumHeatButton");
+        Assert.Equal("", Globals.selectedClub);
         Run("click MediumHeatButton");
         Assert.True(Find<Button_HeatClubSelect>("MediumHeatButton").isActive);
+        Assert.Equal("MediumHeatButton", Globals.selectedClub);
+        Assert.False(Globals.isWork);
+        // Greyed out by S and back with T, the heat club moves by heat again
+        Run("click EntropyButton", "click TemperatureButton", "frames 1");
         Assert.Equal("MediumHeatButton", Globals.selectedClub);
         Assert.False(Globals.isWork);
         Run("click LargeWorkButton", "frames 1");
@@ -68,11 +76,20 @@ public class ThermoWorldTests : SceneTest
         Assert.Equal("", Globals.selectedClub);
         Run("click LargeWorkButton");
         Assert.Equal("", Globals.selectedClub);
+        Run("click TemperatureButton", "frames 1");
+        Assert.Equal("LargeWorkButton", Globals.selectedClub);
+        Assert.True(Globals.isWork);
         Run("click EntropyButton", "frames 1");
         Assert.False(Button_WorkClubSelect.isDisabled);
         Assert.True(Button_HeatClubSelect.isDisabled);
         Assert.False(Find<UIButton>("SmallHeatButton").enabled);
         Assert.Equal("LargeWorkButton", Globals.selectedClub);
+
+        // Switched off, no club is selected and Add Energy waits; on again, it swings up to 2500
+        Run("click LargeWorkButton", "click EnergySelectionButton");
+        Assert.Contains("EnergySelectionButton/Label: Add Energy", Show());
+        Run("click LargeWorkButton", "click EnergySelectionButton", "frames 19");
+        Assert.Contains("EnergyAmountLabel: 2500 kJ/kg", Show());
     }
 
     [Fact]
@@ -89,7 +106,13 @@ public class ThermoWorldTests : SceneTest
         Assert.Contains("VolumeButton/Label: Volume(V):", Show());
         Run("click SmallWorkButton", "frames 1");
         Assert.Contains("PressureButton/Label: Pressure(P-):", Show());
-        Assert.Contains(EngineHost.SceneObjects(), g => g.name.StartsWith("Distance Marker") && g.GetComponent<HUDText>().entries.Any(e => e.Key.EndsWith(" kJ/kg")));
+        // The first marker, 15 points along the line, shows the work to it, -P times the change in v
+        Vector3[] line = Globals.selectedConstraint.points;
+        ThermoPoint from = Point(line[0]), to = Point(line[15]);
+        string marker = GameObject.Find("Distance Marker 0").GetComponent<HUDText>().entries.Single().Key;
+        Assert.Equal(from.P * (to.V - from.V), -double.Parse(marker.Replace(" kJ/kg", "")), 1);
+        Run("click EnergySelectionButton", "frames 19");
+        Assert.Contains("EnergyAmountLabel: 25 kJ/kg", Show());
     }
 
     [Fact]
@@ -102,7 +125,9 @@ public class ThermoWorldTests : SceneTest
         {
             LevelOneToScoredMoves();
             Assert.Equal(new[] { true }, completed);
-            Assert.Equal("V+", Globals.selectedConstraint.constraint_name);
+            // Level 1 drew its V line twice: the new one replaced the old, "+" half first and glowing
+            Assert.Equal(new[] { "V+", "V-" }, GameObject.Find("Globals").GetComponent<ConstraintManager>().constraints.Cast<Constraint_Line>().Select(l => l.constraint_name));
+            Assert.Equal("V+", Glowing());
             ThermoPoint start = Ball;
             Run("click MediumHeatButton", "click EnergySelectionButton", "frames 5", "click EnergySelectionButton");
             Assert.Contains("EnergyAmountLabel: 75 kJ/kg", Show());
@@ -125,7 +150,8 @@ public class ThermoWorldTests : SceneTest
         ThermoPoint from = Ball;
         Run("click MediumWorkButton", "click EnergySelectionButton", "frames 5", "click EnergySelectionButton", "frames 50");
         Assert.Equal(from.T, Ball.T, 2);
-        Assert.True(Ball.V > from.V);
+        // In the dome P stays put, so the 75 kJ/kg of work is P times the change in v
+        Assert.Equal(75, from.P * (Ball.V - from.V), 0);
     }
 
     [Fact]
@@ -144,12 +170,12 @@ public class ThermoWorldTests : SceneTest
             Assert.Equal(l.points.Length, l.GetComponent<LineRenderer>().positions.Length);
         }
         lines.DrawConstraints();
-        Assert.Equal(12, lines.constraints.Count);
-        Assert.Equal("S+", ((Constraint_Line)lines.constraints[8]).constraint_name);
+        Run("frames 1");
+        Assert.Equal(new[] { "U+", "U-", "S+", "S-", "P+", "P-", "V+", "V-", "T+", "T-" }, lines.constraints.Cast<Constraint_Line>().Select(l => l.constraint_name));
         lines.DisappearConstraints();
         Assert.DoesNotContain(EngineHost.SceneObjects(), g => g.name.StartsWith("Constraint ") && g.activeSelf);
         lines.AppearConstraints();
-        Assert.Equal(12, EngineHost.SceneObjects().Count(g => g.name.StartsWith("Constraint ") && g.activeInHierarchy));
+        Assert.Equal(10, EngineHost.SceneObjects().Count(g => g.name.StartsWith("Constraint ") && g.activeInHierarchy));
         lines.ClearConstraints();
         Run("frames 1");
         Assert.Empty(lines.constraints);
@@ -168,8 +194,11 @@ public class ThermoWorldTests : SceneTest
             Assert.True(GameObject.Find(outline).GetComponent<LineRenderer>().positions.Length > 10);
         Assert.Equal(3, EngineHost.SceneObjects().Count(g => g.name.StartsWith("RHS Grid")));
 
-        Run("click BeginButton", "frames 80", "touch", "touch", "touch", "frames 70", "touch", "frames 50", "touch", "frames 70");
+        // Step 3's tour to the goal, before step 4 places it: it stands on the surface, lit
+        Run("click BeginButton", "frames 80", "touch", "touch", "touch", "frames 70", "touch", "frames 50");
         GameObject goal = GameObject.Find("EndPoint");
+        Assert.Equal(20, Point(goal.transform.position).T, 3);
+        Assert.Equal(0.02, Point(goal.transform.position).V, 4);
         Assert.Equal("VaporDomeLight", goal.GetComponent<EndPointRegionModifier>().lightCylinderMeshRenderer.material.name);
         Assert.Equal(new Vector3(1.5f, 1.5f, 1.5f), goal.transform.localScale);
 

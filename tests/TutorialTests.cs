@@ -21,16 +21,16 @@ public class TutorialTests : SceneTest
 
     static ThermoPoint Ball { get { return ThermoMath.RealPointToThermoPoint(GameObject.Find("PlayerBall").transform.position, GameObject.Find("GraphBaseOne").transform.position); } }
 
-    /// <summary>A heat move with the medium club: the amount is taken frames after Add.</summary>
+    /// <summary>A heat move with the club chosen: the amount is taken frames after Add.</summary>
     static void HeatMove(int frames, int after = 125)
     {
-        Run("click MediumHeatButton", "click EnergySelectionButton", "frames " + frames, "click EnergySelectionButton", "frames " + after);
+        Run("click EnergySelectionButton", "frames " + frames, "click EnergySelectionButton", "frames " + after);
     }
 
     void LevelOneToScoredMoves()
     {
         Enter(1);
-        Run("click BeginButton", "frames 80", "touch", "touch", "touch", "frames 70", "touch", "frames 50", "touch", "frames 70", "touch", "touch", "touch", "frames 40");
+        Run("click BeginButton", "frames 80", "touch", "touch", "touch", "frames 70", "touch", "frames 50", "touch", "frames 70", "touch", "touch", "touch", "frames 40", "click MediumHeatButton");
         HeatMove(7, 50);
         Run("touch", "touch", "frames 40");
     }
@@ -44,13 +44,16 @@ public class TutorialTests : SceneTest
     }
 
     /// <summary>Scores goals quickly: the ball is put on the goal, and the smallest move keeps it
-    /// there; a touch skips each replay.</summary>
+    /// there; a touch skips each replay. The club stays chosen from goal to goal.</summary>
     static void ScoreGoals(int goals)
     {
         for (int goal = 0; goal < goals; goal++)
         {
             GameObject.Find("PlayerBall").transform.position = GameObject.Find("EndPoint").transform.position;
-            Run("click TemperatureButton", "click SmallHeatButton", "click EnergySelectionButton", "click EnergySelectionButton", "frames 45", "touch", "frames 50");
+            Run("click TemperatureButton");
+            if (goal == 0)
+                Run("click SmallHeatButton");
+            Run("click EnergySelectionButton", "click EnergySelectionButton", "frames 45", "touch", "frames 50");
         }
     }
 
@@ -163,6 +166,7 @@ public class TutorialTests : SceneTest
     public void LevelOneInFullSavesItsScoreAndLeadsToLevelTwo()
     {
         LevelOneToScoredMoves();
+        Run("click MediumHeatButton");
         HeatMove(5);
         HeatMove(7);
         HeatMove(2, 45);
@@ -186,13 +190,26 @@ public class TutorialTests : SceneTest
         Run("frames 60");
         Assert.Contains("FeedBackHeader: Level 2: Constraints", Show());
         Assert.Equal("Score:\n9000", Find<UILabel>("ScoreLabel").text);
+
+        // Begin changes nothing in the running level; Redo loads the level being played, level 2,
+        // and the world takes no club before Begin, as on the first entry
+        Run("click BeginButton", "frames 30");
+        Assert.Equal(Tutorial_Manager.TUTORIAL_STATE.CONSTRAINT, Tutorial.currentState);
+        Assert.Contains("FeedBackHeader: Level 2: Constraints", Show());
+        Run("click InGameMenuButton", "frames 10", "click RedoButton", "frames 2", "click MediumHeatButton");
+        Assert.False(Find<Button_HeatClubSelect>("MediumHeatButton").isActive);
+        Run("click BeginButton", "frames 30");
+        Assert.Contains("FeedBackHeader: Level 2: Constraints", Show());
     }
 
     [Fact]
     public void LevelEightEndsTheTutorialAndLevelSelectShowsIt()
     {
         Enter(8);
-        Run("click BeginButton", "frames 100", "touch", "touch", "touch", "frames 45");
+        Run("click BeginButton", "frames 100");
+        // The first goal, at 0.02 C and 0.001 m3/kg, is liquid
+        Assert.Equal("LiquidLight", Find<EndPointRegionModifier>("EndPoint").lightCylinderMeshRenderer.material.name);
+        Run("touch", "touch", "touch", "frames 45");
         ScoreGoals(8);
         Assert.StartsWith("Congratulations! You've done it.", Text);
         Run("touch", "frames 3", "touch");
@@ -205,6 +222,13 @@ public class TutorialTests : SceneTest
 
         Run("click InGameMenuButton", "frames 10", "click QuitButton", "frames 2", "click LoginButton");
         Assert.False(GameObject.Find("ADA").GetComponent<LevelSelectionManager>().allLevelButons[8].levelLock.activeSelf);
+
+        // Level 9 starts the play that level 8's end left: every button on, a move by the player's choice
+        Run("click Level9Button", "frames 35", "click BeginButton", "frames 30");
+        Assert.False(EasyTouch_FreeCam.inTutorialMode);
+        Assert.Equal(Tutorial_Manager.TUTORIAL_STATE.NOT_IN_TUTORIAL, Tutorial.currentState);
+        Run("click PressureButton", "click MediumHeatButton", "click EnergySelectionButton", "frames 5", "click EnergySelectionButton", "frames 50");
+        Assert.True(Ball.V < 0.02);
     }
 
     [Fact]
@@ -213,8 +237,10 @@ public class TutorialTests : SceneTest
         Enter(5);
         Run("click BeginButton", "frames 240", "touch", "touch", "frames 45");
         Transform ball = GameObject.Find("PlayerBall").transform;
+        float yaw = Camera.main.transform.eulerAngles.y;
         Run("swipe 2 0");
-        Assert.Equal(7.5f, EasyTouch_FreeCam.x - GameObject.Find("Main Camera").transform.eulerAngles.y + 7.5f, 1);
+        // The turn: the mouse axis 2 for one 0.05 s frame at 75 degrees a unit a second
+        Assert.Equal(7.5f, (Camera.main.transform.eulerAngles.y - yaw + 360f) % 360f, 1);
         Assert.Equal(EasyTouch_FreeCam.distance, Vector3.Distance(Camera.main.transform.position, ball.position), 2);
         Run("pinch 100");
         Assert.Equal(2f, EasyTouch_FreeCam.distance);
