@@ -89,6 +89,8 @@ namespace Play
 			O("EnergyThrottleUIView/ThrottleRemoveSlider", typeof(Collider), typeof(UISlider), typeof(ThrottleChangeHandler));
 			O("ThrottleRemoveSlider/ThrottleRemoveForeground", typeof(UISlicedSprite));
 			O("ThrottleRemoveSlider/ThrottleRemoveBackground", typeof(UISlicedSprite));
+			foreach (string slider in new[] { "ThrottleAddSlider", "ThrottleRemoveSlider" })
+				G(slider).Set<UISlider>(s => { s.thumb = G("ThrottleAddRemoveThumb").transform; s.fullSize = new Vector2(300f, 30f); });
 			O("EnergyThrottleUIView/HeatWorkToggleButtonLabel", typeof(UILabel)).Label("Q");
 			O("EnergyThrottleUIView/ThrottleCurrentEnergyLabel", typeof(UILabel));
 

@@ -43,6 +43,9 @@ public class EndPointState : MonoBehaviour
 		if (otherCollider.gameObject == GameStatus.Instance.Ball)
 		{
 			ballIsInGoal = true;
+			// A ball that stopped on the step that brought it here counts as stopping inside.
+			if (!GameStatus.Instance.playerBallIsMoving)
+				BallMovementUpdate(false);
 		}
 	}
 

@@ -59,6 +59,11 @@ public class EnergyTypeClickHandler : MonoBehaviour
 		ThermoEvents.EnergyChange += UpdateButtonText;
 	}
 
+	void OnDestroy()
+	{
+		ThermoEvents.EnergyChange -= UpdateButtonText;
+	}
+
 	private void Update()
 	{
 		if (changeEnergy)

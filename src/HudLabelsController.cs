@@ -77,4 +77,9 @@ public class HudLabelsController : MonoBehaviour {
 		energyTotalsTextLabel = GameObject.Find("HeatWorkStatusLabel").GetComponent<UILabel>();
 		
 	}
+	
+	void OnDestroy() {
+		ThermoEvents.LabelVisibilityChange -= SetLabelVisibility;
+		ThermoEvents.LabelTextChange -= SetLabelText;
+	}
 }

@@ -679,6 +679,9 @@ public class LevelManager : Singleton<LevelManager>
 			currentNode = currentNode.nextNode;
 		else if(nodeQueue.Count>0)
 			ShowNode(nodeQueue.Dequeue());
+		// Every move used and no goal reached: the level starts again.
+		else if(levelState == LevelState.LevelPlaying && shownNode.title == "All Moves Used")
+			LoadLevel();
 	}
 	#endregion
 }

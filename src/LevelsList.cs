@@ -73,10 +73,10 @@ public class LevelsList {
 		yesNoNode.SetNextNodes(new Node[]{correctYes, movesNode});
 
 		// goal nodes
-		Node goal1Node = new Node("Incorrect", "This point is at the lowest temperature.");
-		Node goal2Node = new Node("Correct", "This point is at the highest temperature.");
-		Node goal3Node = new Node("Incorrect", 
+		Node goal1Node = new Node("Incorrect", 
 			"This point is not at the highest temperature. It is at the lowest volume.");
+		Node goal2Node = new Node("Correct", "This point is at the highest temperature.");
+		Node goal3Node = new Node("Incorrect", "This point is at the lowest temperature.");
 		
 		Node whichGoalNode = new Node("Hmm...", "Which was the correct goal?");
 		whichGoalNode.SetNodeOptions("Goal 1", "Goal 2", "Goal 3");

@@ -52,6 +52,7 @@ public class Restriction
 	public void reset()
 	{
 		movesLeft = maxMoves;
+		movesMade = 0;
 
 		//Assign all original back to movesAvailable
 		movesAvailable = (int[])originalMovesAvailable.Clone();
@@ -83,7 +84,6 @@ public class Restriction
 		if(movesLeft > 0)
 			movesLeft--;
 
-		// movesMade is not cleared by reset, so it keeps counting across retries.
 		movesMade++;
 
 		return true;

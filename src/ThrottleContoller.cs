@@ -188,9 +188,13 @@ public class ThrottleContoller: MonoBehaviour
 			//perform the movement with new Constraint class
 			Singleton<LevelManager>.Instance.MakeMove(Singleton<GameStatus>.Instance.CurrentConstraint, Singleton<GameStatus>.Instance.CurrentEnergy, throttle);
 			
-			//if constraint is unknown, no move can be made
+			//if constraint is unknown, no move can be made; the slider goes back to rest
 			if(Singleton<GameStatus>.Instance.CurrentConstraint == Constraint.unknown)
-				return;		
+			{
+				throttleSlider.sliderValue = 0.0f;
+				throttleChanged = false;
+				return;
+			}
 			
 			//begin moving, no going back
 			if(ThermoEvents.GameStatusPlayerBallMovementChanged != null)

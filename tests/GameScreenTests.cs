@@ -113,6 +113,9 @@ public class GameScreenTests : SceneTest
         Assert.Contains("HeatWorkToggleButtonLabel: W", Show());
         Run("press ThrottleAddRemoveThumb", "release ThrottleAddRemoveThumb");
         Assert.Equal(EnergySelection.heat, Singleton<GameStatus>.Instance.CurrentEnergy);
+        // A drag moves the thumb with the slider: not a tap.
+        Run("press ThrottleAddRemoveThumb", "slide ThrottleAddSlider 0.5", "release ThrottleAddRemoveThumb");
+        Assert.Equal(EnergySelection.heat, Singleton<GameStatus>.Instance.CurrentEnergy);
 
         Run("click VolumeConstraintButton", "press ThrottleAddRemoveThumb", "release ThrottleAddRemoveThumb");
         Assert.Contains("DescriptionLabel: You cannot do work on a system with constant volume.", Show());
@@ -137,6 +140,14 @@ public class GameScreenTests : SceneTest
         Assert.Contains(string.Format("Heat:  {0:N1} of 1,600.0 kJ/kg", heat), screen);
         Assert.Contains("GoalStatusLabel: Move: 2 of 2", screen);
         Assert.Equal(1, Singleton<LevelManager>.Instance.currentLevel.restriction.movesMade);
+
+        // Every move used and no goal reached: the tap starts the level again, its count at move 1.
+        Shoot(100f, 100f);
+        Assert.Contains("HeaderLabel: All Moves Used", Show());
+        Run("click ScreenCollider", "frames 3");
+        Assert.Contains("HeaderLabel: Temperature Basics", Show());
+        PlayIntro();
+        Assert.Contains("GoalStatusLabel: Move: 1 of 2", Show());
     }
 
     [Fact]
@@ -144,7 +155,12 @@ public class GameScreenTests : SceneTest
     {
         Load("GameScreen");
         LoadSecondLevel();
-        Run("click ScreenCollider", "frames 3", "click VolumeConstraintButton");
+        // With no constraint chosen the throttle asks for one; one tap dismisses it.
+        Run("click ScreenCollider", "frames 3", "press ThrottleAddSlider", "slide ThrottleAddSlider 0.5", "frames 3");
+        Assert.Contains("HeaderLabel: Select a Constraint", Show());
+        Run("click ScreenCollider", "frames 3", "release ThrottleAddSlider");
+        Assert.DoesNotContain("Select a Constraint", Show());
+        Run("click VolumeConstraintButton");
         double t0 = Ball.T;
         Run("press ThrottleAddSlider", "slide ThrottleAddSlider 0.5", "frames 20");
         double t1 = Ball.T;
@@ -179,6 +195,22 @@ public class GameScreenTests : SceneTest
     }
 
     [Fact]
+    public void AGoalReachedOnTheLastStepOfAShotCountsWithItsOwnText()
+    {
+        Load("GameScreen");
+        PlayIntro();
+        Run("click TemperatureConstraintButton");
+        Shoot(-111.3f, -111.3f);
+        // -140.9 kJ/kg of heat at constant volume: the shot's last step ends inside goal 3.
+        Run("click VolumeConstraintButton");
+        Shoot(20f, -20f, 65);
+        Run("click ScreenCollider", "frames 3");
+        string screen = Show();
+        Assert.Contains("HeaderLabel: Incorrect", screen);
+        Assert.Contains("DescriptionLabel: This point is at the lowest temperature.", screen);
+    }
+
+    [Fact]
     public void RuleFeedback()
     {
         Load("GameScreen");
@@ -202,7 +234,8 @@ public class GameScreenTests : SceneTest
         Shoot(-100f, 0.5f);
         Assert.Contains("HeaderLabel: All Moves of Constraint Used", Show());
         Assert.Equal(Constraint.unknown, Singleton<GameStatus>.Instance.CurrentConstraint);
-        Assert.Null(GameObject.Find("PressureConstraintButton"));
+        Run("click ScreenCollider", "frames 3");
+        Assert.Equal("PressureConstraintButton is disabled\n", Run("click PressureConstraintButton"));
     }
 
     [Fact]

@@ -147,5 +147,10 @@ public class MainMenuTests : SceneTest
         Run("click LoginButton");
         Assert.Contains("Level1Button/Label: 1", Show());
         Assert.False(Locked(1));
+
+        // Playing again: no destroyed script of the first visit is left on the events.
+        Run("click BackButton", "click PlayButton", "frames 35");
+        Assert.Contains("HeaderLabel: Temperature Basics", Show());
+        Assert.DoesNotContain(ThermoEvents.EnergyChange.GetInvocationList(), d => (UnityEngine.Object)d.Target == null);
     }
 }

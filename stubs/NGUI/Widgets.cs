@@ -1,6 +1,6 @@
 // Stand-in for the NGUI widget kit: widgets keep their colour and text, buttons gate input and
-// recolour their widget, sliders and checkboxes send their change messages, and UICamera is the
-// component whose enabled flag decides whether its UI takes input.
+// recolour their widget, sliders move their thumb, sliders and checkboxes send their change
+// messages, and UICamera is the component whose enabled flag decides whether its UI takes input.
 using UnityEngine;
 
 public class UIWidget : MonoBehaviour
@@ -60,9 +60,12 @@ public class UIButton : MonoBehaviour
 
 public class UISlider : MonoBehaviour
 {
+	public Transform thumb;
+	public Vector2 fullSize;
 	float value;
 
-	/// <summary>0 to 1; a change sends OnSliderChange to this object.</summary>
+	/// <summary>0 to 1; a change moves the thumb along x to value times fullSize.x and sends
+	/// OnSliderChange to this object.</summary>
 	public float sliderValue
 	{
 		get { return value; }
@@ -72,6 +75,8 @@ public class UISlider : MonoBehaviour
 			if (v == this.value)
 				return;
 			this.value = v;
+			if (thumb != null)
+				thumb.localPosition = new Vector3(v * fullSize.x, thumb.localPosition.y, thumb.localPosition.z);
 			SendMessage("OnSliderChange", v);
 		}
 	}

@@ -222,8 +222,11 @@ namespace UnityEngine
 		public Collider collider { get { return GetComponent<Collider>(); } }
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
 
+		/// <summary>On a destroyed object it throws, as the engine does.</summary>
 		public void SetActive(bool value)
 		{
+			if (destroyed)
+				throw new UnityException("The object of type 'GameObject' has been destroyed but you are still trying to access it.");
 			if (activeSelfFlag == value)
 				return;
 			bool wasActive = activeInHierarchy;
