@@ -142,5 +142,10 @@ public class MainMenuTests : SceneTest
         Assert.Contains("LoginButton/Label: Level | Select", Show());
         Run("click LoginButton");
         Assert.Contains("Level1Button/Label: 1\nLevel2Button/Label: 2\n", Show());
+
+        // Playing again: no destroyed script of the first visit is left on the events.
+        Run("click BackButton", "click PlayButton", "frames 35");
+        Assert.Contains("HeaderLabel: Temperature Basics", Show());
+        Assert.DoesNotContain(ThermoEvents.EnergyChange.GetInvocationList(), d => (UnityEngine.Object)d.Target == null);
     }
 }
