@@ -41,11 +41,12 @@ public class ConstraintManager : MonoBehaviour {
 	}
 
 	public void DrawConstraints() {
-		DrawSingleConstraint("T");
-		DrawSingleConstraint("V");
-		DrawSingleConstraint("P");
-		DrawSingleConstraint("S");
+		// Each new pair goes to the front, so T+ ends first
 		DrawSingleConstraint("U");
+		DrawSingleConstraint("S");
+		DrawSingleConstraint("P");
+		DrawSingleConstraint("V");
+		DrawSingleConstraint("T");
 	}
 
 	public void ClearConstraints() {

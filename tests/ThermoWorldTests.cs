@@ -171,7 +171,7 @@ public class ThermoWorldTests : SceneTest
         }
         lines.DrawConstraints();
         Run("frames 1");
-        Assert.Equal(new[] { "U+", "U-", "S+", "S-", "P+", "P-", "V+", "V-", "T+", "T-" }, lines.constraints.Cast<Constraint_Line>().Select(l => l.constraint_name));
+        Assert.Equal(new[] { "T+", "T-", "V+", "V-", "P+", "P-", "S+", "S-", "U+", "U-" }, lines.constraints.Cast<Constraint_Line>().Select(l => l.constraint_name));
         lines.DisappearConstraints();
         Assert.DoesNotContain(EngineHost.SceneObjects(), g => g.name.StartsWith("Constraint ") && g.activeSelf);
         lines.AppearConstraints();
