@@ -15,10 +15,8 @@ public class Check_MainMusic : MonoBehaviour {
 	
 	void OnLevelWasLoaded(int level) {
 		// The menu shown again: the box and the new scene's music follow the choice made in a game.
-		if (level == 0) {
-			GetComponent<UICheckbox>().isChecked = MenuSettings.playMusic;
-			Camera.main.GetComponent<AudioSource>().mute = !MenuSettings.playMusic;
-		}
+		GetComponent<UICheckbox>().isChecked = MenuSettings.playMusic;
+		Camera.main.GetComponent<AudioSource>().mute = !MenuSettings.playMusic;
 	}
 	
 	void Update () {
