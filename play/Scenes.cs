@@ -81,7 +81,7 @@ namespace Play
 				O("ThermoUI/" + movesLeft[i], typeof(UILabel)).At(-330f, 300f - 60f * i, 0f);
 			}
 
-			O("ThermoUI/EnergyThrottleUIView", typeof(SliderDirectionHelper)).At(400f, -200f, 0f);
+			O("ThermoUI/EnergyThrottleUIView", typeof(SliderDirectionHelper)).At(150f, -200f, 0f);
 			O("EnergyThrottleUIView/ThrottleAddSlider", typeof(Collider), typeof(UISlider), typeof(ThrottleChangeHandler));
 			O("ThrottleAddSlider/ThrottleAddForeground", typeof(UISlicedSprite));
 			O("ThrottleAddSlider/ThrottleAddBackground", typeof(UISlicedSprite));

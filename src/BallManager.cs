@@ -68,6 +68,8 @@ public class BallManager : MonoBehaviour {
 			if (time > 0f) {
 				iTween.MoveTo(ball, iTween.Hash("path", segment, "time", time, "easetype", iTween.EaseType.linear));
 				yield return new WaitForSeconds(time);
+				// Its clock may be a hair short: stopped, it cannot put the ball back a frame later
+				iTween.Stop(ball);
 			}
 			ball.transform.position = segment[segment.Length - 1];
 		}

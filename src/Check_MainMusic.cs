@@ -15,8 +15,12 @@ public class Check_MainMusic : MonoBehaviour {
 	
 	void OnLevelWasLoaded(int level) {
 		// The menu shown again: the box and the new scene's music follow the choice made in a game.
-		GetComponent<UICheckbox>().isChecked = MenuSettings.playMusic;
-		Camera.main.GetComponent<AudioSource>().mute = !MenuSettings.playMusic;
+		// The box lives under ADA, kept in every scene; in a game the main camera's source plays
+		// the effects, which follow the Sound box.
+		if (level == 0) {
+			GetComponent<UICheckbox>().isChecked = MenuSettings.playMusic;
+			Camera.main.GetComponent<AudioSource>().mute = !MenuSettings.playMusic;
+		}
 	}
 	
 	void Update () {

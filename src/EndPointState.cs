@@ -20,6 +20,8 @@ public class EndPointState : MonoBehaviour
 
 	private bool ballIsInGoal = false;
 	private int thisGoalNumber = -1;
+	// The frame of the ball's last stop
+	private int ballStopFrame = -1;
 
 	private string OUTER_SCALE_ANIM = "outerScaleAnimGoal";
 	private string OUTER_ROT_ANIM = "outerRotationAnimGoal";
@@ -43,8 +45,10 @@ public class EndPointState : MonoBehaviour
 		if (otherCollider.gameObject == GameStatus.Instance.Ball)
 		{
 			ballIsInGoal = true;
-			// A ball that stopped on the step that brought it here counts as stopping inside.
-			if (!GameStatus.Instance.playerBallIsMoving)
+			// A ball that stopped on the step that brought it here counts as stopping inside; the
+			// trigger sees it in the frame after that stop. A ball at rest that the pulsing ring
+			// grows over does not count.
+			if (!GameStatus.Instance.playerBallIsMoving && Time.frameCount - ballStopFrame <= 1)
 				BallMovementUpdate(false);
 		}
 	}
@@ -61,6 +65,8 @@ public class EndPointState : MonoBehaviour
 	{
 		// A goal counts only when the ball stops while inside this trigger. Passing through at
 		// speed never counts.
+		if (!isBallMoving)
+			ballStopFrame = Time.frameCount;
 		if (!isBallMoving && ballIsInGoal)
 		{
 			if (ThermoEvents.GoalWasAchieved != null)

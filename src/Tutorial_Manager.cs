@@ -84,6 +84,8 @@ public class Tutorial_Manager : MonoBehaviour {
 	#region Points: Determine where goals and player will be
 	public GameObject 	endPoint;
 	private GameObject	gameBall;
+	// The running level's start record; its end record carries the same goal
+	private ADALevelStart	levelStart;
 	#endregion
 	
 	#region Animation specific properties
@@ -348,11 +350,6 @@ public class Tutorial_Manager : MonoBehaviour {
 	
 	// Update is called once per frame
 	private void Update () {
-        // Don't update UI if the player isn't in the tutorial
-		if(currentState == TUTORIAL_STATE.NOT_IN_TUTORIAL) {
-			return;
-		}
-        
         // Prevent any problems with updating statistics values
         if(globalVals.currentPosition == null) {
             // Guards against a null position, which would break the label text built below.
@@ -372,7 +369,9 @@ public class Tutorial_Manager : MonoBehaviour {
 		} else if(	currentState == TUTORIAL_STATE.ALLCONSTRAINT    ||
                     currentState == TUTORIAL_STATE.SUPER_HEATED      ||
                     currentState == TUTORIAL_STATE.SUPER_CRITICAL    ||
-                    currentState == TUTORIAL_STATE.ALL_REGIONS)
+                    currentState == TUTORIAL_STATE.ALL_REGIONS       ||
+                    // Level 9's play keeps level 8's panel
+                    currentState == TUTORIAL_STATE.NOT_IN_TUTORIAL)
         {
 			// For levels that show all values show all values
 			positionLabel.text = 	Mathf.Round((float)globalVals.currentPosition.P * 10.0f)   / 10.0f  + " kPa\n" +
@@ -380,6 +379,11 @@ public class Tutorial_Manager : MonoBehaviour {
 									Mathf.Round((float)globalVals.currentPosition.T * 10.0f)   / 10.0f  + " C\n" +
 									Mathf.Round((float)globalVals.currentPosition.S * 10.0f)   / 10.0f  + " kJ/kg-C\n" +
 									Mathf.Round((float)globalVals.currentPosition.U * 10.0f)   / 10.0f  + " kJ/kg";
+		}
+		
+        // Don't update the rest of the UI if the player isn't in the tutorial
+		if(currentState == TUTORIAL_STATE.NOT_IN_TUTORIAL) {
+			return;
 		}
 		
 		// Display bonus as number of possible moves, this is the best they could have done
@@ -658,7 +662,7 @@ public class Tutorial_Manager : MonoBehaviour {
 			// at previousGameEndPoint, not at endPoint.
 			globalVals.previousGameEndPoint = endPoint.transform.position = ThermoMath.ThermoPointToRealPoint(new Vector2(20f, 0.02f),
 				graphManager.tpvOrigin.transform.position);
-			DataCollection.StartUnit(new ADALevelStart("Level 1 Start", ThermoMath.RealPointToThermoPoint(constraintManager.current_ball.transform.position, 
+			DataCollection.StartUnit(levelStart = new ADALevelStart("Level 1 Start", ThermoMath.RealPointToThermoPoint(constraintManager.current_ball.transform.position, 
 				graphManager.tpvOrigin.transform.position), 
 				ThermoMath.RealPointToThermoPoint(endPoint.transform.position, 
 				graphManager.tpvOrigin.transform.position)));
@@ -846,8 +850,7 @@ public class Tutorial_Manager : MonoBehaviour {
 			
 			DataCollection.EndUnit(new ADALevelEnd("Level 1 End", ThermoMath.RealPointToThermoPoint(constraintManager.current_ball.transform.position, 
 				graphManager.tpvOrigin.transform.position), 
-				ThermoMath.RealPointToThermoPoint(endPoint.transform.position, 
-				graphManager.tpvOrigin.transform.position), true));
+				levelStart.goal_point, true));
 			
 			// Starts level 2 with subState back at -1, so it initialises.
 			ConstraintTutorial();
@@ -878,7 +881,7 @@ public class Tutorial_Manager : MonoBehaviour {
             globalVals.previousGameEndPoint = endPoint.transform.position = 
                 ThermoMath.ThermoPointToRealPoint(new Vector2(15f, 0.5f), 
 				graphManager.tpvOrigin.transform.position);
-            DataCollection.StartUnit(new ADALevelStart("Level 2 Start", ThermoMath.RealPointToThermoPoint(constraintManager.current_ball.transform.position, 
+            DataCollection.StartUnit(levelStart = new ADALevelStart("Level 2 Start", ThermoMath.RealPointToThermoPoint(constraintManager.current_ball.transform.position, 
 				graphManager.tpvOrigin.transform.position), 
 				ThermoMath.RealPointToThermoPoint(endPoint.transform.position, 
 				graphManager.tpvOrigin.transform.position)));
@@ -1073,8 +1076,7 @@ public class Tutorial_Manager : MonoBehaviour {
 				heatclubCamUI.enabled = hitCamUI.enabled = statsHudCamUI.enabled = false;
 				freeplayLevels = 0;
 				moves = 0;
-				// The goal for level 3's first round is placed now, so the level 2 end log records
-				// it.
+				// The goal is parked at an overview point until level 3 places its own.
 				globalVals.previousGameEndPoint = endPoint.transform.position = ThermoMath.ThermoPointToRealPoint(new Vector2(373.95f, 0.0031f),
 					graphManager.tpvOrigin.transform.position);
 				ClearArrows();
@@ -1122,8 +1124,7 @@ public class Tutorial_Manager : MonoBehaviour {
 			
 			DataCollection.EndUnit(new ADALevelEnd("Level 2 End", ThermoMath.RealPointToThermoPoint(constraintManager.current_ball.transform.position, 
 				graphManager.tpvOrigin.transform.position), 
-				ThermoMath.RealPointToThermoPoint(endPoint.transform.position, 
-				graphManager.tpvOrigin.transform.position), true));
+				levelStart.goal_point, true));
 			
 			FreePlayTutorial();
 		}
@@ -1149,7 +1150,7 @@ public class Tutorial_Manager : MonoBehaviour {
 				graphManager.tpvOrigin.transform.position);
             globalVals.previousGameEndPoint = endPoint.transform.position = ThermoMath.ThermoPointToRealPoint(new Vector2(300f, 0.0031f), 
 				graphManager.tpvOrigin.transform.position);
-            DataCollection.StartUnit(new ADALevelStart("Level 3 Start", ThermoMath.RealPointToThermoPoint(constraintManager.current_ball.transform.position, 
+            DataCollection.StartUnit(levelStart = new ADALevelStart("Level 3 Start", ThermoMath.RealPointToThermoPoint(constraintManager.current_ball.transform.position, 
 				graphManager.tpvOrigin.transform.position), 
 				ThermoMath.RealPointToThermoPoint(endPoint.transform.position, 
 				graphManager.tpvOrigin.transform.position)));
@@ -1297,8 +1298,7 @@ public class Tutorial_Manager : MonoBehaviour {
 			
 			DataCollection.EndUnit(new ADALevelEnd("Level 3 End", ThermoMath.RealPointToThermoPoint(constraintManager.current_ball.transform.position, 
 				graphManager.tpvOrigin.transform.position), 
-				ThermoMath.RealPointToThermoPoint(endPoint.transform.position, 
-				graphManager.tpvOrigin.transform.position), true));
+				levelStart.goal_point, true));
 			
 			WorkIntroTutorial();
 		}
@@ -1324,7 +1324,7 @@ public class Tutorial_Manager : MonoBehaviour {
             globalVals.previousGameEndPoint = endPoint.transform.position = 
                 ThermoMath.ThermoPointToRealPoint(new Vector2(50f, 10f), 
 				graphManager.tpvOrigin.transform.position);
-            DataCollection.StartUnit(new ADALevelStart("Level 4 Start", ThermoMath.RealPointToThermoPoint(constraintManager.current_ball.transform.position, 
+            DataCollection.StartUnit(levelStart = new ADALevelStart("Level 4 Start", ThermoMath.RealPointToThermoPoint(constraintManager.current_ball.transform.position, 
 				graphManager.tpvOrigin.transform.position), 
 				ThermoMath.RealPointToThermoPoint(endPoint.transform.position, 
 				graphManager.tpvOrigin.transform.position)));
@@ -1466,8 +1466,7 @@ public class Tutorial_Manager : MonoBehaviour {
 			
 			DataCollection.EndUnit(new ADALevelEnd("Level 4 End", ThermoMath.RealPointToThermoPoint(constraintManager.current_ball.transform.position, 
 				graphManager.tpvOrigin.transform.position), 
-				ThermoMath.RealPointToThermoPoint(endPoint.transform.position, 
-				graphManager.tpvOrigin.transform.position), true));
+				levelStart.goal_point, true));
 			
 			AllConstraintsTutorial();
 		}
@@ -1493,7 +1492,7 @@ public class Tutorial_Manager : MonoBehaviour {
 				graphManager.tpvOrigin.transform.position);
             globalVals.previousGameEndPoint = endPoint.transform.position = ThermoMath.ThermoPointToRealPoint(new Vector2(300f, 0.0031f), 
 				graphManager.tpvOrigin.transform.position);
-            DataCollection.StartUnit(new ADALevelStart("Level 5 Start", ThermoMath.RealPointToThermoPoint(constraintManager.current_ball.transform.position, 
+            DataCollection.StartUnit(levelStart = new ADALevelStart("Level 5 Start", ThermoMath.RealPointToThermoPoint(constraintManager.current_ball.transform.position, 
 				graphManager.tpvOrigin.transform.position), 
 				ThermoMath.RealPointToThermoPoint(endPoint.transform.position, 
 				graphManager.tpvOrigin.transform.position)));
@@ -1678,8 +1677,7 @@ public class Tutorial_Manager : MonoBehaviour {
 			
 			DataCollection.EndUnit(new ADALevelEnd("Level 5 End", ThermoMath.RealPointToThermoPoint(constraintManager.current_ball.transform.position, 
 				graphManager.tpvOrigin.transform.position), 
-				ThermoMath.RealPointToThermoPoint(endPoint.transform.position, 
-				graphManager.tpvOrigin.transform.position), true));
+				levelStart.goal_point, true));
 			
 			SuperHeatedTutorial();
 		}
@@ -1705,7 +1703,7 @@ public class Tutorial_Manager : MonoBehaviour {
 				graphManager.tpvOrigin.transform.position);
             globalVals.previousGameEndPoint = endPoint.transform.position = ThermoMath.ThermoPointToRealPoint(new Vector2(1000f, 1f), 
 				graphManager.tpvOrigin.transform.position);
-            DataCollection.StartUnit(new ADALevelStart("Level 6 Start", ThermoMath.RealPointToThermoPoint(constraintManager.current_ball.transform.position, 
+            DataCollection.StartUnit(levelStart = new ADALevelStart("Level 6 Start", ThermoMath.RealPointToThermoPoint(constraintManager.current_ball.transform.position, 
 				graphManager.tpvOrigin.transform.position), 
 				ThermoMath.RealPointToThermoPoint(endPoint.transform.position, 
 				graphManager.tpvOrigin.transform.position)));
@@ -1870,8 +1868,7 @@ public class Tutorial_Manager : MonoBehaviour {
 			
 			DataCollection.EndUnit(new ADALevelEnd("Level 6 End", ThermoMath.RealPointToThermoPoint(constraintManager.current_ball.transform.position, 
 				graphManager.tpvOrigin.transform.position), 
-				ThermoMath.RealPointToThermoPoint(endPoint.transform.position, 
-				graphManager.tpvOrigin.transform.position), true));
+				levelStart.goal_point, true));
 			
 			SuperCriticalTutorial();
 		}
@@ -1896,7 +1893,7 @@ public class Tutorial_Manager : MonoBehaviour {
 				graphManager.tpvOrigin.transform.position);
             globalVals.previousGameEndPoint = endPoint.transform.position = ThermoMath.ThermoPointToRealPoint(new Vector2(374f, 0.003f), 
 				graphManager.tpvOrigin.transform.position);
-            DataCollection.StartUnit(new ADALevelStart("Level 7 Start", ThermoMath.RealPointToThermoPoint(constraintManager.current_ball.transform.position, 
+            DataCollection.StartUnit(levelStart = new ADALevelStart("Level 7 Start", ThermoMath.RealPointToThermoPoint(constraintManager.current_ball.transform.position, 
 				graphManager.tpvOrigin.transform.position), 
 				ThermoMath.RealPointToThermoPoint(endPoint.transform.position, 
 				graphManager.tpvOrigin.transform.position)));
@@ -2054,8 +2051,7 @@ public class Tutorial_Manager : MonoBehaviour {
 			
 			DataCollection.EndUnit(new ADALevelEnd("Level 7 End", ThermoMath.RealPointToThermoPoint(constraintManager.current_ball.transform.position, 
 				graphManager.tpvOrigin.transform.position), 
-				ThermoMath.RealPointToThermoPoint(endPoint.transform.position, 
-				graphManager.tpvOrigin.transform.position), true));
+				levelStart.goal_point, true));
 			
 			AllRegionsTutorial();
 		}
@@ -2081,7 +2077,7 @@ public class Tutorial_Manager : MonoBehaviour {
 				graphManager.tpvOrigin.transform.position);
             globalVals.previousGameEndPoint = endPoint.transform.position = ThermoMath.ThermoPointToRealPoint(new Vector2(0.02f, 0.001f), 
 				graphManager.tpvOrigin.transform.position);
-            DataCollection.StartUnit(new ADALevelStart("Level 8 Start", ThermoMath.RealPointToThermoPoint(constraintManager.current_ball.transform.position, 
+            DataCollection.StartUnit(levelStart = new ADALevelStart("Level 8 Start", ThermoMath.RealPointToThermoPoint(constraintManager.current_ball.transform.position, 
 				graphManager.tpvOrigin.transform.position), 
 				ThermoMath.RealPointToThermoPoint(endPoint.transform.position, 
 				graphManager.tpvOrigin.transform.position)));
@@ -2262,8 +2258,7 @@ public class Tutorial_Manager : MonoBehaviour {
 			textCount = 0;
 			DataCollection.EndUnit(new ADALevelEnd("Level 8 End", ThermoMath.RealPointToThermoPoint(constraintManager.current_ball.transform.position, 
 				graphManager.tpvOrigin.transform.position), 
-				ThermoMath.RealPointToThermoPoint(endPoint.transform.position, 
-				graphManager.tpvOrigin.transform.position), true));
+				levelStart.goal_point, true));
 			LevelNinePlay();
 		}
     }
@@ -2763,6 +2758,10 @@ public class Tutorial_Manager : MonoBehaviour {
 				constraintManager.DrawConstraints();
 				hitCamUI.enabled = true;
 			}
+		} else if(currentState == TUTORIAL_STATE.NOT_IN_TUTORIAL) {
+			// Level 9's play: the lines through the ball again, as levels 5-8 draw them
+			constraintManager.ClearConstraints();
+			constraintManager.DrawConstraints();
 		}
 		
 		// Since move validation should occur after tutorial validations, most keep this Vector2 updating line at the end of the function

@@ -114,8 +114,8 @@ public class GameScreenTests : SceneTest
         Assert.Contains("HeatWorkToggleButtonLabel: W", Show());
         Run("press ThrottleAddRemoveThumb", "release ThrottleAddRemoveThumb");
         Assert.Equal(EnergySelection.heat, Singleton<GameStatus>.Instance.CurrentEnergy);
-        // A drag moves the thumb with the slider: not a tap.
-        Run("press ThrottleAddRemoveThumb", "slide ThrottleAddSlider 0.5", "release ThrottleAddRemoveThumb");
+        // A drag moves the thumb with the slider, on screen to the slider's end: not a tap.
+        Assert.Equal("", Run("press ThrottleAddRemoveThumb", "slide ThrottleAddSlider 1", "release ThrottleAddRemoveThumb"));
         Assert.Equal(EnergySelection.heat, Singleton<GameStatus>.Instance.CurrentEnergy);
 
         Run("click VolumeConstraintButton", "press ThrottleAddRemoveThumb", "release ThrottleAddRemoveThumb");
@@ -132,18 +132,21 @@ public class GameScreenTests : SceneTest
     {
         Load("GameScreen");
         PlayIntro();
-        Run("click TemperatureConstraintButton");
-        Shoot(100f, 100f);
-        Assert.Equal(100, Ball.T, 1);
-        Assert.True(Ball.V > 1000);
-        double heat = 100 * System.Math.Pow(10, System.Math.Sqrt(2) * 100 / 190);
+        Run("click VolumeConstraintButton");
+        Shoot(105.93f, 105.93f);
+        Assert.Equal(100, Ball.V, 1);
+        Assert.True(Ball.T > 400);
+        double heat = 100 * System.Math.Pow(10, System.Math.Sqrt(2) * 105.93 / 190);
         string screen = Show();
         Assert.Contains(string.Format("Heat:  {0:N1} of 1,600.0 kJ/kg", heat), screen);
         Assert.Contains("GoalStatusLabel: Move: 2 of 2", screen);
         Assert.Equal(1, Singleton<LevelManager>.Instance.currentLevel.restriction.movesMade);
 
-        // Every move used and no goal reached: the tap starts the level again, its count at move 1.
-        Shoot(100f, 100f);
+        // Every move used and no goal reached: the ball stops just outside goal 2, whose pulsing
+        // ring then grows over it, and the tap starts the level again, its count at move 1.
+        Run("click TemperatureConstraintButton");
+        Shoot(-122.97f, -122.97f, 75);
+        Assert.Equal(498.57, Ball.T, 1);
         Assert.Contains("HeaderLabel: All Moves Used", Show());
         Run("click ScreenCollider", "frames 3");
         Assert.Contains("HeaderLabel: Temperature Basics", Show());

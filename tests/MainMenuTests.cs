@@ -104,22 +104,22 @@ public class MainMenuTests : SceneTest
     {
         Load("MainMenu");
         LogIn("Ada");
-        Run("check MusicCheckbox off", "check SoundCheckbox off");
+        Run("check MusicCheckbox off");
         Assert.True(Camera.main.GetComponent<AudioSource>().mute);
         Assert.False(MenuSettings.playMusic);
-        Assert.False(MenuSettings.playSfx);
+        // In a game the main camera plays the effects, which follow the Sound box.
         Run("click PlayButton", "frames 35");
         Assert.True(GameObject.Find("mainBackgroundMusic").GetComponent<AudioSource>().mute);
-        Assert.True(Camera.main.GetComponent<AudioSource>().mute);
+        Assert.False(Camera.main.GetComponent<AudioSource>().mute);
         Run("click InGameMenuButton", "frames 10");
         Assert.False(Find<UICheckbox>("MusicCheckbox").isChecked);
-        Run("check MusicCheckbox on", "check SoundCheckbox on");
+        Run("check MusicCheckbox on", "check SoundCheckbox off");
         Assert.False(GameObject.Find("mainBackgroundMusic").GetComponent<AudioSource>().mute);
         Assert.True(MenuSettings.playMusic);
-        Assert.False(Camera.main.GetComponent<AudioSource>().mute);
+        Assert.True(Camera.main.GetComponent<AudioSource>().mute);
         Run("check MusicCheckbox off", "click QuitButton", "frames 2");
         Assert.True(Camera.main.GetComponent<AudioSource>().mute);
-        Assert.True(Find<UICheckbox>("SoundCheckbox").isChecked);
+        Assert.False(Find<UICheckbox>("SoundCheckbox").isChecked);
     }
 
     [Fact]

@@ -184,7 +184,10 @@ public class TutorialTests : SceneTest
         Assert.Contains("CompletedLevels\t2", saved);
         Assert.Contains("Level1Thermos\t3", saved);
         Run("touch", "frames 60");
-        Assert.Contains(File.ReadAllLines(adaLog), l => l.Contains("\"name\":\"Level 1 End\""));
+        // The end record carries its start record's goal, not the last goal played
+        LitJson.JsonData end = LitJson.JsonMapper.ToObject(File.ReadAllLines(adaLog).Single(l => l.Contains("\"name\":\"Level 1 End\"")));
+        Assert.Equal(20, (double)end["goal_point"]["T"], 3);
+        Assert.Equal(0.02, (double)end["goal_point"]["V"], 4);
         Assert.Null(GameObject.Find("LevelCompletePanel"));
         Assert.Equal(Tutorial_Manager.TUTORIAL_STATE.CONSTRAINT, Tutorial.currentState);
         Run("frames 60");
@@ -243,8 +246,15 @@ public class TutorialTests : SceneTest
         Run("click Level9Button", "frames 35", "click BeginButton", "frames 30");
         Assert.False(EasyTouch_FreeCam.inTutorialMode);
         Assert.Equal(Tutorial_Manager.TUTORIAL_STATE.NOT_IN_TUTORIAL, Tutorial.currentState);
+        // The large heat club along T+ into the vapour: the ball ends where the path ends, and
+        // the lines run through it again and the panel shows it
+        Run("click LargeHeatButton", "click EnergySelectionButton", "frames 19", "click EnergySelectionButton", "frames 60");
+        Assert.Equal(195.03, Ball.V, 2);
+        Vector3 ball = GameObject.Find("PlayerBall").transform.position;
+        Assert.All(GameObject.Find("Globals").GetComponent<ConstraintManager>().constraints.Cast<Constraint_Line>(), l => Assert.True(Vector3.Distance(ball, l.points[0]) < 0.3f));
+        Assert.Contains("PositionLabel: 0.6 kPa | 195.03 m3/kg | 1 C | 9.1 kJ/kg-C | 2376.3 kJ/kg", Show());
         Run("click PressureButton", "click MediumHeatButton", "click EnergySelectionButton", "frames 5", "click EnergySelectionButton", "frames 50");
-        Assert.True(Ball.V < 0.02);
+        Assert.True(Ball.V < 195);
     }
 
     [Fact]

@@ -14,6 +14,7 @@ namespace UnityEngine
 
 		public static float time { get { return (float)now; } }
 		public static float deltaTime { get { return EngineHost.DeltaTime; } }
+		public static int frameCount { get { return EngineHost.FrameCount; } }
 	}
 
 	public static class Input

@@ -49,6 +49,14 @@ public class iTween : MonoBehaviour
 					Destroy(t);
 	}
 
+	/// <summary>Stops the tweens on one object.</summary>
+	public static void Stop(GameObject target)
+	{
+		foreach (iTween t in target.GetComponentsInChildren<iTween>(true))
+			if (t.gameObject == target)
+				Destroy(t);
+	}
+
 	public static void StopByName(string name)
 	{
 		foreach (GameObject go in EngineHost.SceneObjects())
