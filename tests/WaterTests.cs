@@ -117,6 +117,22 @@ public class WaterTests : IClassFixture<WaterFixture>
     }
 
     [Fact]
+    public void LinesEndWhereTheyLeaveTheGrid()
+    {
+        // Past an edge the solvers return their search bound, which is no point of the line
+        KnownPoint_JP hot = new KnownPoint_JP(1000, 5000), liquid = new KnownPoint_JP(25, 0.001);
+        ConstEntropyConstraintLine isentrope = new ConstEntropyConstraintLine(g, hot);
+        ConstPressureConstraintLine isobar = new ConstPressureConstraintLine(g, liquid);
+        Assert.All(isentrope.Path, p => Assert.Equal(hot.S, p.S, 4));
+        Assert.All(isobar.Path, p => Assert.Equal(liquid.P, p.P, liquid.P / 1000));
+        // So a move toward the edge stops at it
+        Assert.Equal(hot.S, Last(isentrope.AddEnergy(new KnownPoint_JP(1000, 5000), 1, ENERGY_TYPE.WORK)).S, 4);
+        KnownPoint_JP end = Last(isobar.AddEnergy(new KnownPoint_JP(25, 0.001), -100, ENERGY_TYPE.HEAT));
+        Assert.Equal(liquid.P, end.P, liquid.P / 1000);
+        Assert.Equal(liquid.H, end.H, 1);
+    }
+
+    [Fact]
     public void NegativeValuesAreNotCloseToPositiveOnes()
     {
         Assert.False(FudgeFactor.IsClose(-100, 50));

@@ -106,7 +106,7 @@ namespace ConsoleApplication1
             {
                 PositiveQDirection = WALK.UP ;
             }
-            else if (path[path.Count - 1].Q < path[0].Q)
+            else
             {
                 PositiveQDirection = WALK.DOWN ;
             }
@@ -620,13 +620,15 @@ namespace ConsoleApplication1
         {
             dir = hint; // Very first direction we check for
             KnownPoint_JP retPoint;
-            // Tries the hint and then three right turns, so all four directions are checked before
-            // giving up.
-            if ((retPoint = tryOneDirection()) != null) return retPoint;
+            // Tries the hint and then three right turns for a point on the line, so all four
+            // directions are checked; failing that, the hint's point off the line.
+            if ((retPoint = tryOneDirection()) != null && !retPoint.IsOutsideKnownUniverse) return retPoint;
             makeTurn(TurnDirection.Right);
-            if ((retPoint = tryOneDirection()) != null) return retPoint;
+            if ((retPoint = tryOneDirection()) != null && !retPoint.IsOutsideKnownUniverse) return retPoint;
             makeTurn(TurnDirection.Right);
-            if ((retPoint = tryOneDirection()) != null) return retPoint;
+            if ((retPoint = tryOneDirection()) != null && !retPoint.IsOutsideKnownUniverse) return retPoint;
+            makeTurn(TurnDirection.Right);
+            if ((retPoint = tryOneDirection()) != null && !retPoint.IsOutsideKnownUniverse) return retPoint;
             makeTurn(TurnDirection.Right);
             if ((retPoint = tryOneDirection()) != null) return retPoint;
             // The message names constant pressure, but every line type reaches this throw.
@@ -784,7 +786,29 @@ namespace ConsoleApplication1
             if ((retPoint = tryIntersect(idx)) == null) return null;
             if (turnIfNeeded(curPoint, retPoint))
                 return findNextPoint(curPoint);
+            // A point outside still turns the walk, but the line ends where it leaves the grid.
+            if (retPoint.IsOutsideKnownUniverse) return exitPoint(curPoint, retPoint);
             return retPoint;
+        }
+
+        //! Where the line leaves the grid between curPoint and a point outside: on the edge the
+        //! solver ran into (the nearer one), or null when there is no such point.
+        protected KnownPoint_JP exitPoint(KnownPoint_JP curPoint, KnownPoint_JP outside)
+        {
+            double temp, vol;
+            if (dir == MoveDirection.V_Up || dir == MoveDirection.V_Down)
+            {
+                temp = outside.T < g.MaxTemp / 2 ? g.MinTemp : g.MaxTemp;
+                vol = VolFunc(temp, targetValue);
+                if ((vol - curPoint.V) * (vol - outside.V) >= 0 || !isOnLine(temp, vol, false)) return null;
+            }
+            else
+            {
+                vol = outside.V < 1 ? g.MinVol : g.MaxVol;
+                temp = TempFunc(vol, targetValue);
+                if ((temp - curPoint.T) * (temp - outside.T) >= 0 || !isOnLine(temp, vol, true)) return null;
+            }
+            return new KnownPoint_JP(temp, vol);
         }
 
         //! Tries to intersect the current point with the line
@@ -805,6 +829,8 @@ namespace ConsoleApplication1
                 // Points outside the grid's temperature range count as no intersection.
                 if (temp < g.MinTemp || temp > g.MaxTemp) return null;
                 retPoint = new KnownPoint_JP(temp, vol);
+                // A solver that finds no point on the line returns its search bound, a point outside.
+                retPoint.IsOutsideKnownUniverse = !isOnLine(temp, vol, true);
                 return retPoint;
             }
             else
@@ -815,11 +841,26 @@ namespace ConsoleApplication1
                 if (vol >= g.MinVol && vol <= g.MaxVol)
                 {
                     retPoint = new KnownPoint_JP(temp, vol);
+                    retPoint.IsOutsideKnownUniverse = !isOnLine(temp, vol, false);
                     return retPoint;
                 }
 
             }
             return null;
+        }
+        //! Whether the line's value lies within the solver's precision of a solved point: 1e-5 of T
+        //! when T was solved, 1e-9 of v when v was. Lines of constant T or v hold theirs by
+        //! construction.
+        protected bool isOnLine(double temp, double vol, bool tempSolved)
+        {
+            double dT = tempSolved ? temp / 1e5 : 0, dV = tempSolved ? 0 : vol / 1e9;
+            if (this is ConstPressureConstraintLine)
+                return (calculator.POTV(temp - dT, vol - dV) - targetValue) * (calculator.POTV(temp + dT, vol + dV) - targetValue) <= 0;
+            if (this is ConstEntropyConstraintLine)
+                return (calculator.SOTV(temp - dT, vol - dV) - targetValue) * (calculator.SOTV(temp + dT, vol + dV) - targetValue) <= 0;
+            if (this is ConstInternalEnergyConstraintLine)
+                return (calculator.UOTV(temp - dT, vol - dV) - targetValue) * (calculator.UOTV(temp + dT, vol + dV) - targetValue) <= 0;
+            return true;
         }
         //! Pretty Printing of the path for debugging.
         public override string ToString()
