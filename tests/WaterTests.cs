@@ -73,12 +73,13 @@ public class WaterTests : IClassFixture<WaterFixture>
     [Fact]
     public void HeatAtConstantPressureRaisesHByTheHeatWhereverTheBallIs()
     {
-        // Liquid, and at the lowest temperature in the dome (where S- work stops) and in vapour
-        foreach (double[] tv in new[] { new[] { 25, 0.001003 }, new[] { 80, 0.00102 }, new[] { 300, 0.0013 }, new[] { 0.01, 0.3646 }, new[] { 0.01, 1000 } })
+        // Liquid, and at the lowest temperature in the dome (where S- work stops) and in vapour;
+        // from the dome at a grid temperature past saturated vapour
+        foreach (double[] tv in new[] { new[] { 25, 0.001003, 20 }, new[] { 80, 0.00102, 20 }, new[] { 300, 0.0013, 20 }, new[] { 0.01, 0.3646, 20 }, new[] { 0.01, 1000, 20 }, new[] { 100, 1.0, 1000 } })
         {
             KnownPoint_JP start = new KnownPoint_JP(tv[0], tv[1]);
-            KnownPoint_JP end = Last(new ConstPressureConstraintLine(g, start.P).AddEnergy(new KnownPoint_JP(tv[0], tv[1]), 20, ENERGY_TYPE.HEAT));
-            Assert.Equal(20, end.H - start.H, 0.1);
+            KnownPoint_JP end = Last(new ConstPressureConstraintLine(g, start.P).AddEnergy(new KnownPoint_JP(tv[0], tv[1]), tv[2], ENERGY_TYPE.HEAT));
+            Assert.Equal(tv[2], end.H - start.H, 0.1);
             Assert.Equal(start.P, end.P, start.P / 1000);
         }
     }

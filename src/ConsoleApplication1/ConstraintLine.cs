@@ -782,6 +782,13 @@ namespace ConsoleApplication1
         {
             KnownPoint_JP retPoint;
             int idx = findNextIndexForward(curPoint);
+            // An isobar that reaches the lowest temperature goes on there toward smaller volume:
+            // through the dome, from saturated vapour.
+            if (idx < 0 && dir == MoveDirection.T_Down && this is ConstPressureConstraintLine)
+            {
+                makeTurn(TurnDirection.Right);
+                return findNextPoint(curPoint);
+            }
             if (idx < 0) return null;
             if ((retPoint = tryIntersect(idx)) == null) return null;
             if (turnIfNeeded(curPoint, retPoint))

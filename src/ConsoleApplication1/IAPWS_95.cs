@@ -266,9 +266,7 @@ namespace ConsoleApplication1
             if (p == -1) {
                 throw new System.ArgumentException("Invalid \'path\' parameter.");
             } else if (path == Constraint.pressure) {
-                // A tie (in the dome, where P is the same at every volume) takes the liquid side,
-                // so an isobar at the grid's lowest temperature turns into the dome.
-                if (x >= p) {
+                if (x > p) {
                     return VOTX_recursive(t, x, minVol, testValue, path);
                 } else {
                     return VOTX_recursive(t, x, testValue, maxVol, path);
