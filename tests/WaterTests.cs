@@ -194,6 +194,11 @@ public class WaterTests : IClassFixture<WaterFixture>
         string text = File.ReadAllText(Path.Combine(outDir, "gridData.txt"));
         foreach (string name in new[] { "Grid", "P1", "P2", "Saturation_Data", "CriticalPoint" })
             Assert.Contains("# name: " + name + "\n", text.Replace("\r", ""));
+        // The game's project beside that folder (as in the README's session) takes no resource glob
+        File.Copy(Path.Combine(bin, "..", "..", "..", "..", "Game.csproj"), Path.Combine(dir, "Game.csproj"));
+        Process msbuild = Process.Start(new ProcessStartInfo("dotnet", "msbuild Game.csproj -getItem:EmbeddedResource") { WorkingDirectory = dir, RedirectStandardOutput = true });
+        Assert.DoesNotContain(".resx", msbuild.StandardOutput.ReadToEnd());
+        msbuild.WaitForExit();
         Directory.Delete(dir, true);
     }
 
