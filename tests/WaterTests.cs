@@ -73,12 +73,13 @@ public class WaterTests : IClassFixture<WaterFixture>
     [Fact]
     public void HeatAtConstantPressureRaisesHByTheHeatWhereverTheBallIs()
     {
-        // Liquid, and at the lowest temperature in the dome (where S- work stops) and in vapour
-        foreach (double[] tv in new[] { new[] { 25, 0.001003 }, new[] { 80, 0.00102 }, new[] { 300, 0.0013 }, new[] { 0.01, 0.3646 }, new[] { 0.01, 1000 } })
+        // Liquid, and at the lowest temperature in the dome (where S- work stops) and in vapour;
+        // from the dome at a grid temperature past saturated vapour
+        foreach (double[] tv in new[] { new[] { 25, 0.001003, 20 }, new[] { 80, 0.00102, 20 }, new[] { 300, 0.0013, 20 }, new[] { 0.01, 0.3646, 20 }, new[] { 0.01, 1000, 20 }, new[] { 100, 1.0, 1000 } })
         {
             KnownPoint_JP start = new KnownPoint_JP(tv[0], tv[1]);
-            KnownPoint_JP end = Last(new ConstPressureConstraintLine(g, start.P).AddEnergy(new KnownPoint_JP(tv[0], tv[1]), 20, ENERGY_TYPE.HEAT));
-            Assert.Equal(20, end.H - start.H, 0.1);
+            KnownPoint_JP end = Last(new ConstPressureConstraintLine(g, start.P).AddEnergy(new KnownPoint_JP(tv[0], tv[1]), tv[2], ENERGY_TYPE.HEAT));
+            Assert.Equal(tv[2], end.H - start.H, 0.1);
             Assert.Equal(start.P, end.P, start.P / 1000);
         }
     }
@@ -114,6 +115,22 @@ public class WaterTests : IClassFixture<WaterFixture>
         Assert.Equal(start.U + 100, mc.ConstantVolumeMove(start, 100).U, 1);
         Assert.Equal(start.U - 50, mc.ConstantTemperatureMove(start, -50).U, 1);
         Assert.Throws<ArgumentException>(() => mc.ConstantPressureMove(start, 1e6));
+    }
+
+    [Fact]
+    public void LinesEndWhereTheyLeaveTheGrid()
+    {
+        // Past an edge the solvers return their search bound, which is no point of the line
+        KnownPoint_JP hot = new KnownPoint_JP(1000, 5000), liquid = new KnownPoint_JP(25, 0.001);
+        ConstEntropyConstraintLine isentrope = new ConstEntropyConstraintLine(g, hot);
+        ConstPressureConstraintLine isobar = new ConstPressureConstraintLine(g, liquid);
+        Assert.All(isentrope.Path, p => Assert.Equal(hot.S, p.S, 4));
+        Assert.All(isobar.Path, p => Assert.Equal(liquid.P, p.P, liquid.P / 1000));
+        // So a move toward the edge stops at it
+        Assert.Equal(hot.S, Last(isentrope.AddEnergy(new KnownPoint_JP(1000, 5000), 1, ENERGY_TYPE.WORK)).S, 4);
+        KnownPoint_JP end = Last(isobar.AddEnergy(new KnownPoint_JP(25, 0.001), -100, ENERGY_TYPE.HEAT));
+        Assert.Equal(liquid.P, end.P, liquid.P / 1000);
+        Assert.Equal(liquid.H, end.H, 1);
     }
 
     [Fact]
@@ -177,6 +194,11 @@ public class WaterTests : IClassFixture<WaterFixture>
         string text = File.ReadAllText(Path.Combine(outDir, "gridData.txt"));
         foreach (string name in new[] { "Grid", "P1", "P2", "Saturation_Data", "CriticalPoint" })
             Assert.Contains("# name: " + name + "\n", text.Replace("\r", ""));
+        // The game's project beside that folder (as in the README's session) takes no resource glob
+        File.Copy(Path.Combine(bin, "..", "..", "..", "..", "Game.csproj"), Path.Combine(dir, "Game.csproj"));
+        Process msbuild = Process.Start(new ProcessStartInfo("dotnet", "msbuild Game.csproj -getItem:EmbeddedResource") { WorkingDirectory = dir, RedirectStandardOutput = true });
+        Assert.DoesNotContain(".resx", msbuild.StandardOutput.ReadToEnd());
+        msbuild.WaitForExit();
         Directory.Delete(dir, true);
     }
 
