@@ -44,9 +44,7 @@ public class iTween : MonoBehaviour
 	public static void Stop()
 	{
 		foreach (GameObject go in EngineHost.SceneObjects())
-			foreach (iTween t in go.GetComponentsInChildren<iTween>(true))
-				if (t.gameObject == go)
-					Destroy(t);
+			Stop(go);
 	}
 
 	/// <summary>Stops the tweens on one object.</summary>
