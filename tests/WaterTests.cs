@@ -74,8 +74,9 @@ public class WaterTests : IClassFixture<WaterFixture>
     public void HeatAtConstantPressureRaisesHByTheHeatWhereverTheBallIs()
     {
         // Liquid, and at the lowest temperature in the dome (where S- work stops) and in vapour;
-        // from the dome at a grid temperature past saturated vapour
-        foreach (double[] tv in new[] { new[] { 25, 0.001003, 20 }, new[] { 80, 0.00102, 20 }, new[] { 300, 0.0013, 20 }, new[] { 0.01, 0.3646, 20 }, new[] { 0.01, 1000, 20 }, new[] { 100, 1.0, 1000 } })
+        // from the dome at a grid temperature past saturated vapour, and at another pressure,
+        // whose path has no saturated-vapour point, across that corner
+        foreach (double[] tv in new[] { new[] { 25, 0.001003, 20 }, new[] { 80, 0.00102, 20 }, new[] { 300, 0.0013, 20 }, new[] { 0.01, 0.3646, 20 }, new[] { 0.01, 1000, 20 }, new[] { 100, 1.0, 1000 }, new[] { 61.288, 6.6968, 19.9 } })
         {
             KnownPoint_JP start = new KnownPoint_JP(tv[0], tv[1]);
             KnownPoint_JP end = Last(new ConstPressureConstraintLine(g, start.P).AddEnergy(new KnownPoint_JP(tv[0], tv[1]), tv[2], ENERGY_TYPE.HEAT));
@@ -97,6 +98,10 @@ public class WaterTests : IClassFixture<WaterFixture>
         for (int i = 0; i < 40; i++)
             step = Last(isochore.AddEnergy(new KnownPoint_JP(step.T, step.V), -3.5, ENERGY_TYPE.HEAT));
         Assert.Equal(end.U, step.U, 0.5);
+        // Cooling walks the path down in energy: the search keeps the target between its ends
+        end = Last(new ConstVolConstraintLine(g, 170.0).AddEnergy(new KnownPoint_JP(400, 170), -600, ENERGY_TYPE.HEAT));
+        Assert.Equal(-600, end.U - new KnownPoint_JP(400, 170).U, 0.01);
+        Assert.Equal(2.77, end.T, 2);
         Assert.Throws<ArgumentException>(() => isochore.AddEnergy(start, 100, ENERGY_TYPE.WORK));
         Assert.Equal(0, isochore.getW(start));
 
@@ -131,6 +136,12 @@ public class WaterTests : IClassFixture<WaterFixture>
         KnownPoint_JP end = Last(isobar.AddEnergy(new KnownPoint_JP(25, 0.001), -100, ENERGY_TYPE.HEAT));
         Assert.Equal(liquid.P, end.P, liquid.P / 1000);
         Assert.Equal(liquid.H, end.H, 1);
+        // An isobar through water colder than its density maximum leaves the grid at the
+        // smallest volume and comes back; a move on the line built through that ball keeps it
+        KnownPoint_JP cold = new KnownPoint_JP(0.01, 0.001);
+        end = Last(new ConstPressureConstraintLine(g, cold).AddEnergy(new KnownPoint_JP(0.01, 0.001), -30, ENERGY_TYPE.HEAT));
+        Assert.Equal(cold.T, end.T, 6);
+        Assert.Equal(cold.V, end.V, 9);
     }
 
     [Fact]

@@ -67,9 +67,9 @@ namespace ConsoleApplication1
             KnownPoint_JP nextPoint;
             while ( (nextPoint = findNextPoint(curPoint)) != null )
             {
-                // Constant-entropy and constant-volume lines measure energy from the starting
-                // point's U, so deltaQ and deltaW are absolute values, not running sums like the
-                // other branches.
+                // Constant-entropy, constant-volume and constant-pressure lines measure energy
+                // from the starting point's U or h, so deltaQ and deltaW are absolute values, not
+                // running sums like the other branches.
                 if (this is ConstEntropyConstraintLine)
                 { // Can't add any heat to it, W = energy lost or gained
                     deltaQ = 0;
@@ -78,6 +78,10 @@ namespace ConsoleApplication1
                 { // Can't add any work to it
                     deltaQ = nextPoint.U - startingPoint.U;
                     deltaW = 0;
+                } else if (this is ConstPressureConstraintLine)
+                { // Heat is the change in h, work minus P dV
+                    deltaQ = nextPoint.H - startingPoint.H;
+                    deltaW = -targetValue * (nextPoint.V - startingPoint.V);
                 } else if (this is ConstInternalEnergyConstraintLine)
                 { // has complex increment, so just use average of these two
                     double calcQ = TdS(curPoint,nextPoint);
@@ -156,7 +160,7 @@ namespace ConsoleApplication1
                                         ENERGY_TYPE eType)
         {
             // The start point is snapped to the nearest path point by distanceTo, so the walk
-            // begins on the path even when startPoint lies off it.
+            // begins on the path even when startPoint lies a little off it.
             int closestIndex = IndexOfClosestApproach(startPoint);
             KnownPoint_JP endPoint;
             KnownPoint_JP lastPoint = null;
@@ -222,6 +226,16 @@ namespace ConsoleApplication1
                     break;
                 default:
                     break;
+            }
+            // A line that does not pass through the start (an isobar that leaves the grid at the
+            // smallest volume and comes back in) leaves it where it is, as at a line's end.
+            Coordinates startNode = g.findClosestGridPoint(startPoint);
+            Coordinates pathNode = g.findClosestGridPoint(path[closestIndex]);
+            if (Math.Abs(startNode.TempIndex - pathNode.TempIndex) > 2 || Math.Abs(startNode.VolumeIndex - pathNode.VolumeIndex) > 2)
+            {
+                startPoint.IsOutsideKnownUniverse = true;
+                retPath.Add(startPoint);
+                return retPath;
             }
             // Q and W are written back onto the caller's startPoint object, so this method changes
             // its argument.
@@ -335,7 +349,7 @@ namespace ConsoleApplication1
         {
             KnownPoint_JP last_point = null; // Get rid of warning.
             // Enough steps to converge across a saturation kink, where one end stays fixed.
-            const int SEARCH_DEPTH = 100; // how deep to search for an intersection.
+            const int SEARCH_DEPTH = 300; // how deep to search for an intersection.
             for (int i = 0; i < SEARCH_DEPTH; i++)
             {
                 // Stops early once the search is within .001
@@ -344,7 +358,8 @@ namespace ConsoleApplication1
                 {
                     return last_point;
                 }
-                else if (last_point.Energy(eType) > targetE)
+                // The guess replaces the end on its side of targetE, whichever way the energy runs.
+                else if ((last_point.Energy(eType) > targetE) == (p2.Energy(eType) > p1.Energy(eType)))
                 {
                     // If we're at a saturation point then don't check any more points (we can't)
                     if (p2.Energy(eType) == last_point.Energy(eType))
@@ -393,6 +408,11 @@ namespace ConsoleApplication1
                         p_hV.Q = p_hV.U - path[0].U;
                         p_hV.W = 0;
                     }
+                    else if (this is ConstPressureConstraintLine)
+                    {
+                        p_hV.Q = p_hV.H - path[0].H;
+                        p_hV.W = -targetValue * (p_hV.V - path[0].V);
+                    }
                     else
                     {
                         // Other line types add one TdS and PdV step from p1, so accuracy depends
@@ -423,6 +443,11 @@ namespace ConsoleApplication1
                         p_hT.Q = p_hT.U - path[0].U;
                         p_hT.W = 0;
                     }
+                    else if (this is ConstPressureConstraintLine)
+                    {
+                        p_hT.Q = p_hT.H - path[0].H;
+                        p_hT.W = -targetValue * (p_hT.V - path[0].V);
+                    }
                     else
                     {
                         p_hT.Q = p1.Q + TdS(p1, p_hT);
@@ -434,7 +459,7 @@ namespace ConsoleApplication1
                     p_hT = null;
                 }
             }
-            // Returns null when both candidates failed; callers then dereference it.
+            // Returns null when both candidates failed.
             if (p_hV == null) return p_hT;
             else if (p_hT == null) return p_hV;
             else if (Math.Abs(p_hV.Energy(eType) - targetE) < Math.Abs(p_hT.Energy(eType) - targetE)) return p_hV;
@@ -508,6 +533,11 @@ namespace ConsoleApplication1
             {
                 if (eType == ENERGY_TYPE.WORK) return 0;
                 return point.U - path[0].U;
+            }
+            else if (this is ConstPressureConstraintLine)
+            {
+                if (eType == ENERGY_TYPE.HEAT) return point.H - path[0].H;
+                return -targetValue * (point.V - path[0].V);
             }
 
             // Otherwise, we are going to walk along the line until we find our point.
