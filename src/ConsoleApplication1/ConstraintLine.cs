@@ -80,8 +80,8 @@ namespace ConsoleApplication1
                     deltaW = 0;
                 } else if (this is ConstPressureConstraintLine)
                 { // Heat is the change in h, work minus P dV
-                    deltaQ = nextPoint.H - startingPoint.H;
-                    deltaW = -targetValue * (nextPoint.V - startingPoint.V);
+                    deltaQ = getEnergy(nextPoint, ENERGY_TYPE.HEAT);
+                    deltaW = getEnergy(nextPoint, ENERGY_TYPE.WORK);
                 } else if (this is ConstInternalEnergyConstraintLine)
                 { // has complex increment, so just use average of these two
                     double calcQ = TdS(curPoint,nextPoint);
@@ -410,8 +410,8 @@ namespace ConsoleApplication1
                     }
                     else if (this is ConstPressureConstraintLine)
                     {
-                        p_hV.Q = p_hV.H - path[0].H;
-                        p_hV.W = -targetValue * (p_hV.V - path[0].V);
+                        p_hV.Q = getEnergy(p_hV, ENERGY_TYPE.HEAT);
+                        p_hV.W = getEnergy(p_hV, ENERGY_TYPE.WORK);
                     }
                     else
                     {
@@ -445,8 +445,8 @@ namespace ConsoleApplication1
                     }
                     else if (this is ConstPressureConstraintLine)
                     {
-                        p_hT.Q = p_hT.H - path[0].H;
-                        p_hT.W = -targetValue * (p_hT.V - path[0].V);
+                        p_hT.Q = getEnergy(p_hT, ENERGY_TYPE.HEAT);
+                        p_hT.W = getEnergy(p_hT, ENERGY_TYPE.WORK);
                     }
                     else
                     {
