@@ -137,11 +137,20 @@ public class WaterTests : IClassFixture<WaterFixture>
         Assert.Equal(liquid.P, end.P, liquid.P / 1000);
         Assert.Equal(liquid.H, end.H, 1);
         // An isobar through water colder than its density maximum leaves the grid at the
-        // smallest volume and comes back; a move on the line built through that ball keeps it
-        KnownPoint_JP cold = new KnownPoint_JP(0.01, 0.001);
-        end = Last(new ConstPressureConstraintLine(g, cold).AddEnergy(new KnownPoint_JP(0.01, 0.001), -30, ENERGY_TYPE.HEAT));
+        // smallest volume and comes back, here two grid nodes from the ball; a move on the line
+        // built through that ball keeps it
+        KnownPoint_JP cold = new KnownPoint_JP(3, 0.001);
+        end = Last(new ConstPressureConstraintLine(g, cold).AddEnergy(new KnownPoint_JP(3, 0.001), -30, ENERGY_TYPE.HEAT));
         Assert.Equal(cold.T, end.T, 6);
         Assert.Equal(cold.V, end.V, 9);
+        // A ball on its line past the dome's vapour corner, nearest a path point two volume nodes
+        // away, still moves
+        KnownPoint_JP wet = new KnownPoint_JP(200, 0.0017);
+        ConstPressureConstraintLine throughDome = new ConstPressureConstraintLine(g, wet);
+        end = Last(throughDome.AddEnergy(wet, -200, ENERGY_TYPE.WORK));
+        end = Last(throughDome.AddEnergy(new KnownPoint_JP(end.T, end.V), -40, ENERGY_TYPE.WORK));
+        Assert.False(end.IsOutsideKnownUniverse);
+        Assert.True(end.T > 270);
     }
 
     [Fact]

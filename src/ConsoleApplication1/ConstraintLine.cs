@@ -231,7 +231,7 @@ namespace ConsoleApplication1
             // smallest volume and comes back in) leaves it where it is, as at a line's end.
             Coordinates startNode = g.findClosestGridPoint(startPoint);
             Coordinates pathNode = g.findClosestGridPoint(path[closestIndex]);
-            if (Math.Abs(startNode.TempIndex - pathNode.TempIndex) > 2 || Math.Abs(startNode.VolumeIndex - pathNode.VolumeIndex) > 2)
+            if (Math.Abs(startNode.TempIndex - pathNode.TempIndex) > 1 || Math.Abs(startNode.VolumeIndex - pathNode.VolumeIndex) > 2)
             {
                 startPoint.IsOutsideKnownUniverse = true;
                 retPath.Add(startPoint);
