@@ -228,7 +228,9 @@ namespace ConsoleApplication1
                     break;
             }
             // A line that does not pass through the start (an isobar that leaves the grid at the
-            // smallest volume and comes back in) leaves it where it is, as at a line's end.
+            // smallest volume and comes back in) leaves it where it is, as at a line's end. Volume
+            // allows two nodes: just past the dome's vapour corner the nearest path point is the
+            // corner itself, two volume nodes from a ball on the line.
             Coordinates startNode = g.findClosestGridPoint(startPoint);
             Coordinates pathNode = g.findClosestGridPoint(path[closestIndex]);
             if (Math.Abs(startNode.TempIndex - pathNode.TempIndex) > 1 || Math.Abs(startNode.VolumeIndex - pathNode.VolumeIndex) > 2)
