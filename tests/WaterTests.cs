@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using ConsoleApplication1;
@@ -151,6 +152,17 @@ public class WaterTests : IClassFixture<WaterFixture>
         end = Last(throughDome.AddEnergy(new KnownPoint_JP(end.T, end.V), -40, ENERGY_TYPE.WORK));
         Assert.False(end.IsOutsideKnownUniverse);
         Assert.True(end.T > 270);
+        // A move past either end of a line is flagged on a copy of that end: the path keeps its
+        // points, and a later move that ends at the end, within its 1%, is not flagged
+        ConstVolConstraintLine isochore = new ConstVolConstraintLine(g, 1.0);
+        KnownPoint_JP top = isochore.Path[isochore.Path.Count - 1];
+        Assert.True(Last(isochore.AddEnergy(new KnownPoint_JP(200, 1.0), 1e5, ENERGY_TYPE.HEAT)).IsOutsideKnownUniverse);
+        Assert.True(Last(isochore.AddEnergy(new KnownPoint_JP(200, 1.0), -1e5, ENERGY_TYPE.HEAT)).IsOutsideKnownUniverse);
+        Assert.False(top.IsOutsideKnownUniverse || isochore.Path[0].IsOutsideKnownUniverse);
+        KnownPoint_JP near = new KnownPoint_JP(top.T - 5, 1.0);
+        end = Last(isochore.AddEnergy(near, (top.U - near.U) * 1.005, ENERGY_TYPE.HEAT));
+        Assert.Equal(top.T, end.T);
+        Assert.False(end.IsOutsideKnownUniverse);
     }
 
     [Fact]
@@ -163,24 +175,32 @@ public class WaterTests : IClassFixture<WaterFixture>
     [Fact]
     public void CsvExportAndImport()
     {
+        // On a machine whose locale writes a decimal comma
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
         string dir = Directory.CreateTempSubdirectory().FullName;
         new CSV_Writer("grid.csv", dir).writeToCSVFile(g);
         string[] rows = File.ReadAllLines(Path.Combine(dir, "grid.csv"));
         Assert.Equal("t_index,v_index,T,V,P,U,H,S,W,Q,Region", rows[0]);
         Assert.Equal(1 + 66 * 115, rows.Count(r => r.Length > 0));
+        Assert.All(rows.Where(r => r.Length > 0), r => Assert.Equal(11, r.Split(',').Length));
 
         string data = Path.Combine(dir, "points.csv");
         File.WriteAllLines(data, new[] { "header", "units", "100,1,101.4,2000,2100,5.5" });
         KnownPoint_JP[] read = Utils.readDataFile(data);
         Assert.Equal(2000, read[0].U);
+        Assert.Equal(101.4, read[0].P);
         File.AppendAllLines(data, new[] { "1,2,3" });
         Assert.ThrowsAny<Exception>(() => Utils.readDataFile(data));
         Directory.Delete(dir, true);
+        CultureInfo.CurrentCulture = culture;
     }
 
     [Fact]
     public void OctaveTextExport()
     {
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
         StringWriter w = new StringWriter();
         g.SendToMatlab(w);
         new KnownPoint_JP(200, 1.0).SendToMatlab("foo", w);
@@ -190,7 +210,8 @@ public class WaterTests : IClassFixture<WaterFixture>
         Assert.Contains("# name: line", text);
         Assert.Contains("# length: 6", text);
         string[] lines = text.Replace("\r", "").Split('\n');
-        Assert.Equal(215.9, double.Parse(lines[Array.IndexOf(lines, "# name: foo") + 6]), 1); // P after the header, T and V
+        Assert.Equal(215.9, double.Parse(lines[Array.IndexOf(lines, "# name: foo") + 6], CultureInfo.InvariantCulture), 1); // P after the header, T and V
+        CultureInfo.CurrentCulture = culture;
     }
 
     [Fact]

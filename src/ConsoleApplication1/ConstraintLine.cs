@@ -258,11 +258,11 @@ namespace ConsoleApplication1
                 walkIndex = closestIndex;
                 while (needToAddMore(E, nextEnergy))
                 {
-                    // Walking up past the last point clips to the path end; the end is flagged
-                    // outside only when it misses E by more than 1.0.
+                    // Walking up past the last point clips to a copy of the path end; the copy is
+                    // flagged outside only when it misses E by more than 1.0.
                     if (walkIndex + 1 >= path.Count) // Will go past boundaries
                     {
-                        endPoint = path[path.Count - 1];
+                        endPoint = new KnownPoint_JP(path[path.Count - 1]) { Q = path[path.Count - 1].Q, W = path[path.Count - 1].W };
                         // Uses an absolute fudge factor of 1.0
                         if (!FudgeFactor.IsClose(endPoint.Energy(eType) - startPoint.Energy(eType), E, 1.0))
                             endPoint.IsOutsideKnownUniverse = true;
@@ -282,11 +282,11 @@ namespace ConsoleApplication1
                 walkIndex = closestIndex;
                 while (needToAddMore(E, nextEnergy))
                 {
-                    // Walking down past index 0 always flags the end, with no closeness test as on
-                    // the upward side.
+                    // Walking down past index 0 always flags a copy of the end, with no closeness
+                    // test as on the upward side.
                     if (walkIndex < 1) // Will go past boundaries
                     {
-                        endPoint = path[0];
+                        endPoint = new KnownPoint_JP(path[0]) { Q = path[0].Q, W = path[0].W };
                         endPoint.IsOutsideKnownUniverse = true;
                         retPath.Add(endPoint);
                         return retPath;
@@ -356,6 +356,9 @@ namespace ConsoleApplication1
             {
                 // Stops early once the search is within .001
                 last_point = interpEnergy(p1, p2, targetE, eType);
+                // Both candidates failed: the end of the bracket nearer targetE is the closest point.
+                if (last_point == null)
+                    return Math.Abs(p1.Energy(eType) - targetE) <= Math.Abs(p2.Energy(eType) - targetE) ? p1 : p2;
                 if (FudgeFactor.IsClose(targetE, last_point.Energy(eType), .001))
                 {
                     return last_point;
@@ -461,7 +464,7 @@ namespace ConsoleApplication1
                     p_hT = null;
                 }
             }
-            // Returns null when both candidates failed.
+            // Returns null when both candidates failed; interpEndOfMove then keeps its bracket end.
             if (p_hV == null) return p_hT;
             else if (p_hT == null) return p_hV;
             else if (Math.Abs(p_hV.Energy(eType) - targetE) < Math.Abs(p_hT.Energy(eType) - targetE)) return p_hV;

@@ -17,7 +17,8 @@ namespace ConsoleApplication1
             double[] newscale = new double[count];
 
             // With r = 1.5 the scale starts at min for i = 0 and ends at max for i = count - 1,
-            // the gaps growing by a factor of 1.5; count = 1 divides by zero.
+            // the gaps growing by a factor of 1.5; a scale of one value is min alone.
+            if (count == 1) return new double[] { min };
             double n = (min - max) / (rval - Math.Pow(rval, count));
             double b = min - (n * rval);
 

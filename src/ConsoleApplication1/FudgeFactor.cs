@@ -33,9 +33,9 @@ namespace ConsoleApplication1
         public static double PercentDiff(double val1, double val2)
         {
             double diff = Math.Abs(val1 - val2);
-            // Takes the signed average, so values of opposite sign can give a zero or negative
+            // The average size of the two values, so values of opposite sign still give a positive
             // divisor.
-            double avg = (val1 + val2) / 2.0;
+            double avg = (Math.Abs(val1) + Math.Abs(val2)) / 2.0;
             double percentDiff = (diff / avg) * 100.0;
 
             return percentDiff;

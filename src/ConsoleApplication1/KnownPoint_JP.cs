@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Globalization;
 using System.Runtime.InteropServices;
 
 namespace ConsoleApplication1
@@ -48,6 +49,7 @@ namespace ConsoleApplication1
             internalEnergy = u;
             enthalpy = h;
             entropy = s;
+            this.region = region;
         }
 
         public KnownPoint_JP(KnownPoint_JP orig) : this(orig.temperature, orig.specificVolume, orig.pressure, orig.internalEnergy, orig.enthalpy, orig.entropy, REGION.UNKNOWN)
@@ -160,14 +162,14 @@ namespace ConsoleApplication1
             if (index < 0) {
                 // Region triggers calculator work the first time for any point whose region is
                 // still unknown.
-                return string.Format("{0},{1},{2},{3},{4},{5},{6},{7},{8}", this.T, this.V, this.P, this.U, this.H, this.S, this.W, this.Q, this.Region);
+                return string.Format(CultureInfo.InvariantCulture, "{0},{1},{2},{3},{4},{5},{6},{7},{8}", this.T, this.V, this.P, this.U, this.H, this.S, this.W, this.Q, this.Region);
             } else {
-                return string.Format("{0},{1},{2},{3},{4},{5},{6},{7},{8},{9}", index, this.T, this.V, this.P, this.U, this.H, this.S, this.W, this.Q, this.Region);
+                return string.Format(CultureInfo.InvariantCulture, "{0},{1},{2},{3},{4},{5},{6},{7},{8},{9}", index, this.T, this.V, this.P, this.U, this.H, this.S, this.W, this.Q, this.Region);
             }
         }
 
         public string ToCSV(int t_index, int v_index) {
-            return string.Format("{0},{1},{2},{3},{4},{5},{6},{7},{8},{9},{10}", t_index, v_index, this.T, this.V, this.P, this.U, this.H, this.S, this.W, this.Q, this.Region);
+            return string.Format(CultureInfo.InvariantCulture, "{0},{1},{2},{3},{4},{5},{6},{7},{8},{9},{10}", t_index, v_index, this.T, this.V, this.P, this.U, this.H, this.S, this.W, this.Q, this.Region);
         }
 
         /// <summary>

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Globalization;
 
 namespace ConsoleApplication1
 {
@@ -88,9 +89,8 @@ namespace ConsoleApplication1
             // Data
             foreach (double num in data)
             {
-                // Numbers are formatted in the current culture, which Octave may not read when the
-                // decimal separator is a comma.
-                tw.WriteLine(num);
+                // Octave reads a decimal point, whatever the machine's locale.
+                tw.WriteLine(num.ToString(CultureInfo.InvariantCulture));
             }
         }
 
@@ -117,7 +117,7 @@ namespace ConsoleApplication1
             {
                 for (int c = 0; c < columnCount; c++)
                 {
-                    tw.Write("{0} ", data[r, c]);
+                    tw.Write(data[r, c].ToString(CultureInfo.InvariantCulture) + " ");
                 }
                 tw.WriteLine(string.Empty);
             }

@@ -42,7 +42,7 @@ namespace ConsoleApplication1
             // The target directory has to exist already, or StreamWriter throws.
             System.IO.TextWriter theWriter = new System.IO.StreamWriter(theFileName);
 
-            KnownPoint_JP p1 = new KnownPoint_JP(UValue, vol);
+            KnownPoint_JP p1 = new KnownPoint_JP(tCalc.TOVU(vol, UValue), vol); // the state with UValue at vol
             // The result goes in as a volume on the next line, so VOTU has to return a value
             // inside the KnownPoint_JP volume range or the constructor throws.
             double T2 = tCalc.VOTU(T1, p1.internalEnergy);
