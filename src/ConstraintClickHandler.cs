@@ -20,9 +20,7 @@ public class ConstraintClickHandler : MonoBehaviour {
     {
         if (ThermoEvents.ThermoTouchEvent != null)
             ThermoEvents.ThermoTouchEvent(thisUIObject);
-        // The null check looks at ConstraintClick, but GameStatusConstraintClick is the one
-        // invoked.
-        if (ThermoEvents.ConstraintClick != null)
+        if (ThermoEvents.GameStatusConstraintClick != null)
             ThermoEvents.GameStatusConstraintClick(thisButtonConstraint);
     }
 }

@@ -128,23 +128,23 @@ public class EasyTouch_FreeCam : MonoBehaviour{
             // Offset (0,0,-distance) is rotated by pitch and yaw. With x=0, y=0 and distance=5,
             // the camera sits 5 units behind target along -z.
             cam.transform.position = Quaternion.Euler(y, x, 0) * new Vector3(0, 0, -distance) + target.position;
+        }
 
-            if (inTutorialMode)
-                return;
-            
-            // Recognize full zoom out regardless of touch screen or mouse
-            if (distance > 30f) {
-                if (!inFullZoom) {
-                    inFullZoom = true;
-                    FullZoomOut();
-                }
+        if (inTutorialMode)
+            return;
 
-            } 
-            else {
-                if (inFullZoom) {
-                    inFullZoom = false;
-                    FullZoomOut();
-                }
+        // Recognize full zoom out regardless of touch screen or mouse
+        if (distance > 30f) {
+            if (!inFullZoom) {
+                inFullZoom = true;
+                FullZoomOut();
+            }
+
+        } 
+        else {
+            if (inFullZoom) {
+                inFullZoom = false;
+                FullZoomOut();
             }
         }
     }
@@ -183,6 +183,11 @@ public class EasyTouch_FreeCam : MonoBehaviour{
 			return;
 
         buttonPress = false;
+        if (firstRun) {
+            y = cam.transform.eulerAngles.x;
+            x = cam.transform.eulerAngles.y;
+            firstRun = false;
+        }
         // Scaled by frame time and 0.3. deltaPinch 100 at 60 fps moves about 0.5 units.
         distance += gesture.deltaPinch * Time.deltaTime * 0.3f;
         
@@ -200,6 +205,11 @@ public class EasyTouch_FreeCam : MonoBehaviour{
 			return;
 
         buttonPress = false;
+        if (firstRun) {
+            y = cam.transform.eulerAngles.x;
+            x = cam.transform.eulerAngles.y;
+            firstRun = false;
+        }
         distance -= gesture.deltaPinch * Time.deltaTime * 0.3f;
         
         if (distance < min_distance) {

@@ -108,6 +108,10 @@ public class InfoNodeScript : MonoBehaviour
 		{
 			arrow.SetActive(false);
 		}
+		else
+		{
+			arrow.SetActive(true);
+		}
 		
 		
 		PositionNode(newSize);

@@ -108,7 +108,7 @@ public class LevelCompleteManager : MonoBehaviour {
 		while(!skipComplete && Time.time - animationStartTime < 1f)
 		{
 			scoreItemsLabel.text					= movesTaken + "\n\n" + (int)Mathf.Lerp(0, goals, animationLerpTime);
-			animationLerpTime						+= Time.deltaTime / 2;
+			animationLerpTime						+= Time.deltaTime;
 			yield return new WaitForFixedUpdate();
 		}
 		

@@ -102,7 +102,7 @@ public class LevelManager : Singleton<LevelManager>
 		// level.
 		prevConstraint = Constraint.unknown;
 		
-		if (ThermoEvents.ConstraintClick != null)
+		if (ThermoEvents.GameStatusConstraintClick != null)
             ThermoEvents.GameStatusConstraintClick(Constraint.unknown);
         
         ClearVisibility();
@@ -320,7 +320,7 @@ public class LevelManager : Singleton<LevelManager>
 					currentLevelNumber = (currentLevelNumber + 1) % levelsList.levelCount();
 					LoadLevel();
 				}
-				else if(currentNode.cameraUsed)
+				else if(currentNode.cameraUsed && !panComplete)
 				{
 					PanToObjects(new Vector3[] {currentNode.cameraStart}, 
 						currentNode.cameraFocus.transform, iTween.EaseType.linear);	
@@ -574,7 +574,7 @@ public class LevelManager : Singleton<LevelManager>
 		if(!moreMovesAvailable || !currentConstraintAvailableForMove)
 		{
 			// Clears the selection when the current constraint can no longer be used.
-			if(ThermoEvents.ConstraintClick != null 
+			if(ThermoEvents.GameStatusConstraintClick != null 
 				&& Singleton<GameStatus>.Instance.CurrentConstraint != Constraint.unknown)
 				ThermoEvents.GameStatusConstraintClick(Constraint.unknown);
 		}

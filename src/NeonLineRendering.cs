@@ -29,6 +29,8 @@ public class NeonLineRendering : MonoBehaviour {
 	private VectorLine[] distanceMarkerLines;
 	private VectorPoints markerDot;
 	private bool distanceMarkersVisible=true;
+	// The path whose markers were asked for while they were hidden
+	private Vector3[] hiddenMarkerPath;
 
 	
 	
@@ -179,10 +181,12 @@ public class NeonLineRendering : MonoBehaviour {
 	
 	//////////************* Draw the text for the distance markers
 	public void DrawDistanceMarkers(Vector3[] selectedConstraintLine){
-		// While markers are hidden, nothing is cleared or redrawn, so the previous path's markers
-		// stay as they were.
-		if (!distanceMarkersVisible)
+		// While markers are hidden, nothing is cleared or redrawn; the path is kept, and
+		// AppearMarkerLines lays its markers.
+		if (!distanceMarkersVisible) {
+			hiddenMarkerPath = selectedConstraintLine;
 			return;
+		}
 		Vector3[] markerPoint = new Vector3[1];
 		Vector3 graphOrigin = GameObject.Find ("GraphBaseOne").transform.position;
 		double startEnergy = 0;
@@ -331,8 +335,8 @@ public class NeonLineRendering : MonoBehaviour {
 	/// It removes the distance markers and the marker lines from view
 	/// </summary>
 	public void DisappearMarkerLines(){
-		// The flag is cleared only when a dot exists. Only the lines and dots are hidden; the
-		// HUDText labels are left as they are.
+		// Only the lines and dots are hidden; the HUDText labels are left as they are.
+		distanceMarkersVisible=false;
 		if (markerDot!=null)
 			markerDot.active = distanceMarkersVisible=false;
 		if (distanceMarkerLines!=null)
@@ -346,8 +350,14 @@ public class NeonLineRendering : MonoBehaviour {
 	/// </summary>
 	public void AppearMarkerLines(){
 		// This is set before the null check, so the next DrawDistanceMarkers call draws even if
-		// nothing was shown yet.
+		// nothing was shown yet. A path chosen while they were hidden gets its own markers.
 		distanceMarkersVisible=true;
+		if (hiddenMarkerPath!=null) {
+			Vector3[] path = hiddenMarkerPath;
+			hiddenMarkerPath = null;
+			DrawDistanceMarkers(path);
+			return;
+		}
 		if (markerDot==null)
 			return;
 		markerDot.active = true;
@@ -364,6 +374,7 @@ public class NeonLineRendering : MonoBehaviour {
 		// The arrays keep their length. Destroyed entries compare equal to null in Unity
 		// afterwards, so a repeated clear skips them.
 		VectorLine.Destroy(ref markerDot); 
+		hiddenMarkerPath = null;
 		for (int i=0;i<hudChildren.Length;i++)
 			if (hudChildren[i]!=null){
 				Destroy(hudChildrenTransforms[i]);

@@ -416,10 +416,10 @@ public class SlingShotController: MonoBehaviour
 
 		//arc tan for horizontal angle adjustment, this arrow sprite is oriented 0 degrees in the direction to the
 		//right which is the positive x axis, adjust to 90 degrees to get to normal direction
-		if(horizontalLength != 0.0f)
+		if(hypotenuse != 0.0f)
 		{
 			// Atan2 gives the angle from +x; subtracting 90 turns the sprite's vertical length
-			// axis toward the knob. When x is exactly 0, the previous rotation is kept.
+			// axis toward the knob. With the knob on the centre, the previous rotation is kept.
 			slingShotLineToPosition.transform.eulerAngles = new Vector3(0.0f, 0.0f, Mathf.Rad2Deg * Mathf.Atan2(slope, horizontalLength) - 90.0f);
 		}
 	}

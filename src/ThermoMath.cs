@@ -500,7 +500,7 @@ public class ThermoMath : MonoBehaviour {
                 -(float)System.Math.Log(TM_Grid.SaturationData.volumeSatVaporVals[i])));
             returnPoints2.Add(graphOrigin + new Vector3((float)System.Math.Log(0.00999999977648258),
                dewPoint,
-                -(float)System.Math.Log(TM_Grid.SaturationData.volumeSatLiquidVals[i])));
+                -(float)System.Math.Log(TM_Grid.SaturationData.volumeSatVaporVals[i])));
         }
         // The strip is built in the same order as the dome, so it is reversed before appending.
         // That way the outline runs back to its starting side.

@@ -153,10 +153,10 @@ public class ThrottleContoller: MonoBehaviour
 				
 				//reset this for label usage also, for throttle setting in the PlayerMotionController
 				throttleSent = throttle / Time.deltaTime;
-				// Moves the slider back to the value whose curve output equals the capped
-				// per-frame energy. This is the inverse of 10^v/10 * 1000, so a cap of 100 gives a
-				// slider value of 0.
-				throttleSlider.sliderValue = Mathf.Log10(throttle / throttleScale * 10.0f);
+				// Moves the slider back to the value whose curve output equals the capped rate per
+				// second. This is the inverse of 10^v/10 * 1000, so a rate of 100 gives a slider
+				// value of 0.
+				throttleSlider.sliderValue = Mathf.Log10(throttleSent / throttleScale * 10.0f);
 			}
 			
 			//update the current throttle energy UI

@@ -2734,9 +2734,9 @@ public class Tutorial_Manager : MonoBehaviour {
 					StartCoroutine(AllRegionsTutorialCoroutine());
 					ballStartPosition = gameBall.transform.position;
 					
-					// NOT_IN_TUTORIAL is only set when the final step finishes, so this exit does
-					// not happen when the eighth goal is scored.
-					if(currentState == TUTORIAL_STATE.NOT_IN_TUTORIAL) {
+					// The eighth goal has moved the level on from its goal step to the closing
+					// texts. Stop here so the reset below (ball, camera, lines, hit button) does not run.
+					if(subState != 4) {
 						yield break;
 					}
 					

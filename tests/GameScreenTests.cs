@@ -176,6 +176,16 @@ public class GameScreenTests : SceneTest
         Assert.Equal(t2, Ball.T, 6);
         Assert.Contains("Heat:  ", Show());
         Assert.DoesNotContain("Heat:  0.0", Show());
+        // With 40 kJ/kg of heat left, two frames at 0.5 (316 kJ/kg a second) take 31.6 and the
+        // third is cut to what is left: the slider goes back to the rate of that cut
+        GameStatus status = Singleton<GameStatus>.Instance;
+        Singleton<LevelManager>.Instance.currentLevel.restriction = new Restriction(-1, -1, -1, -1, -1, -1, status.TotalHeat + 40, -1, -1);
+        Run("press ThrottleAddSlider", "slide ThrottleAddSlider 0.5", "frames 1");
+        float left = Singleton<LevelManager>.Instance.CurrentEnergyAvailable();
+        Run("frames 1");
+        Assert.Equal(left, Mathf.Pow(10, Find<UISlider>("ThrottleAddSlider").sliderValue) / 10 * 1000 * Time.deltaTime, 3);
+        Assert.Equal(0, Singleton<LevelManager>.Instance.CurrentEnergyAvailable(), 3);
+        Run("release ThrottleAddSlider", "frames 20");
     }
 
     [Fact]
@@ -196,6 +206,23 @@ public class GameScreenTests : SceneTest
         Assert.Contains("HeatWorkStatusLabel: Heat:  0.0 kJ/kg | Work:  0.0 kJ/kg", Run("click ScreenCollider", "frames 3", "show"));
         Run("click VolumeConstraintButton", "press ThrottleAddSlider", "slide ThrottleAddSlider 0.2", "frames 5", "release ThrottleAddSlider", "frames 5");
         Assert.Contains("| Work:  0.0 kJ/kg", Show());
+    }
+
+    [Fact]
+    public void AnEndPromptThatMovesTheCameraShowsOnceThePanIsDone()
+    {
+        Load("GameScreen");
+        PlayIntro();
+        Vector3 view = new Vector3(-30f, 5f, -20f);
+        foreach (Node node in Singleton<LevelManager>.Instance.currentLevel.goalNodes)
+            node.SetCameraMovement(view, Singleton<GameStatus>.Instance.Ball);
+        Run("click VolumeConstraintButton");
+        Shoot(127.73f, 127.73f);
+        Run("click TemperatureConstraintButton");
+        Shoot(-133.85f, -133.85f, 65);
+        Run("click ScreenCollider", "frames 65");
+        Assert.Contains("HeaderLabel: Correct", Show());
+        Assert.Equal(view, Camera.main.transform.position);
     }
 
     [Fact]

@@ -183,6 +183,30 @@ public class ThermoWorldTests : SceneTest
     }
 
     [Fact]
+    public void DistanceMarkersHiddenStayHiddenAndComeBackForTheLineChosenMeanwhile()
+    {
+        Load("ThermoWorld");
+        Run("frames 2");
+        ConstraintManager lines = GameObject.Find("Globals").GetComponent<ConstraintManager>();
+        NeonLineRendering markers = GameObject.Find("Globals").GetComponent<NeonLineRendering>();
+        lines.DrawConstraints();
+        // Hidden before any were drawn: a line chosen then lays none
+        markers.DisappearMarkerLines();
+        Constraint_Line first = lines.constraints[0] as Constraint_Line, second = lines.constraints[2] as Constraint_Line;
+        Globals.selectedConstraint = first;
+        first.Glow();
+        Assert.DoesNotContain(EngineHost.SceneObjects(), g => g.name.StartsWith("Distance Marker"));
+        // Shown again, they are the markers of the line chosen last
+        Globals.selectedConstraint = second;
+        second.Glow();
+        markers.AppearMarkerLines();
+        GameObject end = EngineHost.SceneObjects().Last(g => g.name.StartsWith("Distance Marker"));
+        Vector3 at = end.GetComponent<UIFollowTarget>().target.position, last = second.points[second.points.Length - 1];
+        Assert.Equal(last.x, at.x, 3);
+        Assert.Equal(last.z, at.z, 3);
+    }
+
+    [Fact]
     public void TheWorldIsDrawnAndTheGoalTakesItsRegionsColour()
     {
         Enter(1);
@@ -192,6 +216,10 @@ public class ThermoWorldTests : SceneTest
         Assert.True(GameObject.Find("Temperature GridLine at 100").GetComponent<LineRenderer>().positions.Length > 1);
         foreach (string outline in new[] { "Vapor Dome LineRenderer", "Super Critical LineRenderer", "Liquid LineRenderer", "Super Heated LineRenderer" })
             Assert.True(GameObject.Find(outline).GetComponent<LineRenderer>().positions.Length > 10);
+        // The dome's closing strip starts where the dome ends, on the saturated-vapour side
+        Vector3[] dome = GameObject.Find("Vapor Dome LineRenderer").GetComponent<LineRenderer>().positions;
+        Assert.Equal(dome[dome.Length / 2 - 1].z, dome[dome.Length / 2].z, 3);
+        Assert.Equal(dome[0].z, dome[dome.Length - 1].z, 3);
         Assert.Equal(3, EngineHost.SceneObjects().Count(g => g.name.StartsWith("RHS Grid")));
 
         // Step 3's tour to the goal, before step 4 places it: it stands on the surface, lit

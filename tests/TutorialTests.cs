@@ -231,6 +231,8 @@ public class TutorialTests : SceneTest
         Run("touch", "touch", "touch", "frames 45");
         ScoreGoals(8);
         Assert.StartsWith("Congratulations! You've done it.", Text);
+        // The eighth goal leaves the move handler alone: the hit button stays off
+        Assert.False(Find<UICamera>("HitCamera").enabled);
         Run("touch", "frames 3", "touch");
         for (int i = 0; i < 12 && !EngineHost.SceneObjects().Any(g => g.name == "CongratsLabel" && g.GetComponent<UILabel>().text.Length > 0); i++)
             Run("frames 40");
@@ -263,13 +265,15 @@ public class TutorialTests : SceneTest
         Enter(5);
         Run("click BeginButton", "frames 240", "touch", "touch", "frames 45");
         Transform ball = GameObject.Find("PlayerBall").transform;
+        // A pinch as the first gesture orbits from where the camera looks: the ball stays ahead
+        Run("pinch 100");
+        Assert.Equal(2f, EasyTouch_FreeCam.distance);
+        Assert.True(Vector3.Dot(Camera.main.transform.forward, (ball.position - Camera.main.transform.position).normalized) > 0.999f);
         float yaw = Camera.main.transform.eulerAngles.y;
         Run("swipe 2 0");
         // The turn: the mouse axis 2 for one 0.05 s frame at 75 degrees a unit a second
         Assert.Equal(7.5f, (Camera.main.transform.eulerAngles.y - yaw + 360f) % 360f, 1);
         Assert.Equal(EasyTouch_FreeCam.distance, Vector3.Distance(Camera.main.transform.position, ball.position), 2);
-        Run("pinch 100");
-        Assert.Equal(2f, EasyTouch_FreeCam.distance);
         Run("pinch -100");
         Assert.Equal(3.5f, EasyTouch_FreeCam.distance, 3);
         Run("wheel -40");
@@ -286,6 +290,10 @@ public class TutorialTests : SceneTest
         Assert.True(Find<Camera>("HeatClubCamera").enabled);
         Assert.Equal(new Vector3(0.1f, 0.1f, 0.1f), ball.localScale);
         Assert.True(GameObject.Find("Globals").GetComponent<ConstraintManager>().constraints.Cast<Constraint_Line>().All(l => l.gameObject.activeSelf));
+        // Pinched out past 30 as well: 23 + 500 * 0.05 * 0.3
+        Run("pinch -500", "frames 1");
+        Assert.False(Find<Camera>("HeatClubCamera").enabled);
+        Assert.Equal(Vector3.one, ball.localScale);
     }
 
     [Fact]
