@@ -338,7 +338,7 @@ public class NeonLineRendering : MonoBehaviour {
 		// Only the lines and dots are hidden; the HUDText labels are left as they are.
 		distanceMarkersVisible=false;
 		if (markerDot!=null)
-			markerDot.active = distanceMarkersVisible=false;
+			markerDot.active = false;
 		if (distanceMarkerLines!=null)
 			foreach(VectorLine indLine in distanceMarkerLines){
 			if (indLine!=null)

@@ -262,7 +262,7 @@ namespace ConsoleApplication1
                     // flagged outside only when it misses E by more than 1.0.
                     if (walkIndex + 1 >= path.Count) // Will go past boundaries
                     {
-                        endPoint = new KnownPoint_JP(path[path.Count - 1]) { Q = path[path.Count - 1].Q, W = path[path.Count - 1].W };
+                        endPoint = new KnownPoint_JP(path[path.Count - 1]);
                         // Uses an absolute fudge factor of 1.0
                         if (!FudgeFactor.IsClose(endPoint.Energy(eType) - startPoint.Energy(eType), E, 1.0))
                             endPoint.IsOutsideKnownUniverse = true;
@@ -286,7 +286,7 @@ namespace ConsoleApplication1
                     // test as on the upward side.
                     if (walkIndex < 1) // Will go past boundaries
                     {
-                        endPoint = new KnownPoint_JP(path[0]) { Q = path[0].Q, W = path[0].W };
+                        endPoint = new KnownPoint_JP(path[0]);
                         endPoint.IsOutsideKnownUniverse = true;
                         retPath.Add(endPoint);
                         return retPath;

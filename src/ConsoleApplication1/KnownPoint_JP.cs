@@ -28,7 +28,7 @@ namespace ConsoleApplication1
         public double entropy;
 
         /// <summary>
-        /// Not set by any constructor here, so they stay 0 until a caller assigns them.
+        /// Set only by the copy constructor, so otherwise they stay 0 until a caller assigns them.
         /// </summary>
         public double heatEnergy;
         public double workEnergy;
@@ -56,6 +56,8 @@ namespace ConsoleApplication1
         {
             // Runs the same check the chained constructor already ran.
             domainCheck(this.T, this.V);
+            heatEnergy = orig.heatEnergy;
+            workEnergy = orig.workEnergy;
         }
 
         /// <summary>
