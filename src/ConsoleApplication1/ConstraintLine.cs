@@ -187,15 +187,15 @@ namespace ConsoleApplication1
                 throw new ArgumentException("Cannot add heat along a line of constant entropy");
             }
             // Set W or Q direction
-            WALK writingDirection;
+            WALK positiveDirection;
             if (eType == ENERGY_TYPE.HEAT) {
-                writingDirection = PositiveQDirection;
+                positiveDirection = PositiveQDirection;
             } else {
-                writingDirection = PositiveWDirection;
+                positiveDirection = PositiveWDirection;
             }
             // Discern if we are walking up or down indexes of the path and actually
             // do the walking there.
-            switch (writingDirection)
+            switch (positiveDirection)
             {
                 case WALK.NO_GO:
                     // The message mentions heat, but this case is reached for work as well,
@@ -550,32 +550,32 @@ namespace ConsoleApplication1
             {
                 KnownPoint_JP curPoint = path[i];
                 KnownPoint_JP nextPoint = path[i + 1];
-                double thisPoint, nextPointQ;
+                double curEnergy, nextEnergy;
                 if (eType == ENERGY_TYPE.HEAT)
                 {
-                    thisPoint = TdS(curPoint, point);
-                    nextPointQ = TdS(nextPoint, point);
+                    curEnergy = TdS(curPoint, point);
+                    nextEnergy = TdS(nextPoint, point);
                 }
                 else
                 {
-                    thisPoint = -PdV(curPoint, point);
-                    nextPointQ = -PdV(nextPoint, point);
+                    curEnergy = -PdV(curPoint, point);
+                    nextEnergy = -PdV(nextPoint, point);
                 }
 
                 // An exact zero means the point shares that path point's S or V, so its stored
                 // energy is used.
-                if (thisPoint == 0)
+                if (curEnergy == 0)
                     return curPoint.Energy(eType);
-                else if (nextPointQ == 0)
+                else if (nextEnergy == 0)
                     return nextPoint.Energy(eType);
 
-                if (thisPoint < 0 && nextPointQ > 0 || thisPoint > 0 && nextPointQ < 0)
+                if (curEnergy < 0 && nextEnergy > 0 || curEnergy > 0 && nextEnergy < 0)
                 {
                     // Hooray, we've found it
                     if (eType == ENERGY_TYPE.HEAT)
-                        return curPoint.Q + thisPoint;
+                        return curPoint.Q + curEnergy;
                     else
-                        return curPoint.W + thisPoint;
+                        return curPoint.W + curEnergy;
                 }
             }
 
@@ -675,48 +675,48 @@ namespace ConsoleApplication1
         {
             // Moves one grid index from the point's nearest grid point; -1 means the grid edge in
             // the current direction.
-            Coordinates lastPoint = g.findClosestGridPoint(point);
+            Coordinates node = g.findClosestGridPoint(point);
             int retIndex;
             switch (dir)
             {
                 case MoveDirection.V_Up:
-                    if (lastPoint.VolumeIndex == g.V_Vals.Length - 1)
+                    if (node.VolumeIndex == g.V_Vals.Length - 1)
                     {
                         retIndex = -1;
                     }
                     else
                     {
-                        retIndex = lastPoint.VolumeIndex + 1;
+                        retIndex = node.VolumeIndex + 1;
                     }
                     break;
                 case MoveDirection.V_Down:
-                    if (lastPoint.VolumeIndex == 0)
+                    if (node.VolumeIndex == 0)
                     {
                         retIndex = -1;
                     }
                     else
                     {
-                        retIndex = lastPoint.VolumeIndex - 1;
+                        retIndex = node.VolumeIndex - 1;
                     }
                     break;
                 case MoveDirection.T_Up:
-                    if (lastPoint.TempIndex == g.T_Vals.Length - 1)
+                    if (node.TempIndex == g.T_Vals.Length - 1)
                     {
                         retIndex = -1;
                     }
                     else
                     {
-                        retIndex = lastPoint.TempIndex + 1;
+                        retIndex = node.TempIndex + 1;
                     }
                     break;
                 case MoveDirection.T_Down:
-                    if (lastPoint.TempIndex == 0)
+                    if (node.TempIndex == 0)
                     {
                         retIndex = -1;
                     }
                     else
                     {
-                        retIndex = lastPoint.TempIndex - 1;
+                        retIndex = node.TempIndex - 1;
                     }
                     break;
                 default:
@@ -731,27 +731,27 @@ namespace ConsoleApplication1
         */
         public bool turnIfNeeded(KnownPoint_JP curPoint, KnownPoint_JP nextPoint)
         {
-            Coordinates lastPoint = g.findClosestGridPoint(curPoint);
-            Coordinates thisPoint = g.findClosestGridPoint(nextPoint);
+            Coordinates curNode = g.findClosestGridPoint(curPoint);
+            Coordinates nextNode = g.findClosestGridPoint(nextPoint);
             int deltaDirection, deltaPerpendicular;
             // Discern how far we moved along and across the current direction.
             switch (dir)
             {
                 case MoveDirection.T_Up:
-                    deltaDirection = thisPoint.TempIndex - lastPoint.TempIndex;
-                    deltaPerpendicular = lastPoint.VolumeIndex - thisPoint.VolumeIndex;
+                    deltaDirection = nextNode.TempIndex - curNode.TempIndex;
+                    deltaPerpendicular = curNode.VolumeIndex - nextNode.VolumeIndex;
                     break;
                 case MoveDirection.T_Down:
-                    deltaDirection = lastPoint.TempIndex - thisPoint.TempIndex;
-                    deltaPerpendicular = thisPoint.VolumeIndex - lastPoint.VolumeIndex;
+                    deltaDirection = curNode.TempIndex - nextNode.TempIndex;
+                    deltaPerpendicular = nextNode.VolumeIndex - curNode.VolumeIndex;
                     break;
                 case MoveDirection.V_Up:
-                    deltaDirection = thisPoint.VolumeIndex - lastPoint.VolumeIndex;
-                    deltaPerpendicular = thisPoint.TempIndex - lastPoint.TempIndex;
+                    deltaDirection = nextNode.VolumeIndex - curNode.VolumeIndex;
+                    deltaPerpendicular = nextNode.TempIndex - curNode.TempIndex;
                     break;
                 case MoveDirection.V_Down:
-                    deltaDirection = lastPoint.VolumeIndex - thisPoint.VolumeIndex;
-                    deltaPerpendicular = lastPoint.TempIndex - thisPoint.TempIndex;
+                    deltaDirection = curNode.VolumeIndex - nextNode.VolumeIndex;
+                    deltaPerpendicular = curNode.TempIndex - nextNode.TempIndex;
                     break;
                 default:
                     throw new Exception();

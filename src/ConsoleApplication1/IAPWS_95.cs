@@ -289,13 +289,13 @@ namespace ConsoleApplication1
                 T = 273.16;
 
             double u;
-            bool[] temp = VaporDomeCheck(volume);
+            bool[] domeFlags = VaporDomeCheck(volume);
             // The critical-point flag only fires when T equals Tc and 1/v equals rhoc exactly in
             // floating point, so it is rarely hit.
-            if (temp[1])   // if exactly in critical point
+            if (domeFlags[1])   // if exactly in critical point
                 return 2015.73;    // constant value for the critical point
 
-            else if (temp[0]) // if in vapordome region
+            else if (domeFlags[0]) // if in vapordome region
             {
                 V = volume;
                 tao = Tc / T;
@@ -353,13 +353,13 @@ namespace ConsoleApplication1
 
             double h;
 
-            bool[] temp = VaporDomeCheck(volume);
+            bool[] domeFlags = VaporDomeCheck(volume);
             // Returns a fixed value without setting V, rho or delta, so the static state stays
             // from the previous call.
-            if (temp[1])   // if exactly in critical point
+            if (domeFlags[1])   // if exactly in critical point
                 return 2084.26;    // constant value for the critical point
 
-            else if (temp[0]) // if in vapordome region
+            else if (domeFlags[0]) // if in vapordome region
             {
                 V = volume;
                 tao = Tc / T;
@@ -399,11 +399,11 @@ namespace ConsoleApplication1
                 T = 273.16;
 
             double s;
-            bool[] temp = VaporDomeCheck(volume);
-            if (temp[1])   // if exactly in critical point
+            bool[] domeFlags = VaporDomeCheck(volume);
+            if (domeFlags[1])   // if exactly in critical point
                 return 4.407;    // constant value for the critical point
 
-            else if (temp[0]) // if in vapordome region
+            else if (domeFlags[0]) // if in vapordome region
             {
                 V = volume;
                 tao = Tc / T;
@@ -446,10 +446,10 @@ namespace ConsoleApplication1
             // set globals & convert C to K
             T = temperature + celKelConverter;
 
-            bool[] temp = VaporDomeCheck(volume);
-            if (temp[1])   // if exactly in critical point
+            bool[] domeFlags = VaporDomeCheck(volume);
+            if (domeFlags[1])   // if exactly in critical point
                 return 22064.0;    // constant value for the critical point (kPa)
-            else if (temp[0]) // if in vapordome region
+            else if (domeFlags[0]) // if in vapordome region
             {
                 V = volume;
                 tao = Tc / T;

@@ -87,10 +87,10 @@ namespace ConsoleApplication1
             tw.WriteLine("# columns: 1");                                   // number of columns
 
             // Data
-            foreach (double num in data)
+            foreach (double value in data)
             {
                 // Octave reads a decimal point, whatever the machine's locale.
-                tw.WriteLine(num.ToString(CultureInfo.InvariantCulture));
+                tw.WriteLine(value.ToString(CultureInfo.InvariantCulture));
             }
         }
 

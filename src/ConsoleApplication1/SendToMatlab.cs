@@ -45,9 +45,9 @@ namespace ConsoleApplication1
             KnownPoint_JP p1 = new KnownPoint_JP(tCalc.TOVU(vol, UValue), vol); // the state with UValue at vol
             // The result goes in as a volume on the next line, so VOTU has to return a value
             // inside the KnownPoint_JP volume range or the constructor throws.
-            double T2 = tCalc.VOTU(T1, p1.internalEnergy);
+            double v2 = tCalc.VOTU(T1, p1.internalEnergy);
             KnownPoint_JP p2 = new KnownPoint_JP(T1, vol); //this is the Temp we know
-            KnownPoint_JP p3 = new KnownPoint_JP(T1, T2); //this is the point we want
+            KnownPoint_JP p3 = new KnownPoint_JP(T1, v2); //this is the point we want
 
             double heatEnergyChange = p2.internalEnergy - p1.internalEnergy;
             double workEnergyChange = p3.internalEnergy - p2.internalEnergy;
@@ -159,8 +159,8 @@ namespace ConsoleApplication1
             kp1 = new KnownPointWithConstraints(g, p1);
             // The cast holds because KnownPointWithConstraints always sets constEntropy to a
             // ConstEntropyConstraintLine.
-            ConstEntropyConstraintLine x = (ConstEntropyConstraintLine)kp1.constEntropy;
-            KnownPoint_JP p2 = ConstrainedPointFinder.pointGivenEnergyAndConstEntropyLine(x, p1.internalEnergy + 1.0);
+            ConstEntropyConstraintLine entropyLine = (ConstEntropyConstraintLine)kp1.constEntropy;
+            KnownPoint_JP p2 = ConstrainedPointFinder.pointGivenEnergyAndConstEntropyLine(entropyLine, p1.internalEnergy + 1.0);
 
 
             string theDirectoryName = @"C:\Downloads\CoolIt_Thermo\Matlab_Stuff";
