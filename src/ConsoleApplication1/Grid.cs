@@ -186,7 +186,7 @@ namespace ConsoleApplication1
         {
             // 647.096 K is converted to Celsius, and the volume is the inverse of a density of 322
             // kg/m^3.
-            KnownPoint_JP ret = new KnownPoint_JP(TempConvert.ToCelsius(647.096), 1.0 / 322);
+            KnownPoint_JP ret = new KnownPoint_JP(TempConvert.ToCelsius(TempConvert.CRITICAL_POINT_KELVIN), 1.0 / 322);
             return ret;
         }
 

@@ -285,8 +285,8 @@ namespace ConsoleApplication1
             T = temperature + celKelConverter;
             // Temperatures below the triple point are clamped to it so the saturation correlations
             // stay in their valid range.
-            if (T < 273.16)
-                T = 273.16;
+            if (T < TempConvert.TRIPLE_POINT_KELVIN)
+                T = TempConvert.TRIPLE_POINT_KELVIN;
 
             double u;
             bool[] domeFlags = VaporDomeCheck(volume);
@@ -348,8 +348,8 @@ namespace ConsoleApplication1
                 T = temperature + celKelConverter;
             }
 
-            if (T < 273.16)
-                T = 273.16;
+            if (T < TempConvert.TRIPLE_POINT_KELVIN)
+                T = TempConvert.TRIPLE_POINT_KELVIN;
 
             double h;
 
@@ -395,8 +395,8 @@ namespace ConsoleApplication1
 
             // set globals & convert C to K
             T = temperature + celKelConverter;
-            if (T < 273.16)
-                T = 273.16;
+            if (T < TempConvert.TRIPLE_POINT_KELVIN)
+                T = TempConvert.TRIPLE_POINT_KELVIN;
 
             double s;
             bool[] domeFlags = VaporDomeCheck(volume);
@@ -875,9 +875,9 @@ namespace ConsoleApplication1
         }
 
         public REGION getRegion(double t, double v, double p) {
-            // Compares t in Celsius with 373.946 and p with 22060, a different scale from the
+            // Compares t in Celsius with the critical temperature and p with 22060, a different scale from the
             // 0.022064 returned by POTV at the critical point.
-            if (t >= 373.946 && p >= 22060) {
+            if (t >= TempConvert.CRITICAL_POINT_CELSIUS && p >= 22060) {
                 return REGION.SUPER_CRITICAL;
             }
 

@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Globalization;
-using System.Runtime.InteropServices;
 
 namespace ConsoleApplication1
 {
@@ -9,7 +8,7 @@ namespace ConsoleApplication1
     /// Water state point held as temperature in C and specific volume, with the other properties
     /// taken from these two or passed in.
     /// </summary>
-    public class KnownPoint_JP : Object
+    public class KnownPoint_JP
     {
         /// <summary>
         /// Allowed domain checked by domainCheck; each bound counts as inside.
@@ -40,7 +39,7 @@ namespace ConsoleApplication1
 
 
         /* Constructor takes all state values as arguments */
-        public KnownPoint_JP(double t, double v, double p, double u, double h, double s, [Optional, DefaultParameterValue(REGION.UNKNOWN)] REGION region)
+        public KnownPoint_JP(double t, double v, double p, double u, double h, double s, REGION region = REGION.UNKNOWN)
         {
             domainCheck(t, v);
             temperature = t;

@@ -35,7 +35,7 @@ namespace ConsoleApplication1
             List<Double> myTVals = new List<Double>();
             // 373.946 C is the critical temperature of water. The loop stops at the first value
             // above it, so T_Vals has to be ascending or later temperatures below it get dropped.
-            for (int i = 0; i < g.T_Vals.Length && g.T_Vals[i] <= 373.946; i++)
+            for (int i = 0; i < g.T_Vals.Length && g.T_Vals[i] <= TempConvert.CRITICAL_POINT_CELSIUS; i++)
             {
                 myTVals.Add(g.T_Vals[i]);
 

@@ -10,7 +10,7 @@ namespace ConsoleApplication1
         /// The triple point in Celsius, 273.16 - 273.15, carries binary rounding error, so equality
         /// tests against 0.01 may fail.
         /// </summary>
-        public const double TRIPLE_POINT_CELSIUS = 0.010000000000047748; // 0.01 +/- 0.00010
+        public const double TRIPLE_POINT_CELSIUS = TRIPLE_POINT_KELVIN - CELSIUS_KELVIN_OFFSET; // 0.01 +/- 0.00010
         public const double CRITICAL_POINT_CELSIUS = 373.946;
 
         /// <summary>
