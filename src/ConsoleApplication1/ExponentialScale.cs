@@ -24,7 +24,7 @@ namespace ConsoleApplication1
 
             for (int i = 0; i < count; i++)
             {
-                // For min 0, max 19 and count 3 this gives 0, 7.5 and 19.
+                // For min 0, max 19 and count 3 this gives 0, 7.6 and 19.
                 newscale[i] = (n * Math.Pow(rval, i + 1)) + b;
             }
 

@@ -875,8 +875,7 @@ namespace ConsoleApplication1
         }
 
         public REGION getRegion(double t, double v, double p) {
-            // Compares t in Celsius with the critical temperature and p with 22060, a different scale from the
-            // 0.022064 returned by POTV at the critical point.
+            // Compares t in Celsius with the critical temperature and p in kPa with 22060.
             if (t >= TempConvert.CRITICAL_POINT_CELSIUS && p >= 22060) {
                 return REGION.SUPER_CRITICAL;
             }

@@ -41,7 +41,7 @@ namespace ConsoleApplication1
             KnownPoint_JP constVPoint = ConstantVolumeMove(startingPoint, deltaU);
 
             // The temperature bisection stops at its range limits when the target cannot be
-            // reached, so the resulting energy is checked within 1.0 of the target.
+            // reached, so the resulting energy is checked within 1 percent of the target.
             if (! FudgeFactor.IsClose(startingPoint.internalEnergy + deltaU, constVPoint.internalEnergy, 1.0)) {
                 throw new System.ArgumentException("Heat transfer is out of range");
             }

@@ -14,8 +14,7 @@ namespace ConsoleApplication1
         public const double CRITICAL_POINT_CELSIUS = 373.946;
 
         /// <summary>
-        /// Adds the 0.01 K offset between the triple point and 0 °C only through the fixed 273.15
-        /// value.
+        /// Adds the fixed 273.15; the triple point lies 0.01 K above the result for 0 °C.
         /// </summary>
         public static double ToKelvin(double deg_Celsius)
         {
