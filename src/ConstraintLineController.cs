@@ -92,11 +92,10 @@ public class ConstraintLineController : MonoBehaviour {
             constraintLineht.TryGetValue(i, out lr);
             if(lr != null)
             {
-                // Volume paths (constraint 1) always use the temperature energy type and entropy
-                // paths (constraint 3) always use work; every other constraint follows the
-                // player's current energy choice. Slot 7, for example, is constraint 3 with a
-                // -10000 span and work.
-                Vector3[] points = ThermoMath.GetConstraintPath((Constraint)(i/2), (i%2==0?10000:-10000), (i/2==3?ENERGY_TYPE.WORK:(i/2==1?ENERGY_TYPE.HEAT:(ENERGY_TYPE)Singleton<GameStatus>.Instance.CurrentEnergy)), playerBall.transform.position, surfaceOrigin);
+                // Volume paths always use heat and entropy paths always use work; every other
+                // constraint follows the player's current energy choice. Slot 7, for example, is
+                // the entropy line with a -10000 span and work.
+                Vector3[] points = ThermoMath.GetConstraintPath((Constraint)(i/2), (i%2==0?10000:-10000), (i/2==(int)Constraint.internalEntropy?ENERGY_TYPE.WORK:(i/2==(int)Constraint.volume?ENERGY_TYPE.HEAT:(ENERGY_TYPE)Singleton<GameStatus>.Instance.CurrentEnergy)), playerBall.transform.position, surfaceOrigin);
 
                 // The vertex count is set first so each index written below is within the line's
                 // range.

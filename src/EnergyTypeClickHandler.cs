@@ -43,11 +43,11 @@ public class EnergyTypeClickHandler : MonoBehaviour
 		throttleRemForeground = GameObject.Find("ThrottleRemoveForeground").GetComponent<UISlicedSprite>();
 		throttleRemBackground = GameObject.Find("ThrottleRemoveBackground").GetComponent<UISlicedSprite>();
 
-		workBlue = new Color(0.5568628f, 0.63529414f, 1f, 1f);
-		addWorkBlue = new Color(0f, 0.39215687f, 1f, 0.49019608f);
-		remWorkBlue = new Color(0f, 0.78431374f, 1f, 0.49019608f);
-		addHeatRed = new Color(1f, 0f, 0f, 0.49019608f);
-		remHeatRed = new Color(1f, 0.49019608f, 0f, 0.49019608f);
+		workBlue = new Color(142f/255f, 162f/255f, 1f, 1f);
+		addWorkBlue = new Color(0f, 100f/255f, 1f, 125f/255f);
+		remWorkBlue = new Color(0f, 200f/255f, 1f, 125f/255f);
+		addHeatRed = new Color(1f, 0f, 0f, 125f/255f);
+		remHeatRed = new Color(1f, 125f/255f, 0f, 125f/255f);
 
 		// Starts in the heat colour scheme, which matches the "Q" label set in UpdateButtonText.
 		thisUIButton.color = thisButtonLabel.color = Color.red;

@@ -104,7 +104,7 @@ public class EquationsForPressure {
 		// The two terms built from Ai, Bi, Ci and Di are centred on delta = 1 and tao = 1. Psi
 		// makes them vanish away from that point.
 		for(int i=0 ; i<2 ; i++ ) {
-			Theta = (1-tao) + Ai[i]*Math.Pow(Math.Pow((float)delta-1,2),(float)(1/(2*betaia[i])));
+			Theta = (1-tao) + Ai[i]*Math.Pow(Math.Pow((float)delta-1,2),1/(2*betaia[i]));
 			Psi = Math.Exp(-Ci[i]*Math.Pow((float)delta-1,2)-Di[i]*Math.Pow((float)tao-1,2));
 			NablaTheta = Theta*Theta + Bi[i]*Math.Pow(Math.Pow((float)delta-1,2),ai[i]);
 			N4 += ni2a[i]*Math.Pow((float)NablaTheta,bi[i])*delta*Psi;
@@ -134,7 +134,7 @@ public class EquationsForPressure {
 			Theta = (1-tao) + Ai[i]*Math.Pow(Math.Pow((float)delta-1,2),1/(2*betaia[i]));
 			Psi = Math.Exp(-Ci[i]*Math.Pow((float)delta-1,2) - Di[i]*Math.Pow((float)tao-1,2));
 			NablaTheta = Theta*Theta + Bi[i]*Math.Pow(Math.Pow((float)delta-1,2),ai[i]);
-			recurring = (delta-1)*(Ai[i]*Theta*(2/betaia[i])*Math.Pow((float)((delta-1)*(delta-1)),((float)1/(2*betaia[i])-1)) + 2*Bi[i]*ai[i]*Math.Pow((float)((delta-1)*(delta-1)),(ai[i]-1)));
+			recurring = (delta-1)*(Ai[i]*Theta*(2/betaia[i])*Math.Pow((float)((delta-1)*(delta-1)),(1/(2*betaia[i])-1)) + 2*Bi[i]*ai[i]*Math.Pow((float)((delta-1)*(delta-1)),(ai[i]-1)));
 			dTheta = bi[i] * Math.Pow((float)NablaTheta,(bi[i]-1)) * recurring;
 			dPsi = -2*Ci[i]*(delta-1)*Psi;
 			dN4 += ni2a[i] * (Math.Pow((float)NablaTheta,bi[i])*(Psi + delta*dPsi) + dTheta*delta*Psi);	

@@ -427,7 +427,7 @@ public class GameStatus : Singleton<GameStatus> {
 	/// </param>
 	private ThermoUIObject ConstraintToThermoUIObject(Constraint constraint){
 		//we'll see if they don't crawl too far out the int values of Constraint and ThermoUIObjects enums. 
-		return (ThermoUIObject) ((int) constraint + 6);
+		return (ThermoUIObject) ((int) constraint + (int) ThermoUIObject.temperatureButton);
 	}
 	
 	/// <summary>

@@ -123,11 +123,10 @@ public class InfoNodeScript : MonoBehaviour
 		Singleton<GameStatus>.Instance.SetUIVisibility(node.dismissObject, ThermoUIObjectVisibility.selected);
 		if(node.dismissObject == ThermoUIObject.thermoSelectionButtonAny)
 		{
-			// 13 to 16 are the ThermoUIObject values cast here for the four selection buttons;
-			// buttons past optionCount are hidden.
-			for(int i = 13; i<=16; i++)
+			// The four selection buttons; buttons past optionCount are hidden.
+			for(int i = (int)ThermoUIObject.thermoSelectionButton1; i<=(int)ThermoUIObject.thermoSelectionButton4; i++)
 			{
-				int j = i-13;
+				int j = i-(int)ThermoUIObject.thermoSelectionButton1;
 				if(optionCount > j)
 				{
 					Singleton<GameStatus>.Instance.SetUIVisibility((ThermoUIObject)i, ThermoUIObjectVisibility.selected);
@@ -234,8 +233,8 @@ public class InfoNodeScript : MonoBehaviour
 		   (node.dismissObject == ThermoUIObject.thermoSelectionButtonAny &&
 		   (touchedObject == ThermoUIObject.thermoSelectionButton1 || touchedObject == ThermoUIObject.thermoSelectionButton2 || touchedObject == ThermoUIObject.thermoSelectionButton3 || touchedObject == ThermoUIObject.thermoSelectionButton4)))
 		{
-			// Subtracting 13 maps the button enum values to option indices 0 to 3.
-			if(node.MultipleOptions()){node.NextNodeAtIndexSelected((int)touchedObject-13);}
+			// Maps the button enum values to option indices 0 to 3.
+			if(node.MultipleOptions()){node.NextNodeAtIndexSelected((int)touchedObject-(int)ThermoUIObject.thermoSelectionButton1);}
 			// Unsubscribes first so that a node shown from DismissNode gets no leftover touch.
 			if(ThermoEvents.ThermoTouchEvent != null) {ThermoEvents.ThermoTouchEvent -= new ThermoEvents.UITouchNotification(TouchReceived);}
 			//this function is how it is dismissed

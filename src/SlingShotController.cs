@@ -192,7 +192,7 @@ public class SlingShotController: MonoBehaviour
             addSlingShotEnergy = availableEnergyForSlingShot;
 
 		//clear ui displays
-		float backgroundOpacity = 0.39215687f;
+		float backgroundOpacity = 100.0f/255.0f;
 		// Starting each frame at the shared base opacity means only the quadrant under the knob is
 		// drawn at full alpha below.
 		string energyAction = string.Empty;

@@ -148,7 +148,7 @@ public class ThermoMath : MonoBehaviour {
     public static Vector3 ThermoPointToRealPoint(Vector2 TVspacePoint, Vector3 origin)
     {
         //converts a thermodynamics tv-space to lnTlnPlnv-space
-        return origin + new Vector3((float)(Mathf.Log(TVspacePoint.x)), (float)(Mathf.Log((float)(thermoBlackBox.POTV((double)TVspacePoint.x, (double)TVspacePoint.y)))), (float)(-Mathf.Log(TVspacePoint.y)));
+        return origin + new Vector3(Mathf.Log(TVspacePoint.x), Mathf.Log((float)thermoBlackBox.POTV(TVspacePoint.x, TVspacePoint.y)), -Mathf.Log(TVspacePoint.y));
     }
 
     /// <summary>
@@ -172,24 +172,24 @@ public class ThermoMath : MonoBehaviour {
         {
             return GetConstraintPath(pathType, -1.0,
                 ENERGY_TYPE.HEAT, graphOrigin + new Vector3(Mathf.Log(0.01f),
-                (float)Mathf.Log((float)thermoBlackBox.POTV(0.01, constantValue)),
-                (float)(-Mathf.Log((float)constantValue))),
+                Mathf.Log((float)thermoBlackBox.POTV(0.01, constantValue)),
+                -Mathf.Log((float)constantValue)),
                 graphOrigin);
         }
         else if (pathType == Constraint.temperature)
         {
             return GetConstraintPath(pathType, -1.0,
-                            ENERGY_TYPE.HEAT, new Vector3((float)(Mathf.Log((float)constantValue)),
-                            (float)Mathf.Log((float)thermoBlackBox.POTV(constantValue,0.001)),
-                            (float)(-Mathf.Log(0.001f))) + graphOrigin,
+                            ENERGY_TYPE.HEAT, new Vector3(Mathf.Log((float)constantValue),
+                            Mathf.Log((float)thermoBlackBox.POTV(constantValue,0.001)),
+                            -Mathf.Log(0.001f)) + graphOrigin,
                             graphOrigin);
         }
         else if (pathType == Constraint.pressure)
         {
             return GetConstraintPath(pathType, -1.0,
-                            ENERGY_TYPE.HEAT, new Vector3((float)(Mathf.Log(1000f)),
-                            (float)Mathf.Log((float)constantValue),
-                            (float)(-Mathf.Log((float)thermoBlackBox.VOTP(1000,constantValue)))) + graphOrigin,
+                            ENERGY_TYPE.HEAT, new Vector3(Mathf.Log(1000f),
+                            Mathf.Log((float)constantValue),
+                            -Mathf.Log((float)thermoBlackBox.VOTP(1000,constantValue))) + graphOrigin,
                             graphOrigin);
         }
         else
@@ -280,7 +280,7 @@ public class ThermoMath : MonoBehaviour {
             // When AddEnergy throws ArgumentException, the point is clamped to the end of the
             // stored line instead: the first path point for negative strength, the last one
             // otherwise.
-            currentKnownPoint = strength < 0.0 ? (currConstraint.Path as KnownPointPath)[0] : (currConstraint.Path as KnownPointPath)[(currConstraint.Path as KnownPointPath).Count-1];
+            currentKnownPoint = strength < 0.0 ? currConstraint.Path[0] : currConstraint.Path[currConstraint.Path.Count-1];
             ThermoPoint tpoint = new ThermoPoint(currentKnownPoint);
             return ThermoPointToRealPoint(new Vector2((float)tpoint.T, (float)tpoint.V), graphOrigin);
         }
@@ -480,7 +480,7 @@ public class ThermoMath : MonoBehaviour {
             returnPoints.Add(graphOrigin + new Vector3((float)System.Math.Log(TM_Grid.SaturationData.tVals[i]),
                 (float)System.Math.Log(TM_Grid.SaturationData.pressureSatLiquidVals[i]),
                 -(float)System.Math.Log(TM_Grid.SaturationData.volumeSatLiquidVals[i])));
-            returnPoints2.Add(graphOrigin + new Vector3((float)System.Math.Log(0.00999999977648258),
+            returnPoints2.Add(graphOrigin + new Vector3((float)System.Math.Log(0.01f),
                dewPoint,
                 -(float)System.Math.Log(TM_Grid.SaturationData.volumeSatLiquidVals[i])));
         }
@@ -489,7 +489,7 @@ public class ThermoMath : MonoBehaviour {
         returnPoints.Add(graphOrigin + new Vector3(Mathf.Log(Tc),
             Mathf.Log(Pc),
             -Mathf.Log(1 / rhoc)));
-        returnPoints2.Add(graphOrigin + new Vector3((float)System.Math.Log(0.00999999977648258),
+        returnPoints2.Add(graphOrigin + new Vector3((float)System.Math.Log(0.01f),
             dewPoint,
             -(float)System.Math.Log(1 / rhoc)));
         
@@ -498,7 +498,7 @@ public class ThermoMath : MonoBehaviour {
             returnPoints.Add(graphOrigin + new Vector3((float)System.Math.Log(TM_Grid.SaturationData.tVals[i]),
                 (float)System.Math.Log(TM_Grid.SaturationData.pressureSatVaporVals[i]),
                 -(float)System.Math.Log(TM_Grid.SaturationData.volumeSatVaporVals[i])));
-            returnPoints2.Add(graphOrigin + new Vector3((float)System.Math.Log(0.00999999977648258),
+            returnPoints2.Add(graphOrigin + new Vector3((float)System.Math.Log(0.01f),
                dewPoint,
                 -(float)System.Math.Log(TM_Grid.SaturationData.volumeSatVaporVals[i])));
         }
@@ -658,7 +658,7 @@ public class ThermoMath : MonoBehaviour {
         {
             // Isotherm points above the critical pressure belong to the supercritical region, so
             // they are skipped.
-            if (vTempArrLow[i].y <= graphOrigin.y + Mathf.Log((float)Pc))
+            if (vTempArrLow[i].y <= graphOrigin.y + Mathf.Log(Pc))
             {
                 returnPoints.Add(vTempArrLow[i]);
             }

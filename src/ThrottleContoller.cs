@@ -373,10 +373,10 @@ public class ThrottleContoller: MonoBehaviour
 	//change of throttle type, solely based on numerical input from ui
 	private void ChangeThrottleType(int useThrottle)
 	{
-		// 3 disables all energy input, 1 selects the throttle, and any other value selects the
-		// slingshot.
-		noThrottle = useThrottle == 3;
-		useThrottleUI = useThrottle == 1;
+		// none disables all energy input, throttle selects the throttle, and any other value
+		// selects the slingshot.
+		noThrottle = useThrottle == (int)EnergyControllerType.none;
+		useThrottleUI = useThrottle == (int)EnergyControllerType.throttle;
 	}
 	
 	//fromthermoman, animation flags, ui activation flags,

@@ -16,10 +16,10 @@ public class TurnOffBehaviour : TurnOffAbstractBehaviour
         // otherwise its mesh still draws.
         if (QCARRuntimeUtilities.IsQCAREnabled())
         {
-            MeshRenderer meshRenderer = (MeshRenderer)GetComponent<MeshRenderer>();
+            MeshRenderer meshRenderer = GetComponent<MeshRenderer>();
             Destroy(meshRenderer);
             
-            MeshFilter meshFilter = (MeshFilter)GetComponent<MeshFilter>();
+            MeshFilter meshFilter = GetComponent<MeshFilter>();
             Destroy(meshFilter);
         }
     }

@@ -12,7 +12,7 @@ public class TurnOffWordBehaviour : MonoBehaviour
     {
         if (QCARRuntimeUtilities.IsQCAREnabled())
         {
-            MeshRenderer meshRenderer = (MeshRenderer)GetComponent<MeshRenderer>();
+            MeshRenderer meshRenderer = GetComponent<MeshRenderer>();
             Destroy (meshRenderer);
             
             // FindChild matches only a direct child named exactly "Text"; if there is none, only
