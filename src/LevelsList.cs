@@ -115,8 +115,7 @@ public class LevelsList {
 		tempLevel.description = "You will be converting a mixture of liquid and vapor (a 2-phase mixture) " +
 				"to pure water vapor.";
 		tempLevel.gameType = GameType.Driving;
-		// Heat and work limits of zero, as checked by CheckIfAConstraintIsAvailable, leave no
-		// usable constraint here.
+		// Volume moves only, with a heat limit and none for work.
 		tempLevel.restriction = new Restriction(0,-1,0,0,0,1,100000000,0,-1);
 		tempLevel.goals = new List<Goal>();
 		tempLevel.goals.Add(new Goal(new Vector2(250.53f, 11.41f)));

@@ -6,8 +6,8 @@ using UnityEngine;
 public class ThrottleChangeHandler : MonoBehaviour
 {
 	/// <summary>
-	/// NGUI slider callback. Changes are dropped while the throttle is inactive or in capture-only
-	/// mode; otherwise the touch event fires before ThrottleChange.
+	/// NGUI slider callback. Changes are dropped while the throttle is inactive or unselected;
+	/// otherwise the touch event fires before ThrottleChange.
 	/// </summary>
 	void OnSliderChange()
 	{

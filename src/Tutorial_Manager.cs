@@ -2620,8 +2620,7 @@ public class Tutorial_Manager : MonoBehaviour {
 						yield return new WaitForFixedUpdate();
 					}
 					
-					// Calls the coroutine directly. The wrapper method would not change the
-					// result, because currentState is checked afterwards.
+					// Calls the coroutine directly.
 					StartCoroutine(SuperHeatedTutorialCoroutine());
 					ballStartPosition = gameBall.transform.position;
 					
