@@ -161,14 +161,12 @@ public class EquationsForPressure {
 		}
 		double Theta,Psi,NablaTheta,dPsi,dTheta;
 		for( int i=0 ; i<2 ; i++ ) {
-			// In this method NablaTheta holds what Phir and PhirDelta call Theta, and Theta holds
-			// what they call NablaTheta.
-			NablaTheta = (1-tao) + Ai[i]*Math.Pow(Math.Pow((float)delta-1,2),1/(2*betaia[i]));
+			Theta = (1-tao) + Ai[i]*Math.Pow(Math.Pow((float)delta-1,2),1/(2*betaia[i]));
 			Psi = Math.Exp(-Ci[i]*Math.Pow((float)delta-1,2) - Di[i]*Math.Pow((float)tao-1,2));
-			Theta = NablaTheta*NablaTheta + Bi[i]*Math.Pow(Math.Pow((float)delta-1,2),ai[i]);
-			dTheta = -2*NablaTheta*bi[i]*Math.Pow((float)Theta,(bi[i]-1));
+			NablaTheta = Theta*Theta + Bi[i]*Math.Pow(Math.Pow((float)delta-1,2),ai[i]);
+			dTheta = -2*Theta*bi[i]*Math.Pow((float)NablaTheta,(bi[i]-1));
 			dPsi = -2*Di[i]*(tao-1)*Psi;
-			dtN4 += ni2a[i] * delta * (dTheta*Psi + Math.Pow((float)Theta,bi[i])*dPsi);	
+			dtN4 += ni2a[i] * delta * (dTheta*Psi + Math.Pow((float)NablaTheta,bi[i])*dPsi);	
 
 		}
 		

@@ -925,14 +925,14 @@ public class GameStatus : Singleton<GameStatus> {
 	private void SetButtonVisibility(UIButton selectedButton, ThermoUIObjectVisibility visibility) {
 		// Only selected and unselected leave the button enabled. Inactive disables it but keeps it
 		// shown, and invisible deactivates its GameObject.
-		bool notInvisibile = (visibility == ThermoUIObjectVisibility.unselected || visibility == ThermoUIObjectVisibility.selected);
+		bool buttonEnabled = (visibility == ThermoUIObjectVisibility.unselected || visibility == ThermoUIObjectVisibility.selected);
 		//there is another way to check for invisible objects that would apply here, which is to see if the widget Alpha is less than 0.05.
-		selectedButton.isEnabled = notInvisibile;
+		selectedButton.isEnabled = buttonEnabled;
 		//invisible case is handled automatically
 		selectedButton.gameObject.SetActive( (visibility != ThermoUIObjectVisibility.invisible));
 		Color desiredColor;
 		//change its colors depending on if its active
-		if (notInvisibile) {
+		if (buttonEnabled) {
 			//the current state when active is the button's defaultColor
 			desiredColor = selectedButton.defaultColor;	
 		} else {
@@ -950,12 +950,12 @@ public class GameStatus : Singleton<GameStatus> {
 		}
 
 		//assign the newly calculated color
-		if (notInvisibile) {
+		if (buttonEnabled) {
 			selectedButton.defaultColor = desiredColor;
 		} else {
 			selectedButton.disabledColor = desiredColor;
 		}
-		selectedButton.UpdateColor(notInvisibile, true);
+		selectedButton.UpdateColor(buttonEnabled, true);
 	}
 	
 	/// <summary>

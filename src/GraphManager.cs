@@ -52,7 +52,7 @@ public class GraphManager : MonoBehaviour {
 
   private void LabelSurface(Vector3 origin) {
 
-    double i = 0.001;
+    double gridValue = 0.001;
 
     // Each label clones this empty anchor, and it is destroyed after all three axes are built.
     GameObject label = new GameObject("Label Base Object1");
@@ -64,20 +64,20 @@ public class GraphManager : MonoBehaviour {
     // Volume lines run from 0.001 to 30000, and labels run from 0.001 to 10000.
     for (float f = -3f; f < 5f; f += 0.5f) {
 
-      // Integer steps set i to 10^f, and each half step multiplies the previous value by 3, giving
-      // lines at 1 and 3 per decade. For example, f=-3 gives 0.001, f=-2.5 gives 0.003 and f=-2
-      // gives 0.01. A half step depends on the value from the step before, so the loop must run in
-      // order.
-      i = (f % 1 == 0) ? Mathf.Pow(10, f) : i * 3d;
+      // Integer steps set gridValue to 10^f, and each half step multiplies the previous value by
+      // 3, giving lines at 1 and 3 per decade. For example, f=-3 gives 0.001, f=-2.5 gives 0.003
+      // and f=-2 gives 0.01. A half step depends on the value from the step before, so the loop
+      // must run in order.
+      gridValue = (f % 1 == 0) ? Mathf.Pow(10, f) : gridValue * 3d;
 
       // create gridline GameObject
-      GameObject lineObj = new GameObject("Volume GridLine at "+i);
+      GameObject lineObj = new GameObject("Volume GridLine at "+gridValue);
       //make gridline child of graph object
       lineObj.transform.parent = tpvOrigin.transform;
       LineRenderer line = lineObj.AddComponent<LineRenderer>();
       line.SetWidth(.05f, .05f);
       line.material = gridLineMaterial;
-      Vector3[] points = ThermoMath.GetGridLines(Constraint.volume, i, origin);
+      Vector3[] points = ThermoMath.GetGridLines(Constraint.volume, gridValue, origin);
       line.SetVertexCount(points.Length);
       for (int j = 0; j < points.Length; j++) {
         line.SetPosition(j, points[j]);
@@ -104,25 +104,25 @@ public class GraphManager : MonoBehaviour {
         if (f == -3f) {
           // Only the first label on each axis carries the unit. Values are rounded to three
           // decimals, and float.MaxValue keeps the text on screen.
-          labelref.GetComponent<HUDText>().Add((Mathf.Round((float)i * 1000f) / 1000f).ToString() + " m3/kg", Color.white, float.MaxValue);
+          labelref.GetComponent<HUDText>().Add((Mathf.Round((float)gridValue * 1000f) / 1000f).ToString() + " m3/kg", Color.white, float.MaxValue);
         } else {
-          labelref.GetComponent<HUDText>().Add((Mathf.Round((float)i * 1000f) / 1000f).ToString(), Color.white, float.MaxValue);
+          labelref.GetComponent<HUDText>().Add((Mathf.Round((float)gridValue * 1000f) / 1000f).ToString(), Color.white, float.MaxValue);
         }
 
         tpv_labels.Add(labelref);
       }
     }
 
-    i = 0.01;
+    gridValue = 0.01;
     // Temperature lines run from 0.01 to 300, and labels run up to 100.
     for (float f = -2; f < 3f; f += 0.5f) {
-      i = (f % 1 == 0) ? Mathf.Pow(10, f) : i * 3d;
-      GameObject lineObj = new GameObject("Temperature GridLine at "+i);
+      gridValue = (f % 1 == 0) ? Mathf.Pow(10, f) : gridValue * 3d;
+      GameObject lineObj = new GameObject("Temperature GridLine at "+gridValue);
       lineObj.transform.parent = tpvOrigin.transform;//make gridline child of graph object
       LineRenderer line = lineObj.AddComponent<LineRenderer>();
       line.SetWidth(.05f, .05f);
       line.material = gridLineMaterial;
-      Vector3[] points = ThermoMath.GetGridLines(Constraint.temperature, i, origin);
+      Vector3[] points = ThermoMath.GetGridLines(Constraint.temperature, gridValue, origin);
       line.SetVertexCount(points.Length);
       for (int j = 0; j < points.Length; j++) {
         line.SetPosition(j, points[j]);
@@ -142,9 +142,9 @@ public class GraphManager : MonoBehaviour {
         labelref.GetComponent<UIFollowTarget>().uiCamera = guiman.hudCam;
         labelref.GetComponent<UIFollowTarget>().gameCamera = GameObject.Find("Main Camera").camera;
         if (f == -2f) {
-          labelref.GetComponent<HUDText>().Add((Mathf.Round((float)i * 1000f) / 1000f).ToString() + " C", Color.white, float.MaxValue);
+          labelref.GetComponent<HUDText>().Add((Mathf.Round((float)gridValue * 1000f) / 1000f).ToString() + " C", Color.white, float.MaxValue);
         } else {
-          labelref.GetComponent<HUDText>().Add((Mathf.Round((float)i * 1000f) / 1000f).ToString(), Color.white, float.MaxValue);
+          labelref.GetComponent<HUDText>().Add((Mathf.Round((float)gridValue * 1000f) / 1000f).ToString(), Color.white, float.MaxValue);
         }
        
         tpv_labels.Add(labelref);
@@ -152,18 +152,18 @@ public class GraphManager : MonoBehaviour {
 
     }
 
-    i = 0.01;
+    gridValue = 0.01;
     // Pressure lines run from 0.01 to 300000, and labels run up to 100000.
     for (float f = -2f; f < 6f; f += 0.5f) {
 
       // create gridline GameObject
-      i = (f % 1 == 0) ? Mathf.Pow(10, f) : i * 3d;
-      GameObject lineObj = new GameObject("Pressure GridLine at "+i);
+      gridValue = (f % 1 == 0) ? Mathf.Pow(10, f) : gridValue * 3d;
+      GameObject lineObj = new GameObject("Pressure GridLine at "+gridValue);
       lineObj.transform.parent = tpvOrigin.transform;//make gridline child of graph object
       LineRenderer line = lineObj.AddComponent<LineRenderer>();
       line.SetWidth(.05f, .05f);
       line.material = gridLineMaterial;
-      Vector3[] points = ThermoMath.GetGridLines(Constraint.pressure, i, origin);
+      Vector3[] points = ThermoMath.GetGridLines(Constraint.pressure, gridValue, origin);
       line.SetVertexCount(points.Length);
       for (int j = 0; j < points.Length; j++) {
         line.SetPosition(j, points[j]);
@@ -183,9 +183,9 @@ public class GraphManager : MonoBehaviour {
         labelref.GetComponent<UIFollowTarget>().uiCamera = guiman.hudCam;
         labelref.GetComponent<UIFollowTarget>().gameCamera = GameObject.Find("Main Camera").camera;
         if (f == -2f) {
-          labelref.GetComponent<HUDText>().Add((Mathf.Round((float)i * 1000f) / 1000f).ToString() + " kPa", Color.white, float.MaxValue);
+          labelref.GetComponent<HUDText>().Add((Mathf.Round((float)gridValue * 1000f) / 1000f).ToString() + " kPa", Color.white, float.MaxValue);
         } else {
-          labelref.GetComponent<HUDText>().Add((Mathf.Round((float)i * 1000f) / 1000f).ToString(), Color.white, float.MaxValue);
+          labelref.GetComponent<HUDText>().Add((Mathf.Round((float)gridValue * 1000f) / 1000f).ToString(), Color.white, float.MaxValue);
         }
 
         tpv_labels.Add(labelref);

@@ -566,9 +566,8 @@ public class LevelManager : Singleton<LevelManager>
 		bool moreMovesAvailable = RecheckAllConstraints();
 		bool currentConstraintAvailableForMove;
 		currentConstraintAvailableForMove = CheckMove(Singleton<GameStatus>.Instance.CurrentConstraint);
-		// Despite its name, this flag is set when no constraint is selected, and it only chooses
-		// which message is shown.
-		bool useprevConstraintAsMessage = (Singleton<GameStatus>.Instance.CurrentConstraint == Constraint.unknown);
+		// Only chooses which message is shown.
+		bool noConstraintSelected = (Singleton<GameStatus>.Instance.CurrentConstraint == Constraint.unknown);
 		
 		
 		if(!moreMovesAvailable || !currentConstraintAvailableForMove)
@@ -584,7 +583,7 @@ public class LevelManager : Singleton<LevelManager>
 			ShowNode(new Node("All Moves Used",
 				"You have used all the available moves allowed in this level."));
 		}
-		else if (useprevConstraintAsMessage)
+		else if (noConstraintSelected)
 		{
 			ShowNode(new Node("Select a Constraint",
 				"You must select a constraint before moving."));
@@ -623,8 +622,7 @@ public class LevelManager : Singleton<LevelManager>
 
 	private bool RecheckAllConstraints()
 	{
-		// True when at least one constraint is still usable, despite the name.
-		bool noMoreMoves = false;
+		bool anyConstraintAvailable = false;
 		for(int i = 0; i < 5; i ++)
 		{
 			bool available = CheckMove((Constraint)i);
@@ -633,7 +631,7 @@ public class LevelManager : Singleton<LevelManager>
 				ThermoUIObjectVisibility.selected:
 				ThermoUIObjectVisibility.unselected)
 				: ThermoUIObjectVisibility.invisible);
-			noMoreMoves = noMoreMoves || available;
+			anyConstraintAvailable = anyConstraintAvailable || available;
 			// Unusable constraints also get their move counts set to zero, so they stay
 			// unavailable even if energy checks would pass later.
 			if(!available)
@@ -642,7 +640,7 @@ public class LevelManager : Singleton<LevelManager>
 				UpdateMovesLeftForConstraint((Constraint)i);
 			}
 		}
-		return noMoreMoves;
+		return anyConstraintAvailable;
 	}
 	
 	public void AttemptedToToggleEnergyWithLimitedConstraint()

@@ -268,9 +268,9 @@ public class LevelsList {
 	/// </summary>
 	private GameObject CreateFakeGameObjectFromGoal(Goal goal)
 	{
-		GameObject reactivationGameObject = new GameObject();
-		reactivationGameObject.transform.position = ThermoMath.ThermoPointToRealPoint(goal.goalLocation, 
+		GameObject fakeGoalObject = new GameObject();
+		fakeGoalObject.transform.position = ThermoMath.ThermoPointToRealPoint(goal.goalLocation, 
 			GameObject.Find("ThermoSurface").transform.position);
-		return reactivationGameObject;
+		return fakeGoalObject;
 	}
 }

@@ -63,10 +63,9 @@ public class SliderDirectionHelper : MonoBehaviour
 		}
 		
 		//update spot label and heat/work label spot (over the thumb)
-		Transform swapTransform = heatWorkLabel.transform;
 		Vector3 newPos = commonThumb.transform.position;
 		currentEnergyLabel.transform.position = newPos;
-		swapTransform.position = newPos;
+		heatWorkLabel.transform.position = newPos;
 
 		//make the label spot slightly up and left of the thumb so we can see
 		currentEnergyLabel.transform.position += new Vector3(-0.3f,-0.1f,0f);

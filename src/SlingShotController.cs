@@ -403,7 +403,7 @@ public class SlingShotController: MonoBehaviour
 	{
 		//get side lengths of right triangle, single parameter for distance from origin
 		float hypotenuse = Vector3.Distance(Vector3.zero, slingShotPosition.transform.localPosition);
-		float slope = slingShotPosition.transform.localPosition.y;
+		float verticalLength = slingShotPosition.transform.localPosition.y;
 		float horizontalLength = slingShotPosition.transform.localPosition.x;
 		
 		//scale by the distance parameter, original sprite is pixel width 32, 10 is chosen due to artist
@@ -420,7 +420,7 @@ public class SlingShotController: MonoBehaviour
 		{
 			// Atan2 gives the angle from +x; subtracting 90 turns the sprite's vertical length
 			// axis toward the knob. With the knob on the centre, the previous rotation is kept.
-			slingShotLineToPosition.transform.eulerAngles = new Vector3(0.0f, 0.0f, Mathf.Rad2Deg * Mathf.Atan2(slope, horizontalLength) - 90.0f);
+			slingShotLineToPosition.transform.eulerAngles = new Vector3(0.0f, 0.0f, Mathf.Rad2Deg * Mathf.Atan2(verticalLength, horizontalLength) - 90.0f);
 		}
 	}
 	

@@ -309,9 +309,9 @@ public class ThermoMath : MonoBehaviour {
         currentLocation -= graphOrigin;
         double currT = System.Math.Exp(currentLocation.x);
         double currV = System.Math.Exp(-currentLocation.z);
-        double horizX;
-        double vertZ;
+        double currU;
         double currP;
+        double currH;
         double currS;
         int cntr = 0;
         int ActualCntr = 0;
@@ -325,12 +325,9 @@ public class ThermoMath : MonoBehaviour {
         currT = currT < TM_Grid.MinTemp ? TM_Grid.MinTemp : currT > TM_Grid.MaxTemp ? TM_Grid.MaxTemp : currT;
         currV = currV < TM_Grid.MinVol ? TM_Grid.MinVol : currV > TM_Grid.MaxVol ? TM_Grid.MaxVol : currV;
                         
-        // The names do not match what they hold: horizX holds internal energy (UOTV), vertZ holds
-        // pressure (POTV), and currP holds the HOTV result. The switch below depends on this
-        // mapping.
-        horizX = thermoBlackBox.UOTV(currT, currV);
-        vertZ = thermoBlackBox.POTV(currT, currV);
-        currP = thermoBlackBox.HOTV(currT, currV);
+        currU = thermoBlackBox.UOTV(currT, currV);
+        currP = thermoBlackBox.POTV(currT, currV);
+        currH = thermoBlackBox.HOTV(currT, currV);
         currS = thermoBlackBox.SOTV(currT, currV);
                         
         switch (pathType)
@@ -342,10 +339,10 @@ public class ThermoMath : MonoBehaviour {
                 constLine = new ConstVolConstraintLine(TM_Grid, currV);
                 break;
             case Constraint.pressure:
-                constLine = new ConstPressureConstraintLine(TM_Grid, vertZ);
+                constLine = new ConstPressureConstraintLine(TM_Grid, currP);
                 break;
             case Constraint.internalEnergy:
-                constLine = new ConstInternalEnergyConstraintLine(TM_Grid, horizX);
+                constLine = new ConstInternalEnergyConstraintLine(TM_Grid, currU);
                 break;
             case Constraint.internalEntropy:
                 constLine = new ConstEntropyConstraintLine(TM_Grid, currS);

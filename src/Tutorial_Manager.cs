@@ -139,7 +139,7 @@ public class Tutorial_Manager : MonoBehaviour {
 	/// Counts the goals reached in the current level. The goal placement steps branch on it to
 	/// choose the next goal, and the move handler uses it to pick the HUD message.
 	/// </summary>
-	private int			freeplayLevels		= 0;
+	private int			goalsScored 		= 0;
 	public HUDText 		errorHud;
 	#endregion
 	
@@ -774,21 +774,21 @@ public class Tutorial_Manager : MonoBehaviour {
 			globalVals.selectedConstraint.Glow();
 			GameObject.Find("Globals").GetComponent<NeonLineRendering>().DisappearMarkerLines();
 			// Starts the goal counter for level 1's three scored goals.
-			freeplayLevels = 0;
+			goalsScored = 0;
 			moves = 0;
 			break;
 		// Reached once per scored goal through MoveCompletionEventHandler. The first two goals
 		// place the next goal and set subState back to 13, so the increment below brings it back
 		// to 14. The third goal ends the level.
 		case 14:
-			freeplayLevels++;
-			if(freeplayLevels == 1) {
+			goalsScored++;
+			if(goalsScored == 1) {
 				globalVals.previousGameEndPoint = endPoint.transform.position = ThermoMath.ThermoPointToRealPoint(new Vector2(25f, 0.015f),
 					graphManager.tpvOrigin.transform.position);
 				// Keeps textCount from moving past the last text while the goal loop repeats.
 				textCount -= 1;
 				subState = 13;
-			} else if(freeplayLevels == 2) {
+			} else if(goalsScored == 2) {
 				globalVals.previousGameEndPoint = endPoint.transform.position = ThermoMath.ThermoPointToRealPoint(new Vector2(10f, 0.045f),
 					graphManager.tpvOrigin.transform.position);
 				textCount -= 1;
@@ -1006,7 +1006,7 @@ public class Tutorial_Manager : MonoBehaviour {
 			heatclubCam.enabled = hitCam.enabled = true;
             EnergySelectionButton.SetActive(true);
 			mediumHeatButton.SetActive(true);
-			freeplayLevels = 0;
+			goalsScored = 0;
 			// Remembers where this goal's attempts start, so a failed round can return the ball
 			// here.
 			ballStartPosition = gameBall.transform.position;
@@ -1015,23 +1015,23 @@ public class Tutorial_Manager : MonoBehaviour {
 		// The goal loop for the first round. It follows the same pattern as level 1, returning to
 		// step 7 until three goals are scored.
 		case 8:
-			freeplayLevels++;
-			if(freeplayLevels == 1) {
+			goalsScored++;
+			if(goalsScored == 1) {
 				globalVals.previousGameEndPoint = endPoint.transform.position = ThermoMath.ThermoPointToRealPoint(new Vector2(0.01f, 0.75f),
 					graphManager.tpvOrigin.transform.position);
 				subState = 7;
 				textCount -= 1;
-			} else if(freeplayLevels == 2) {
+			} else if(goalsScored == 2) {
 				globalVals.previousGameEndPoint = endPoint.transform.position = ThermoMath.ThermoPointToRealPoint(new Vector2(10f, 5f),
 					graphManager.tpvOrigin.transform.position);
 				subState = 7;
 				textCount -= 1;
-			} else if(freeplayLevels == 3) {
+			} else if(goalsScored == 3) {
 				textCount--;
 				AnimateFeedbackBox(1);
 				allowTouch = EasyTouch_FreeCam.inTutorialMenu = true;
 				heatclubCamUI.enabled = hitCamUI.enabled = statsHudCamUI.enabled = false;
-				freeplayLevels = 0;
+				goalsScored = 0;
 				moves = 0;
 				feedBackLabel.text = constraintTutorialText[textCount];
 				// The far goal for the second round is placed while the magnitude lesson text
@@ -1059,22 +1059,22 @@ public class Tutorial_Manager : MonoBehaviour {
 			break;
 		// The goal loop for the second round, returning to step 11.
 		case 12:
-			freeplayLevels++;
-			if(freeplayLevels == 1) {
+			goalsScored++;
+			if(goalsScored == 1) {
 				globalVals.previousGameEndPoint = endPoint.transform.position = ThermoMath.ThermoPointToRealPoint(new Vector2(50f, 10f),
 					graphManager.tpvOrigin.transform.position);
 				subState = 11;
 				textCount -= 1;
-			} else if(freeplayLevels == 2) {
+			} else if(goalsScored == 2) {
 				globalVals.previousGameEndPoint = endPoint.transform.position = ThermoMath.ThermoPointToRealPoint(new Vector2(75f, 2f),
 					graphManager.tpvOrigin.transform.position);
 				subState = 11;
 				textCount -= 1;
-			} else if(freeplayLevels == 3) {
+			} else if(goalsScored == 3) {
 				textCount--;
 				allowTouch = EasyTouch_FreeCam.inTutorialMenu = false;
 				heatclubCamUI.enabled = hitCamUI.enabled = statsHudCamUI.enabled = false;
-				freeplayLevels = 0;
+				goalsScored = 0;
 				moves = 0;
 				// The goal is parked at an overview point until level 3 places its own.
 				globalVals.previousGameEndPoint = endPoint.transform.position = ThermoMath.ThermoPointToRealPoint(new Vector2(373.95f, 0.0031f),
@@ -1226,29 +1226,29 @@ public class Tutorial_Manager : MonoBehaviour {
 			TemperatureButton.SetActive(true);
 			PressureButton.SetActive(true);
 			VolumeButton.SetActive(true);
-			freeplayLevels = 0;
+			goalsScored = 0;
 			moves = 0;
 			ballStartPosition = gameBall.transform.position;
 			EndMoveRepositionCamera();
             break;
 		// The goal loop, returning to step 4.
 		case 5:
-			freeplayLevels++;
-			if(freeplayLevels == 1) {
+			goalsScored++;
+			if(goalsScored == 1) {
 				globalVals.previousGameEndPoint = endPoint.transform.position = ThermoMath.ThermoPointToRealPoint(new Vector2(0.01f, 0.5f),
 					graphManager.tpvOrigin.transform.position);
 				subState = 4;
 				textCount -= 1;
-			} else if(freeplayLevels == 2) {
+			} else if(goalsScored == 2) {
 				globalVals.previousGameEndPoint = endPoint.transform.position = ThermoMath.ThermoPointToRealPoint(new Vector2(0.5f, 0.002f),
 					graphManager.tpvOrigin.transform.position);
 				subState = 4;
 				textCount -= 1;
-			} else if(freeplayLevels == 3) {
+			} else if(goalsScored == 3) {
 				textCount--;
 				allowTouch = false;
 				heatclubCamUI.enabled = hitCamUI.enabled = statsHudCamUI.enabled = false;
-				freeplayLevels = 0;
+				goalsScored = 0;
 				moves = 0;
 				globalVals.previousGameEndPoint = endPoint.transform.position = ThermoMath.ThermoPointToRealPoint(new Vector2(373.95f, 0.0031f),
 					graphManager.tpvOrigin.transform.position);
@@ -1397,29 +1397,29 @@ public class Tutorial_Manager : MonoBehaviour {
 			hitCam.enabled = true;
 			hitCamUI.enabled = true;
 			GameObject.Find("Globals").GetComponent<NeonLineRendering>().AppearMarkerLines();
-			freeplayLevels = 0;
+			goalsScored = 0;
 			moves = 0;
 			ballStartPosition = gameBall.transform.position;
             EndMoveRepositionCamera();
             break;
 		// The goal loop, returning to step 5.
 		case 6: 
-			freeplayLevels++;
-			if(freeplayLevels == 1) {
+			goalsScored++;
+			if(goalsScored == 1) {
 				globalVals.previousGameEndPoint = endPoint.transform.position = ThermoMath.ThermoPointToRealPoint(new Vector2(0.01f, 0.0015f),
                     graphManager.tpvOrigin.transform.position);
 				subState = 5;
 				textCount -= 1;
-			} else if(freeplayLevels == 2) {
+			} else if(goalsScored == 2) {
 				globalVals.previousGameEndPoint = endPoint.transform.position = ThermoMath.ThermoPointToRealPoint(new Vector2(50f, 5f),
                     graphManager.tpvOrigin.transform.position);
 				subState = 5;
 				textCount -= 1;
-			} else if(freeplayLevels == 3) {
+			} else if(goalsScored == 3) {
 				textCount--;
 				allowTouch = EasyTouch_FreeCam.inTutorialMenu = false;
 				heatclubCamUI.enabled = hitCamUI.enabled = statsHudCamUI.enabled = false;
-				freeplayLevels = 0;
+				goalsScored = 0;
 				moves = 0;
 				globalVals.previousGameEndPoint = endPoint.transform.position = ThermoMath.ThermoPointToRealPoint(new Vector2(373.95f, 0.0031f),
 					graphManager.tpvOrigin.transform.position);
@@ -1603,7 +1603,7 @@ public class Tutorial_Manager : MonoBehaviour {
 			VolumeButton.SetActive(true);
 			EntropyButton.SetActive(true);
 			InternalEnergyButton.SetActive(true);
-			freeplayLevels = 0;
+			goalsScored = 0;
 			moves = 0;
 			ballStartPosition = gameBall.transform.position;
 			EndMoveRepositionCamera();
@@ -1611,24 +1611,24 @@ public class Tutorial_Manager : MonoBehaviour {
 		// From this level on, each new goal starts the ball at the goal just reached. That is why
 		// the ball is moved before endPoint is replaced.
 		case 3:
-			freeplayLevels++;
-			if(freeplayLevels == 1) {
+			goalsScored++;
+			if(goalsScored == 1) {
                 gameBall.transform.position = endPoint.transform.position;
 				globalVals.previousGameEndPoint = endPoint.transform.position = ThermoMath.ThermoPointToRealPoint(new Vector2(0.01f, 3f),
                     graphManager.tpvOrigin.transform.position);
 				subState = 2;
 				textCount -= 1;
-			} else if(freeplayLevels == 2) {
+			} else if(goalsScored == 2) {
                 gameBall.transform.position = endPoint.transform.position;
 				globalVals.previousGameEndPoint = endPoint.transform.position = ThermoMath.ThermoPointToRealPoint(new Vector2(0.5f, 0.002f),
                     graphManager.tpvOrigin.transform.position);
 				subState = 2;
 				textCount -= 1;
-			} else if(freeplayLevels == 3) {
+			} else if(goalsScored == 3) {
 				textCount--;
 				allowTouch = EasyTouch_FreeCam.inTutorialMenu = false;
 				hitCamUI.enabled = statsHudCamUI.enabled = false;
-				freeplayLevels = 0;
+				goalsScored = 0;
 				moves = 0;
                 gameBall.transform.position = endPoint.transform.position;
 				globalVals.previousGameEndPoint = endPoint.transform.position = ThermoMath.ThermoPointToRealPoint(new Vector2(373.95f, 0.001f),
@@ -1794,30 +1794,30 @@ public class Tutorial_Manager : MonoBehaviour {
 			VolumeButton.SetActive(true);
 			EntropyButton.SetActive(true);
 			InternalEnergyButton.SetActive(true);
-			freeplayLevels = 0;
+			goalsScored = 0;
 			moves = 0;
 			ballStartPosition = gameBall.transform.position;
 			EndMoveRepositionCamera();
             break;
         case 4:
-            freeplayLevels++;
-			if(freeplayLevels == 1) {
+            goalsScored++;
+			if(goalsScored == 1) {
                 gameBall.transform.position = endPoint.transform.position;
 				globalVals.previousGameEndPoint = endPoint.transform.position = ThermoMath.ThermoPointToRealPoint(new Vector2(0.01f, 10000f),
                     graphManager.tpvOrigin.transform.position);
 				subState = 3;
 				textCount -= 1;
-			} else if(freeplayLevels == 2) {
+			} else if(goalsScored == 2) {
                 gameBall.transform.position = endPoint.transform.position;
 				globalVals.previousGameEndPoint = endPoint.transform.position = ThermoMath.ThermoPointToRealPoint(new Vector2(500f, 1000f),
                     graphManager.tpvOrigin.transform.position);
 				subState = 3;
 				textCount -= 1;
-			} else if(freeplayLevels == 3) {
+			} else if(goalsScored == 3) {
 				textCount--;
 				allowTouch = EasyTouch_FreeCam.inTutorialMenu = false;
 				hitCamUI.enabled = statsHudCamUI.enabled = false;
-				freeplayLevels = 0;
+				goalsScored = 0;
 				moves = 0;
 				// Shows a level 5 line, indexed by the stepped back textCount.
 				feedBackLabel.text = allConstraintsTutorialText[textCount];
@@ -1979,30 +1979,30 @@ public class Tutorial_Manager : MonoBehaviour {
             VolumeButton.SetActive(true);
             EntropyButton.SetActive(true);
             InternalEnergyButton.SetActive(true);
-            freeplayLevels = 0;
+            goalsScored = 0;
             moves = 0;
             ballStartPosition = gameBall.transform.position;
             EndMoveRepositionCamera();
             break;
         case 4:
-            freeplayLevels++;
-			if(freeplayLevels == 1) {
+            goalsScored++;
+			if(goalsScored == 1) {
                 gameBall.transform.position = endPoint.transform.position;
 				globalVals.previousGameEndPoint = endPoint.transform.position = ThermoMath.ThermoPointToRealPoint(new Vector2(1000f, 0.001f),
                     graphManager.tpvOrigin.transform.position);
 				subState = 3;
 				textCount -= 1;
-			} else if(freeplayLevels == 2) {
+			} else if(goalsScored == 2) {
                 gameBall.transform.position = endPoint.transform.position;
 				globalVals.previousGameEndPoint = endPoint.transform.position = ThermoMath.ThermoPointToRealPoint(new Vector2(500f, 0.008f),
                     graphManager.tpvOrigin.transform.position);
 				subState = 3;
 				textCount -= 1;
-			} else if(freeplayLevels == 3) {
+			} else if(goalsScored == 3) {
 				textCount--;
 				allowTouch = EasyTouch_FreeCam.inTutorialMenu = false;
 				hitCamUI.enabled = statsHudCamUI.enabled = false;
-				freeplayLevels = 0;
+				goalsScored = 0;
 				moves = 0;
 				feedBackLabel.text = allConstraintsTutorialText[textCount];
                 gameBall.transform.position = endPoint.transform.position;
@@ -2145,7 +2145,7 @@ public class Tutorial_Manager : MonoBehaviour {
 			VolumeButton.SetActive(true);
 			EntropyButton.SetActive(true);
 			InternalEnergyButton.SetActive(true);
-			freeplayLevels = 0;
+			goalsScored = 0;
 			moves = 0;
 			ballStartPosition = gameBall.transform.position;
 			EndMoveRepositionCamera();
@@ -2153,55 +2153,55 @@ public class Tutorial_Manager : MonoBehaviour {
 		// The goal loop returns to step 3 until eight goals are scored. The eighth goal moves on
 		// to the closing texts at steps 5 and 6.
 		case 4:
-			freeplayLevels++;
-			if(freeplayLevels == 1) {
+			goalsScored++;
+			if(goalsScored == 1) {
 				gameBall.transform.position = endPoint.transform.position;
 				globalVals.previousGameEndPoint = endPoint.transform.position = ThermoMath.ThermoPointToRealPoint(new Vector2(100f, 0.1f),
 					graphManager.tpvOrigin.transform.position);
 				subState = 3;
 				textCount -= 1;
-			} else if(freeplayLevels == 2) {
+			} else if(goalsScored == 2) {
 				gameBall.transform.position = endPoint.transform.position;
 				globalVals.previousGameEndPoint = endPoint.transform.position = ThermoMath.ThermoPointToRealPoint(new Vector2(1100f, 5000f),
 					graphManager.tpvOrigin.transform.position);
 				subState = 3;
 				textCount -= 1;
-			} else if(freeplayLevels == 3) {
+			} else if(goalsScored == 3) {
 				gameBall.transform.position = endPoint.transform.position;
 				globalVals.previousGameEndPoint = endPoint.transform.position = ThermoMath.ThermoPointToRealPoint(new Vector2(1199f, 0.001f),
 					graphManager.tpvOrigin.transform.position);
 				subState = 3;
 				textCount -= 1;
-			} else if(freeplayLevels == 4) {
+			} else if(goalsScored == 4) {
 				gameBall.transform.position = endPoint.transform.position;
 				globalVals.previousGameEndPoint = endPoint.transform.position = ThermoMath.ThermoPointToRealPoint(new Vector2(100f, 0.001f),
 					graphManager.tpvOrigin.transform.position);
 				subState = 3;
 				textCount -= 1;
-			} else if(freeplayLevels == 5) {
+			} else if(goalsScored == 5) {
 				gameBall.transform.position = endPoint.transform.position;
 				globalVals.previousGameEndPoint = endPoint.transform.position = ThermoMath.ThermoPointToRealPoint(new Vector2(0.1f, 1000f),
 					graphManager.tpvOrigin.transform.position);
 				subState = 3;
 				textCount -= 1;
-			} else if(freeplayLevels == 6) {
+			} else if(goalsScored == 6) {
 				gameBall.transform.position = endPoint.transform.position;
 				globalVals.previousGameEndPoint = endPoint.transform.position = ThermoMath.ThermoPointToRealPoint(new Vector2(25f, 0.1f),
 					graphManager.tpvOrigin.transform.position);
 				subState = 3;
 				textCount -= 1;
-			} else if(freeplayLevels == 7) {
+			} else if(goalsScored == 7) {
 				gameBall.transform.position = endPoint.transform.position;
 				globalVals.previousGameEndPoint = endPoint.transform.position = ThermoMath.ThermoPointToRealPoint(new Vector2(600f, 0.003f),
 					graphManager.tpvOrigin.transform.position);
 				subState = 3;
 				textCount -= 1;
-			} else if(freeplayLevels == 8) {
+			} else if(goalsScored == 8) {
 				textCount--;
 				AnimateFeedbackBox(1);
 				allowTouch = EasyTouch_FreeCam.inTutorialMenu = true;
 				hitCamUI.enabled = statsHudCamUI.enabled = false;
-				freeplayLevels = 0;
+				goalsScored = 0;
 				moves = 0;
 				feedBackLabel.text = allRegionsTutorialText[textCount];
 				gameBall.transform.position = endPoint.transform.position;
@@ -2351,7 +2351,7 @@ public class Tutorial_Manager : MonoBehaviour {
 			}
 			
 			if(goalReached == true) {
-				switch(freeplayLevels) {
+				switch(goalsScored) {
 				case 0:
 					errorHud.Add("1 down, 2 goals to go!.", Color.green, 2f);
 					break;
@@ -2401,7 +2401,7 @@ public class Tutorial_Manager : MonoBehaviour {
 				if(goalReached == true) {
 					moves = 0;
 					if(subState == 8) {
-                        switch(freeplayLevels) {
+                        switch(goalsScored) {
 						case 0:
 							errorHud.Add("Excellent! 2 more goals to go.", Color.green, 2f);
 							break;
@@ -2410,7 +2410,7 @@ public class Tutorial_Manager : MonoBehaviour {
 							break;
 						}
 					} else {
-						switch(freeplayLevels) {
+						switch(goalsScored) {
 						case 0:
 							errorHud.Add("Excellent! 2 more goals to go.", Color.green, 2f);
 							break;
@@ -2460,7 +2460,7 @@ public class Tutorial_Manager : MonoBehaviour {
 				moves++;
 				if(goalReached == true) {
 					moves = 0;
-					switch(freeplayLevels) {
+					switch(goalsScored) {
 					case 0:
 						errorHud.Add("Excellent! 2 more goals to go.", Color.green, 2f);
 						break;
@@ -2509,7 +2509,7 @@ public class Tutorial_Manager : MonoBehaviour {
 				moves++;
 				if(goalReached == true) {
 					moves = 0;
-					switch(freeplayLevels) {
+					switch(goalsScored) {
 					case 0:
 						errorHud.Add("Excellent! 2 more goals to go.", Color.green, 2f);
 						break;
@@ -2559,7 +2559,7 @@ public class Tutorial_Manager : MonoBehaviour {
 				moves++;
 				if(goalReached == true) {
 					moves = 0;
-					switch(freeplayLevels) {
+					switch(goalsScored) {
 					case 0:
 						errorHud.Add("Excellent! 2 more goals to go.", Color.green, 2f);
 						break;
@@ -2605,7 +2605,7 @@ public class Tutorial_Manager : MonoBehaviour {
 				moves++;
 				if(goalReached == true) {
 					moves = 0;
-					switch(freeplayLevels) {
+					switch(goalsScored) {
 					case 0:
 						errorHud.Add("Excellent! 2 more goals to go.", Color.green, 2f);
 						break;
@@ -2654,7 +2654,7 @@ public class Tutorial_Manager : MonoBehaviour {
 				moves++;
 				if(goalReached == true) {
 					moves = 0;
-					switch(freeplayLevels) {
+					switch(goalsScored) {
 					case 0:
 						errorHud.Add("Excellent! 2 more goals to go.", Color.green, 2f);
 						break;
@@ -2700,7 +2700,7 @@ public class Tutorial_Manager : MonoBehaviour {
 				moves++;
 				if(goalReached == true) {
 					moves = 0;
-					switch(freeplayLevels) {
+					switch(goalsScored) {
 					case 0:
 						errorHud.Add("7 more goals to go.", Color.green, 2f);
 						break;
