@@ -110,11 +110,7 @@ public class EasyTouch_FreeCam : MonoBehaviour{
         // For mouse scroll wheel
         if (Input.GetAxis("Mouse ScrollWheel") != 0)   
         {
-            if (firstRun) {
-                y = cam.transform.eulerAngles.x;
-                x = cam.transform.eulerAngles.y;
-                firstRun = false;
-            }
+            SyncOrbitOnFirstRun();
             
             // One scroll unit moves the camera one unit. Scrolling up zooms in.
             distance -= Input.GetAxis("Mouse ScrollWheel");
@@ -183,11 +179,7 @@ public class EasyTouch_FreeCam : MonoBehaviour{
 			return;
 
         buttonPress = false;
-        if (firstRun) {
-            y = cam.transform.eulerAngles.x;
-            x = cam.transform.eulerAngles.y;
-            firstRun = false;
-        }
+        SyncOrbitOnFirstRun();
         // Scaled by frame time and 0.3. deltaPinch 100 at 60 fps moves about 0.5 units.
         distance += gesture.deltaPinch * Time.deltaTime * 0.3f;
         
@@ -205,11 +197,7 @@ public class EasyTouch_FreeCam : MonoBehaviour{
 			return;
 
         buttonPress = false;
-        if (firstRun) {
-            y = cam.transform.eulerAngles.x;
-            x = cam.transform.eulerAngles.y;
-            firstRun = false;
-        }
+        SyncOrbitOnFirstRun();
         distance -= gesture.deltaPinch * Time.deltaTime * 0.3f;
         
         if (distance < min_distance) {
@@ -230,11 +218,7 @@ public class EasyTouch_FreeCam : MonoBehaviour{
         
         if(target){
             // AXIS+MOUSE
-            if (firstRun) {
-                y = cam.transform.eulerAngles.x;
-                x = cam.transform.eulerAngles.y;
-                firstRun = false;
-            }
+            SyncOrbitOnFirstRun();
             
             // The orbit follows the Mouse X/Y axes, not the gesture delta.
             x += Input.GetAxis ("Mouse X") * xSpeed * Time.deltaTime;
@@ -262,6 +246,17 @@ public class EasyTouch_FreeCam : MonoBehaviour{
     public Vector2 CurrentPosition()
     {
         return new Vector2(x, y);
+    }
+
+    // Start read this transform's angles, but the orbit moves cam: the first zoom, pinch or
+    // swipe takes x and y from cam.
+    void SyncOrbitOnFirstRun()
+    {
+        if (firstRun) {
+            y = cam.transform.eulerAngles.x;
+            x = cam.transform.eulerAngles.y;
+            firstRun = false;
+        }
     }
 
     /// <summary>
